@@ -315,7 +315,7 @@ public class CommandInfo {
 			this.cmdInfoTbl[x,y].select = copyInfo.select;
 		}
 	}
-	public void SetCmdInfo( int x, int y, CommandType type, CommandSub1 sub1, CommandSub2 sub2, bool select ) {
+	public void SetCmdInfo( int x, int y, CommandType type, CommandSub1 sub1 = CommandSub1.CommandSub1None, CommandSub2 sub2 = CommandSub2.CommandSub2None, bool select = false ) {
 		if( this.isEnablePositon(x,y) ) {
 			this.cmdInfoTbl[x,y].cmdType = type;
 			this.cmdInfoTbl[x,y].cmdSub1 = sub1;

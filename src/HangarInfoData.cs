@@ -274,8 +274,8 @@ public class HangarInfoData : BaseInfoData
                 // Column 1 is Japanese and column 2 is English. A literal backslash-n in a cell
                 // becomes a line break. Since cells are split on commas, a message cannot contain
                 // a comma.
-                mInfomationFactory[index, (int)Language.Jp] = pram[1].Replace("\\n", "\n");
-                mInfomationFactory[index, (int)Language.En] = pram[2].Replace("\\n", "\n");
+                mInfomationFactory[index, (int)Language.Japanese] = pram[1].Replace("\\n", "\n");
+                mInfomationFactory[index, (int)Language.English] = pram[2].Replace("\\n", "\n");
                 break;
 
             //=================================================バトル=================================================
@@ -286,8 +286,8 @@ public class HangarInfoData : BaseInfoData
             case 11:
                 // Rows 7 to 11 map to Battle.Type through Battle.Check in enum order.
                 index = y - 7;
-                mInfomationBattle[index, (int)Language.Jp] = pram[1].Replace("\\n", "\n");
-                mInfomationBattle[index, (int)Language.En] = pram[2].Replace("\\n", "\n");
+                mInfomationBattle[index, (int)Language.Japanese] = pram[1].Replace("\\n", "\n");
+                mInfomationBattle[index, (int)Language.English] = pram[2].Replace("\\n", "\n");
                 break;
 
             //=================================================ビジュアルプログラム=================================================
@@ -295,8 +295,8 @@ public class HangarInfoData : BaseInfoData
             case 15:
                 // Rows 14 and 15 map to VisualProgram.Robot1 and Check.
                 index = y - 14;
-                mInfomationVisualProgram[index, (int)Language.Jp] = pram[1].Replace("\\n", "\n");
-                mInfomationVisualProgram[index, (int)Language.En] = pram[2].Replace("\\n", "\n");
+                mInfomationVisualProgram[index, (int)Language.Japanese] = pram[1].Replace("\\n", "\n");
+                mInfomationVisualProgram[index, (int)Language.English] = pram[2].Replace("\\n", "\n");
                 break;
 
             //=================================================バトルスタートメニュー=================================================
@@ -305,16 +305,16 @@ public class HangarInfoData : BaseInfoData
             case 20:
                 // Rows 18 to 20 map to Hangar, Friend and Global.
                 index = y - 18;
-                mInfomationBattleInfo[index, (int)Language.Jp] = pram[1].Replace("\\n", "\n");
-                mInfomationBattleInfo[index, (int)Language.En] = pram[2].Replace("\\n", "\n");
+                mInfomationBattleInfo[index, (int)Language.Japanese] = pram[1].Replace("\\n", "\n");
+                mInfomationBattleInfo[index, (int)Language.English] = pram[2].Replace("\\n", "\n");
                 break;
 
             //=================================================トップ画面=================================================
             case 22:
                 // Row 22 is the single Top entry.
                 index = y - 22;
-                mInfomationTop[index, (int)Language.Jp] = pram[1].Replace("\\n", "\n");
-                mInfomationTop[index, (int)Language.En] = pram[2].Replace("\\n", "\n");
+                mInfomationTop[index, (int)Language.Japanese] = pram[1].Replace("\\n", "\n");
+                mInfomationTop[index, (int)Language.English] = pram[2].Replace("\\n", "\n");
                 break;
 
             default:

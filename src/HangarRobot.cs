@@ -204,7 +204,7 @@ public class HangarRobot : HangarBase {
 		}
 		//--------------------------------------------------------------
 
-		ButtonModule.Status status = flag ? ButtonModule.Status.ON : ButtonModule.Status.OFF;
+		ButtonModule.Status status = flag ? ButtonModule.Status.On : ButtonModule.Status.Off;
 		mButtonModule.ChangeStatusScale( status, mButton, this.gameObject );
 
 		Color addColor = flag ? ButtonModule.GetOnColor() : ButtonModule.GetOffColor();

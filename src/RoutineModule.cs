@@ -1615,7 +1615,7 @@ public class RoutineModule
 
         startInfo = new CommandInfo.CmdInfo();
         startInfo.cmdType = CommandInfo.CommandType.CommandTypeCmdTurn;
-        startInfo.cmdSub1 = (arrayIndex == 0 ? CommandInfo.CommandSub1.CommandSub1TurnLeft2 : CommandInfo.CommandSub1.CommandSub1TurnRight2);
+        startInfo.cmdSub1 = (arrayIndex == 0 ? CommandInfo.CommandSub1.CommandSub1TurnLeft : CommandInfo.CommandSub1.CommandSub1TurnRight);
         startInfo.cmdSub2 = CommandInfo.CommandSub2.CommandSub2Turn1step;
         queueCommand.Add(startInfo);
 

@@ -232,7 +232,7 @@ public class TutorialManager : SingletonMonoBehaviour <TutorialManager>
 
 				//=== ロビー
 			case 102:
-				if( HangarManager.Instance.GetHangarSeq() == HangarManager.HangarSequence.RobotSelect )
+				if( HangarManager.Instance.GetHangarSeq() == HangarManager.HangarSequence.None )
 				{
 					isPlay = true;
 				}
@@ -524,7 +524,7 @@ public class TutorialManager : SingletonMonoBehaviour <TutorialManager>
 			transform.GetChild(i).GetComponent<TutorialBase>().SetLanguage(language);
 		}
 
-		if( mLanguage == BaseInfoData.Language.JAPANESE )
+		if( mLanguage == BaseInfoData.Language.Japanese )
 		{
 			transform.FindChild("CheckSkip/Message/Label").GetComponent<UILabel>().text = "次のチュートリアルまでスキップしますか？";
 		}

@@ -92,7 +92,7 @@ public class VpCommand : VpBase
 		if(IsManager())
 		{
 			// An empty tile (type none) opens the create menu. Any other type opens the edit menu.
-			if (mCmdInfo.cmdType == CommandInfo.CommandType.none)
+			if (mCmdInfo.cmdType == CommandInfo.CommandType.CommandTypeNone)
 			{
 				GetManager().SetFlagOpenCreateVpCommand(this);
 			}

@@ -1109,7 +1109,7 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
     //
     // MapData以下で管理
     public bool IsMapInfo(int x, int y) {
-        return mMapData.GetMapObjectType(x, y) == MapData.ObjectType.NONE ? false : true;
+        return mMapData.GetMapObjectType(x, y) == MapData.MapObjectType.None ? false : true;
     }
 
     //----------外部オブジェクトに対する初期化処理----------

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// ミサイル
+/// A missile speeds up after launch. Its animator shows it from the back or from the front.
+/// </summary>
+public class ShotMissile : ShotBase {
+
+	private Animator mAnim;
+
+	public override void Awake() {
+		base.Awake();
+		mAnim = GetComponent<Animator>();
+	}
+
+	// Flying away from the viewer.
+	public void SetAnimationE30a() {
+		if ( mAnim != null ) {
+			mAnim.Play( "E30a" );
+		}
+	}
+
+	// Flying towards the viewer.
+	public void SetAnimationE30b() {
+		if ( mAnim != null ) {
+			mAnim.Play( "E30b" );
+		}
+	}
+}
