@@ -301,11 +301,16 @@ namespace UnityEngine
 		{
 			s_Frame++;
 			Time.Advance();
-			foreach (Behaviour b in LiveBehaviours())
+			// Objects made during a Start get their own Start before the Update pass.
+			for (bool started = true; started; )
 			{
-				if (!Runs(b) || b.m_Started || !b.m_Awoken) continue;
-				b.m_Started = true;
-				if (Invoke(b, "Start", null, false) is IEnumerator e && b is MonoBehaviour mb) StartCoroutine(mb, e, null);
+				started = false;
+				foreach (Behaviour b in LiveBehaviours())
+				{
+					if (!Runs(b) || b.m_Started || !b.m_Awoken) continue;
+					b.m_Started = started = true;
+					if (Invoke(b, "Start", null, false) is IEnumerator e && b is MonoBehaviour mb) StartCoroutine(mb, e, null);
+				}
 			}
 			foreach (Behaviour b in LiveBehaviours()) if (Runs(b) && b.m_Started) Invoke(b, "Update", null, false);
 			foreach (Behaviour b in LiveBehaviours())
@@ -318,18 +323,19 @@ namespace UnityEngine
 			foreach (Behaviour b in LiveBehaviours()) if (Runs(b) && b.m_Started) Invoke(b, "LateUpdate", null, false);
 			// OnGUI is called once a frame; nothing is drawn.
 			foreach (Behaviour b in LiveBehaviours()) if (Runs(b) && b.m_Started) Invoke(b, "OnGUI", null, false);
-			while (s_DestroyQueue.Count > 0)
-			{
-				Object o = s_DestroyQueue[0];
-				s_DestroyQueue.RemoveAt(0);
-				DestroyNow(o);
-			}
 			foreach (AsyncOperation op in s_PendingLoads.ToArray())
 			{
 				if (!op.allowSceneActivation) continue;
 				s_PendingLoads.Remove(op);
 				op.m_Activate();
 				op.m_Done = true;
+			}
+			// After the loads, so an object that destroys itself in Awake of a loaded scene is gone before Start.
+			while (s_DestroyQueue.Count > 0)
+			{
+				Object o = s_DestroyQueue[0];
+				s_DestroyQueue.RemoveAt(0);
+				DestroyNow(o);
 			}
 			Input.EndFrame();
 		}
