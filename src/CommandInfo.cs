@@ -215,7 +215,9 @@ public class CommandInfo {
 
 	// SaveDataへの書き込みを行う
 	public void WriteSaveData() {
-		var robotIndex = SingletonMonoBehaviour<SaveManager>.Instance.GetVpSelectRobotIndex();		// 書き込みを実行しているロボットのロボットのIDを取得
+		WriteSaveData( SingletonMonoBehaviour<SaveManager>.Instance.GetVpSelectRobotIndex() );		// 書き込みを実行しているロボットのロボットのIDを取得
+	}
+	public void WriteSaveData( int robotIndex ) {
 		Debug.Log("VP SAVE "+robotIndex);
 		for(int a = 0; a < MassNumX; a++) {
 			for(int b = 0; b < MassNumY; b++) {
@@ -441,9 +443,7 @@ public class CommandInfo {
 			}
 		}
 		if( changeFlg ) {
-			// WriteSaveData targets the robot selected in SaveManager, so this assumes robotIndex
-			// is that robot.
-			this.WriteSaveData();
+			this.WriteSaveData( robotIndex );
 		}
 	}
 }

@@ -10,6 +10,7 @@ public class CsvdataManager : SingletonMonoBehaviour<CsvdataManager>
 	public const string rcrExportRecord = "RcrExportRecord.csv";	//旧ファイル
 	private StreamWriter mSwStream = null;
 	private bool isRecord = false;						//録画用　録画中はtrue
+	private string mRecordPath;							// the file being recorded, read back for the replay
 
 
 	/// <summary>
@@ -305,7 +306,8 @@ public class CsvdataManager : SingletonMonoBehaviour<CsvdataManager>
 		{
 			//セーブパスの確認
 			Debug.Log ("SAVE, " + Application.persistentDataPath + "/RcrExportRecord.csv");
-			mSwStream = new StreamWriter(Application.persistentDataPath + "/RcrExportRecord.csv",false);
+			mRecordPath = Application.persistentDataPath + "/RcrExportRecord.csv";
+			mSwStream = new StreamWriter(mRecordPath,false);
 			isRecord = true;
 		}
 	}
@@ -334,6 +336,7 @@ public class CsvdataManager : SingletonMonoBehaviour<CsvdataManager>
 
 			Debug.Log ("SAVEPath : " + nowtime);
 
+			mRecordPath = nowtime;
 			mSwStream = new StreamWriter( nowtime ,false);
 			isRecord = true;
 		}
@@ -666,7 +669,7 @@ public class CsvdataManager : SingletonMonoBehaviour<CsvdataManager>
 		{
 			// The flag is never cleared here, so this file is loaded only once for each instance.
 			isReadRecord = true; 
-			FileInfo tCsvFile = new FileInfo(Application.persistentDataPath + "/RcrExportRecord.csv");
+			FileInfo tCsvFile = new FileInfo(mRecordPath);
 			StreamReader tStreamReader = new StreamReader(tCsvFile.OpenRead());
 			
 			mReadCsv = tStreamReader.ReadToEnd();

@@ -1846,12 +1846,14 @@ public class FactoryManager : SingletonMonoBehaviour<FactoryManager> {
 	 */
 	private void BoxRobotDestroy() {
 		// The list is always emptied from the front, so each index 0 removal shifts the next box
-		// down. The robot list mRobot is not cleared here.
+		// down. The tiles go with their boxes, and the scroll starts again at the first box.
 		int num = mBox.Count;
 		for( int i=0; i<num; ++i ) {
 			Destroy( mBox[0].gameObject );
 			mBox.RemoveAt( 0 );
 		}
+		mRobot.Clear();
+		mBoxIndex = 0;
 	}
 	
 	/**
@@ -1860,6 +1862,14 @@ public class FactoryManager : SingletonMonoBehaviour<FactoryManager> {
 	public ColorData GetColorData()
 	{
 		return colorData;
+	}
+	
+	/**
+	 * オフセット情報を取得
+	 */
+	public OffsetData GetOffsetData()
+	{
+		return offsetData;
 	}
 	
 	/**

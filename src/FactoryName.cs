@@ -8,14 +8,10 @@ public class FactoryName : FactoryBase {
 	public UILabel mLabel;
 
 	/// <summary>
-	/// A name is valid when it is not empty, not the unset placeholder, and has no comma (the
-	/// separator of the QR export text).
+	/// A name is valid when it is not empty and not the unset placeholder.
 	/// </summary>
 	public bool IsEnable(){
 		string name = mLabel.text;
-		if (string.IsNullOrEmpty (name) || name == FactoryManager.RobotPartsData.NAME_ERROR) {
-			return false;
-		}
-		return name.IndexOf (',') < 0;
+		return !string.IsNullOrEmpty (name) && name != FactoryManager.RobotPartsData.NAME_ERROR;
 	}
 }

@@ -15,10 +15,6 @@ public class FactoryRobotBase : FactoryBase {
 	public UISprite mRobotSelectFrame = null;
 	public UISprite mRobotMessage = null;
 	public UI2DSprite mRobotEnable = null;
-	/// <summary>
-	/// Held for the manager only: HangarRobotParts draws through HangarManager, which the
-	/// factory scene does not have, so the tile shows no parts.
-	/// </summary>
 	public HangarRobotParts mRobotPartsLeg = null;
 	public HangarRobotParts mRobotPartsBody = null;
 	public HangarRobotParts mRobotPartsWeapon1 = null;
@@ -32,6 +28,24 @@ public class FactoryRobotBase : FactoryBase {
 	public void Init( int robotIndex, string robotName )
 	{
 		mRobotIndex = robotIndex;
+
+		// The saved parts, drawn as in the hangar (weapons by their saved index).
+		SaveManager save = SingletonMonoBehaviour<SaveManager>.Instance;
+		int enable = save.GetRobotEnable( robotIndex );
+		int leg = save.GetRobotLegIndex( robotIndex );
+		int body = save.GetRobotBodyIndex( robotIndex );
+		if( mRobotPartsLeg != null ) {
+			mRobotPartsLeg.SetInfo( RobotParam.PARTS_TYPE.LEG, leg, leg, body, save.GetRobotLegColor( robotIndex ), enable );
+		}
+		if( mRobotPartsBody != null ) {
+			mRobotPartsBody.SetInfo( RobotParam.PARTS_TYPE.BODY, body, leg, body, save.GetRobotBodyColor( robotIndex ), enable );
+		}
+		if( mRobotPartsWeapon1 != null ) {
+			mRobotPartsWeapon1.SetInfo( RobotParam.PARTS_TYPE.WEAPON1, save.GetRobotWeapon1Index( robotIndex ), leg, body, save.GetRobotWeapon1Color( robotIndex ), enable );
+		}
+		if( mRobotPartsWeapon2 != null ) {
+			mRobotPartsWeapon2.SetInfo( RobotParam.PARTS_TYPE.WEAPON2, save.GetRobotWeapon2Index( robotIndex ), leg, body, save.GetRobotWeapon2Color( robotIndex ), enable );
+		}
 
 		if( mRobotName != null ) {
 			mRobotName.text = robotName;

@@ -117,7 +117,7 @@ public class HangarRobotParts : HangarBase
 			return;
 		}
 
-		ColorData.ColorDataInfo colorData = GetManager().GetColorData().GetColor(mColorIndex);
+		ColorData.ColorDataInfo colorData = GetColorData().GetColor(mColorIndex);
 
 		// フォルダパス
 		string pass = "CO" + colorData.mFolderPath + "/";
@@ -141,7 +141,7 @@ public class HangarRobotParts : HangarBase
 	/// </summary>
 	private void UpdatePosition()
 	{
-		OffsetData offsetData = GetManager().GetOffsetData();
+		OffsetData offsetData = GetOffsetData();
 		float addY = 0.0f;
 		if( mLegIndex >= 0 ) {
 			// The body and weapons sit on top of the leg, so they are raised by the leg's body
@@ -174,6 +174,20 @@ public class HangarRobotParts : HangarBase
 			SetPosition( 0.0f, addY, posZ );
 			break;
 		}
+	}
+
+	/// <summary>
+	/// The colour and offset tables of the hangar, or of the factory, whose copy list shows its
+	/// robots with these parts.
+	/// </summary>
+	private ColorData GetColorData()
+	{
+		return IsManager() ? GetManager().GetColorData() : SingletonMonoBehaviour<FactoryManager>.Instance.GetColorData();
+	}
+
+	private OffsetData GetOffsetData()
+	{
+		return IsManager() ? GetManager().GetOffsetData() : SingletonMonoBehaviour<FactoryManager>.Instance.GetOffsetData();
 	}
 
 	/// <summary>

@@ -251,11 +251,11 @@ public class OptionManager : SingletonMonoBehaviour<OptionManager> {
         // ボタンSndOff.
         else if( IsFlag( OptionManager.FlagType.ButtonSndOff ) ) {
             // The Off button is shown while muted, so pressing it unmutes; pressing On mutes.
-            SetSoundMuteOn();
+            SetSoundMuteOff();
         }
         // ボタンSndOn.
         else if( IsFlag( OptionManager.FlagType.ButtonSndOn ) ) {
-            SetSoundMuteOff();
+            SetSoundMuteOn();
         }
         // ボタンVpOff
         else if( IsFlag( OptionManager.FlagType.ButtonVpOff ) ) {

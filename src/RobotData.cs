@@ -70,7 +70,7 @@ public class RobotData {
 		{  60,  5, 30,  0, 1, 0, 30, 0.0f, -1 },		// R_ARM_KNUCKLE
 		{  50,  8, 50,  0, 1, 0, 20, 0.0f, -1 },		// R_ARM_CHAIN
 		{ 100, 15, 60,  0, 1, 0, 60, 0.0f, -1 },		// R_ARM_POWER
-		{  80, 10, 40,  8, 1, 0, 40, 0.0f,  1 },		// R_ARM_SHIELD (thrown)
+		{  80, 10, 40,  8, 1, 0, 40, 0.0f, -1 },		// R_ARM_SHIELD (thrown)
 		{   0,  0,  1,  0, 1, 0,  0, 0.0f, -1 },		// R_OPT_RADER
 		{ 150, 20, 30,  0, 0, 0, 50, 0.0f,  3 },		// R_OPT_MINE
 		{  20, 15, 40,  0, 1, 0, 10, 0.8f, -1 },		// R_OPT_FLAME
@@ -84,7 +84,7 @@ public class RobotData {
 		{  15, 10, 40, 12, 1, 0,  5, 0.0f, 10 },		// L_OPT_MACHINE (3 shots)
 		{  12, 10, 30,  8, 1, 0,  5, 0.0f, 10 },		// L_OPT_SPARK (4 shots)
 		{ 100, 20, 40,  6, 1, 0, 40, 0.0f,  4 },		// L_OPT_MISSILE
-		{   0,  0,  1,  0, 1, 0,  0, 0.0f,  0 },		// L_OPT_NONE
+		{   0,  0, 60,  0, 1, 0,  0, 0.0f,  0 },		// L_OPT_NONE (the emptied atomic slot: the atomic's attack runs on it)
 	};
 
 	// Slot 0 of each weapon: frame, size, dir, len, etc. The other slots are empty.
@@ -130,12 +130,12 @@ public class RobotData {
 
 	// Per body: hit point, energy.
 	private static float[,] BodyTable = {
-		{ 600, 500 },
-		{ 700, 450 },
-		{ 500, 600 },
-		{ 800, 400 },
-		{ 650, 500 },
-		{ 550, 550 },
+		{ 600, 1200 },
+		{ 700, 1100 },
+		{ 500, 1400 },
+		{ 800, 1000 },
+		{ 650, 1200 },
+		{ 550, 1300 },
 	};
 
 	// Share of the damage that passes the shield, by the angle between the facing and the

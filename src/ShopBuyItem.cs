@@ -102,10 +102,9 @@ public class ShopBuyItem : MonoBehaviour
 					}
 				}
 
-				// A true check gives On, so does an id that matches no product. An id that matches
-				// but has no case gives Off. If the id appears more than once, the last match
-				// wins.
-				status = bNoProduct ? ButtonModule.Status.On : ButtonModule.Status.Off;
+				// A bought product gives Off; one not bought, or an id that matches no product,
+				// gives On. If the id appears more than once, the last match wins.
+				status = bNoProduct ? ButtonModule.Status.Off : ButtonModule.Status.On;
 			}
 		}
 

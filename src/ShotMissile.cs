@@ -13,14 +13,14 @@ public class ShotMissile : ShotBase {
 		mAnim = GetComponent<Animator>();
 	}
 
-	// Flying away from the viewer.
+	// Flying in a back direction (BR, B, BL).
 	public void SetAnimationE30a() {
 		if ( mAnim != null ) {
 			mAnim.Play( "E30a" );
 		}
 	}
 
-	// Flying towards the viewer.
+	// Flying in a front direction (F, FR, FL).
 	public void SetAnimationE30b() {
 		if ( mAnim != null ) {
 			mAnim.Play( "E30b" );

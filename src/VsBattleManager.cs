@@ -277,9 +277,9 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
         //vp
         if (!SingletonMonoBehaviour<SaveManager>.Instance.IsNoconVpChecker()
             || SingletonMonoBehaviour<SaveManager>.Instance.GetVpDebugWindow() == 0) {
-            SetVpDebugWindowOn();
-        } else {
             SetVpDebugWindowOff();
+        } else {
+            SetVpDebugWindowOn();
         }
 
         // 高速化初期化

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class VsBattleMap : MonoBehaviour {
 
-	public GameObject[] mMap;		// one background per stage
+	public GameObject[] mMap = new GameObject[0];		// one background per stage
 
 	public void SetMapIndex( int index ) {
 		for ( int i = 0; i < mMap.Length; i++ ) {

@@ -29,7 +29,7 @@ namespace PrefabEvolution
 			}
 			set 
 			{
-				if (value == expanded) return;
+				if (value == Expanded) return;
 
                 if (!expandedDict.ContainsKey(this.Id))
                 {

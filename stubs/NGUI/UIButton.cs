@@ -4,28 +4,38 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-// A method, named on a target component, that takes no arguments.
+// A method, named on a target component, with the arguments the inspector gives it (none, or
+// values written as text and converted to the method's parameter types).
 [Serializable]
 public class EventDelegate
 {
 	public MonoBehaviour target;
 	public string methodName;
+	public string[] parameters = new string[0];
 
 	public void Execute()
 	{
 		if (target == null || string.IsNullOrEmpty(methodName))
 			return;
 		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+		int count = parameters != null ? parameters.Length : 0;
 		for (Type t = target.GetType(); t != null; t = t.BaseType)
 		{
-			MethodInfo m = t.GetMethod(methodName, flags | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+			MethodInfo m = Array.Find(t.GetMethods(flags | BindingFlags.DeclaredOnly), x => x.Name == methodName && x.GetParameters().Length == count);
 			if (m != null)
 			{
-				m.Invoke(target, null);
+				ParameterInfo[] ps = m.GetParameters();
+				object[] args = new object[count];
+				for (int i = 0; i < count; i++)
+				{
+					Type pt = ps[i].ParameterType;
+					args[i] = pt.IsEnum ? Enum.Parse(pt, parameters[i], true) : Convert.ChangeType(parameters[i], pt, System.Globalization.CultureInfo.InvariantCulture);
+				}
+				m.Invoke(target, args);
 				return;
 			}
 		}
-		Debug.LogError("EventDelegate: " + target.GetType().Name + " has no method " + methodName + "()");
+		Debug.LogError("EventDelegate: " + target.GetType().Name + " has no method " + methodName + " with " + count + " arguments");
 	}
 
 	public static void Execute(List<EventDelegate> list)
@@ -119,6 +129,8 @@ public static class UICamera
 	// Returns false when the tap was ignored.
 	public static bool Tap(GameObject go)
 	{
+		// The touch comes in a frame's Update pass, after the Start of objects shown since.
+		Engine.StartPending();
 		if (go == null || !go.activeInHierarchy)
 			return false;
 		Collider c = go.GetComponent<Collider>();

@@ -301,17 +301,7 @@ namespace UnityEngine
 		{
 			s_Frame++;
 			Time.Advance();
-			// Objects made during a Start get their own Start before the Update pass.
-			for (bool started = true; started; )
-			{
-				started = false;
-				foreach (Behaviour b in LiveBehaviours())
-				{
-					if (!Runs(b) || b.m_Started || !b.m_Awoken) continue;
-					b.m_Started = started = true;
-					if (Invoke(b, "Start", null, false) is IEnumerator e && b is MonoBehaviour mb) StartCoroutine(mb, e, null);
-				}
-			}
+			StartPending();
 			foreach (Behaviour b in LiveBehaviours()) if (Runs(b) && b.m_Started) Invoke(b, "Update", null, false);
 			foreach (Behaviour b in LiveBehaviours())
 			{
@@ -338,6 +328,23 @@ namespace UnityEngine
 				DestroyNow(o);
 			}
 			Input.EndFrame();
+		}
+
+		/// <summary>Start for every enabled object not yet started, as the player does before a frame's
+		/// Updates (and so before NGUI's Update delivers a touch).</summary>
+		public static void StartPending()
+		{
+			// Objects made during a Start get their own Start before the Update pass.
+			for (bool started = true; started; )
+			{
+				started = false;
+				foreach (Behaviour b in LiveBehaviours())
+				{
+					if (!Runs(b) || b.m_Started || !b.m_Awoken) continue;
+					b.m_Started = started = true;
+					if (Invoke(b, "Start", null, false) is IEnumerator e && b is MonoBehaviour mb) StartCoroutine(mb, e, null);
+				}
+			}
 		}
 
 		public static void Frames(int count) { for (int i = 0; i < count; i++) Frame(); }

@@ -38,7 +38,8 @@ namespace UnityEngine
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (go != null) go.transform.root.gameObject.m_Persistent = true;
+			// As in Unity, only a root object is kept; one under a parent goes with the parent's scene.
+			if (go != null && go.transform.parent == null) go.m_Persistent = true;
 		}
 		public static Object FindObjectOfType(Type type) { return Engine.FindObjectOfType(type); }
 		public static T FindObjectOfType<T>() where T : Object { return (T)Engine.FindObjectOfType(typeof(T)); }
