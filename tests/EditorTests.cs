@@ -70,7 +70,7 @@ public class EditorTests : GameTest
 
 	static Vector2 At(int x, int y) { Vector3 p = Tile(x, y).transform.position; return new Vector2(p.x, p.y); }
 
-	// A finger held on a tile (or moved to one): the touch, and Unity's mouse messages to the tile under it.
+	// A finger held on a tile (or moved to one): the touch, and Unity's OnMouseOver to the tile under it.
 	static void Hold(int x, int y, Vector2 offset = default(Vector2))
 	{
 		Input.SetTouches(At(x, y) + offset);
