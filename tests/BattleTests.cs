@@ -19,23 +19,23 @@ public class BattleTests : GameTest
 		public Cmd(Type t, Sub1 s1 = Sub1.CommandSub1None, Sub2 s2 = Sub2.CommandSub2None) { type = t; sub1 = s1; sub2 = s2; }
 	}
 
-	static Cmd Use1 = new Cmd(Type.CommandTypeCmdAttack, Sub1.CommandSub1AttackWpn1, Sub2.CommandSub2AttackUse);
-	static Cmd Use2 = new Cmd(Type.CommandTypeCmdAttack, Sub1.CommandSub1AttackWpn2, Sub2.CommandSub2AttackUse);
-	static Cmd Remove1 = new Cmd(Type.CommandTypeCmdAttack, Sub1.CommandSub1AttackWpn1, Sub2.CommandSub2AttackRmv);
-	static Cmd Remove2 = new Cmd(Type.CommandTypeCmdAttack, Sub1.CommandSub1AttackWpn2, Sub2.CommandSub2AttackRmv);
-	static Cmd Laser1At90 = new Cmd(Type.CommandTypeCmdAttack, Sub1.CommandSub1AttackWpn1, Sub2.CommandSub2Attack90p);
-	static Cmd Laser1At30 = new Cmd(Type.CommandTypeCmdAttack, Sub1.CommandSub1AttackWpn1, Sub2.CommandSub2Attack30p);
-	static Cmd Laser1At10 = new Cmd(Type.CommandTypeCmdAttack, Sub1.CommandSub1AttackWpn1, Sub2.CommandSub2Attack10p);
-	static Cmd Step = new Cmd(Type.CommandTypeCmdMove, Sub1.CommandSub1MoveFwrd, Sub2.CommandSub2Move1hex);
-	static Cmd StepBack = new Cmd(Type.CommandTypeCmdMove, Sub1.CommandSub1MoveBack, Sub2.CommandSub2Move1hex);
-	static Cmd TurnRight = new Cmd(Type.CommandTypeCmdTurn, Sub1.CommandSub1TurnRight, Sub2.CommandSub2Turn1step);
-	static Cmd TurnLeft = new Cmd(Type.CommandTypeCmdTurn, Sub1.CommandSub1TurnLeft, Sub2.CommandSub2Turn1step);
-	static Cmd[] None = new Cmd[0];
+	static readonly Cmd Use1 = new Cmd(Type.CommandTypeCmdAttack, Sub1.CommandSub1AttackWpn1, Sub2.CommandSub2AttackUse);
+	static readonly Cmd Use2 = new Cmd(Type.CommandTypeCmdAttack, Sub1.CommandSub1AttackWpn2, Sub2.CommandSub2AttackUse);
+	static readonly Cmd Remove1 = new Cmd(Type.CommandTypeCmdAttack, Sub1.CommandSub1AttackWpn1, Sub2.CommandSub2AttackRmv);
+	static readonly Cmd Remove2 = new Cmd(Type.CommandTypeCmdAttack, Sub1.CommandSub1AttackWpn2, Sub2.CommandSub2AttackRmv);
+	static readonly Cmd Laser1At90 = new Cmd(Type.CommandTypeCmdAttack, Sub1.CommandSub1AttackWpn1, Sub2.CommandSub2Attack90p);
+	static readonly Cmd Laser1At30 = new Cmd(Type.CommandTypeCmdAttack, Sub1.CommandSub1AttackWpn1, Sub2.CommandSub2Attack30p);
+	static readonly Cmd Laser1At10 = new Cmd(Type.CommandTypeCmdAttack, Sub1.CommandSub1AttackWpn1, Sub2.CommandSub2Attack10p);
+	static readonly Cmd Step = new Cmd(Type.CommandTypeCmdMove, Sub1.CommandSub1MoveFwrd, Sub2.CommandSub2Move1hex);
+	static readonly Cmd StepBack = new Cmd(Type.CommandTypeCmdMove, Sub1.CommandSub1MoveBack, Sub2.CommandSub2Move1hex);
+	static readonly Cmd TurnRight = new Cmd(Type.CommandTypeCmdTurn, Sub1.CommandSub1TurnRight, Sub2.CommandSub2Turn1step);
+	static readonly Cmd TurnLeft = new Cmd(Type.CommandTypeCmdTurn, Sub1.CommandSub1TurnLeft, Sub2.CommandSub2Turn1step);
+	static readonly Cmd[] None = new Cmd[0];
 
 	// After the fixed opening both robots stand two cells apart on row 10, robot A (slot 0) at
 	// (6,10) facing FR and robot B (slot 1) at (8,10) facing FL. A step forward takes A to (7,9),
 	// next to B, and a turn right then faces B.
-	static Cmd[] ToB = { Step, TurnRight };
+	static readonly Cmd[] ToB = { Step, TurnRight };
 
 	SaveManager save;
 
@@ -76,6 +76,21 @@ public class BattleTests : GameTest
 			SetCell(robot, 1, y + 1, loop[y]);
 		SetCell(robot, 1, loop.Length + 1, new Cmd(Type.CommandTypeConnectorIn1));
 	}
+
+	// Replaces the loop of column 1 by a branch on `sensor`: Yes runs `yes` (down column 1), No
+	// runs `no` (down column 2); both go back to the top.
+	void SensorLoop(int robot, Cmd sensor, Cmd yes, Cmd no)
+	{
+		SetCell(robot, 1, 1, sensor);
+		SetCell(robot, 1, 2, new Cmd(Type.CommandTypeLineUD, Sub1.CommandSub1LineYes));
+		SetCell(robot, 1, 3, yes);
+		SetCell(robot, 1, 4, new Cmd(Type.CommandTypeConnectorIn1));
+		SetCell(robot, 2, 1, new Cmd(Type.CommandTypeLineDL, Sub1.CommandSub1LineNo));
+		SetCell(robot, 2, 2, no);
+		SetCell(robot, 2, 3, new Cmd(Type.CommandTypeConnectorIn1));
+	}
+
+	static readonly Cmd EnemyInFront = new Cmd(Type.CommandTypeCmdDirection, Sub1.CommandSub1DirsFront, Sub2.CommandSub2DirsEnmy);
 
 	// Loads the battle with robot `a` in slot 0 and `b` in slot 1; its first frame simulates and
 	// records the whole fight, then the replay starts.
@@ -154,14 +169,8 @@ public class BattleTests : GameTest
 	public void TwoSavedRobotsFightToAKnockoutCountedOnBothAndATapReturnsToTheHangar()
 	{
 		// The hunter steps forward, then turns right until it sees the enemy in front and punches.
-		Build(3, "HUNTER", 0, 0, Kind.R_ARM_KNUCKLE, Kind.L_ARM_KNUCKLE, new[] { Step }, new Cmd[0]);
-		SetCell(3, 1, 1, new Cmd(Type.CommandTypeCmdDirection, Sub1.CommandSub1DirsFront, Sub2.CommandSub2DirsEnmy));
-		SetCell(3, 1, 2, new Cmd(Type.CommandTypeLineUD, Sub1.CommandSub1LineYes));
-		SetCell(3, 1, 3, Use1);
-		SetCell(3, 1, 4, new Cmd(Type.CommandTypeConnectorIn1));
-		SetCell(3, 2, 1, new Cmd(Type.CommandTypeLineDL, Sub1.CommandSub1LineNo));
-		SetCell(3, 2, 2, TurnRight);
-		SetCell(3, 2, 3, new Cmd(Type.CommandTypeConnectorIn1));
+		Build(3, "HUNTER", 0, 0, Kind.R_ARM_KNUCKLE, Kind.L_ARM_KNUCKLE, new[] { Step }, None);
+		SensorLoop(3, EnemyInFront, Use1, TurnRight);
 		Build(1, "TARGET", 0, 2, Kind.R_ARM_KNUCKLE, Kind.L_ARM_KNUCKLE, None, new[] { TurnRight });
 
 		Fight(3, 3, 1);
@@ -310,6 +319,11 @@ public class BattleTests : GameTest
 		RunTo(Seq.PlayingCut);
 		VpTraceManager trace = VpTraceManager.Instance;
 		Assert.Equal(0, trace.GetPlayerIndex());
+		// Robot 0's program as icons: start, step, turn, connectors, attack.
+		List<string> icons = new List<string>();
+		foreach (Transform t in Find("NGUI Root/VpDebugWindow/CommandPanel").transform)
+			if (t.GetComponent<UI2DSprite>() != null) icons.Add(t.GetComponent<UI2DSprite>().sprite2D.name);
+		Assert.Equal(new[] { "CONNECT_OUT_START", "MOVE_FWRD_1HEX", "TURN_RIGHT_1STEP", "CONNECT_IN_1", "CONNECT_OUT_1", "ATTACK_WPN1_USE", "CONNECT_IN_1" }, icons);
 		Assert.Equal("エラーはありません", Label("NGUI Root/VpDebugWindow/MessagePanel/Message"));
 		Engine.Frames(60);
 		Transform select = Find("NGUI Root/VpDebugWindow/CommandPanel/Select").transform;
@@ -455,12 +469,39 @@ public class BattleTests : GameTest
 		Assert.True(Count(onA, 0.8f) > 0);
 		Assert.Equal(new List<float> { 0.8f, 1.6f, 2.4f }, Recorded("firePoint", 0).GetRange(0, 3));
 
+		// The burning robot shows the first fire level.
+		for (int i = 0; i < 2000 && Data(0).FirePoint == 0f; i++)
+			Engine.Frame();
+		Assert.True(Robot(0).transform.Find("Fire1").gameObject.activeSelf);
+		Assert.False(Robot(0).transform.Find("Fire2").gameObject.activeSelf);
+
 		RunTo(Seq.GameEnd);
 		Assert.Equal(0f, Data(0).HitPoint);
 		Engine.Frames(125);
 		Assert.Equal("BURNER", Label("NGUI Root/BattleMessage/EndWin2MessPanel/Name"));
 		Assert.Equal(1, Save.GetBattleLoseCount(0));
 		Assert.Equal(1, Save.GetBattleWinCount(1));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheRadarLetsTheDirectionSensorSeeEightCellsInsteadOfFive()
+	{
+		// A watches its front (FR) and fires the cannon at what it sees; B walks to the sixth
+		// cell on that line, (12,4), and stays there.
+		Build(0, "WATCHER", 0, 0, Kind.R_OPT_RADER, Kind.L_ARM_CANON, None, None);
+		SensorLoop(0, EnemyInFront, Use2, Use1);
+		Build(1, "WALKER", 0, 2, Kind.R_ARM_KNUCKLE, Kind.L_ARM_KNUCKLE, new[] { TurnRight, TurnRight,
+			new Cmd(Type.CommandTypeCmdMove, Sub1.CommandSub1MoveFwrd, Sub2.CommandSub2Move4hex), TurnLeft, Step }, None);
+		Fight(1);
+
+		Assert.NotEmpty(Hits(1));
+		Assert.Equal(90f, Hits(1)[0]);
+		RunTo(Seq.PlayingCut);
+		Assert.True(Seen("VsShot", 2000));
+		Assert.Equal(12, Data(1).posX);
+		Assert.Equal(4, Data(1).posY);
+		Assert.Equal(6, Manager.MathHexLen(Data(0).posX, Data(0).posY, Data(1).posX, Data(1).posY));
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -530,6 +571,8 @@ public class BattleTests : GameTest
 
 		Assert.True(Seen("VsMine", 300));
 		Assert.True(Seen("VsMissileShot", 2000));
+		// Fired facing up the screen (FR), it shows its front animation.
+		Assert.Equal("E30b", Find("VsMissileShot(Clone)").GetComponent<Animator>().CurrentState);
 		Assert.True(Seen("VsSparkShot", 2000));
 		Assert.Empty(Engine.Errors);
 	}
