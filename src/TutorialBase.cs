@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class TutorialBase : MonoBehaviour
 {
-	protected int mIndex;	// SaveDataへのセットに利用する
+	protected int mIndex = -1;	// SaveDataへのセットに利用する (-1: no tutorial step, as for a how-to page)
 	protected TutorialData.Tutorial mTutorial;
 
 	private bool mSetFlag = false;
@@ -33,7 +33,7 @@ public class TutorialBase : MonoBehaviour
 	{
 		// The flag is written only once; if no SaveManager exists yet, mSetFlag stays false and a
 		// later call can still write it.
-		if(mSetFlag)
+		if(mSetFlag || mIndex < 0)
 			return ;
 		if(SaveManager.Instance)
 		{
@@ -64,11 +64,14 @@ public class TutorialBase : MonoBehaviour
 				break;
 			case "Next":
 			case "Win":
+			case "Win0":
 			case "Win1":
 			case "Win2":
 			case "Win3":
 			case "Win4":
 			case "Win5":
+			case "Act":
+			case "Act0":
 			case "Act1":
 			case "Act2":
 			case "Act3":

@@ -37,8 +37,8 @@ public class TutorialManager : SingletonMonoBehaviour <TutorialManager>
 	{
 		//データコンポが複数あったら自殺
 		GameObject[] objs = GameObject.FindGameObjectsWithTag("TutorialManager");
-		// The tag count includes this object, so any second manager destroys itself. The first one
-		// survives scene loads through DontDestroyOnLoad.
+		// The tag count includes this object, so any second manager destroys itself. DontDestroyOnLoad
+		// keeps only a root object; each scene's manager sits under its UI root and goes with it.
 		if( objs.Length > 1 )
 		{
 			Destroy(gameObject);
