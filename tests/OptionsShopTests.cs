@@ -51,8 +51,11 @@ public class OptionsShopTests : GameTest
 		Engine.Frames(2);
 	}
 
+	// The billing listener comes from the first scene and keeps itself across loads.
 	static void LoadShop()
 	{
+		Object.Instantiate(Resources.Load<GameObject>("Common/PurchaseEventListener"));
+		Engine.Frame();
 		Engine.LoadScene("RcShopNgui");
 		Engine.Frames(3);
 	}
