@@ -307,6 +307,8 @@ public class TutorialTests : GameTest
 	public void HowtoListOpensPagesAndClosesBackToTheList()
 	{
 		PlayerPrefs.SetInt("SystemLanguague", 1);
+		UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Common/PurchaseEventListener"));
+		Engine.Frame();
 		Engine.LoadScene("RcShopNgui");
 		Engine.Frames(3);
 		Tap("ButtonOptDown");
