@@ -5,45 +5,6 @@ using UnityEngine;
 /// </summary>
 public class FactoryRobotParts : FactoryBase
 {
-	// Private 変数
-	private string[]	LegTypeAnimName = new string[5]
-						{
-							"M00/LE01",
-							"M00/LE02",
-							"M00/LE03",
-							"M00/LE04",
-							"M00/LE05"
-						};
-	private string[]	BodyTypeAnimName = new string[6]
-						{
-							"M00/BO01",
-							"M00/BO02",
-							"M00/BO03",
-							"M00/BO04",
-							"M00/BO05",
-							"M00/BO06"
-						};
-	private string[]	WeaponTypeAnimName = new string[17]
-						{
-							"M00/AR01",
-							"M00/AR02",
-							"M00/AR03",
-							"M00/AR04",
-							"M00/OR01",
-							"M00/OR02",
-							"M00/OR03",
-							"M00/OR04",
-							"M00/AL05",
-							"M00/AL06",
-							"M00/AL07",
-							"M00/AL08",
-							"M00/OL05",
-							"M00/OL06",
-							"M00/OL07",
-							"M00/OL08",
-							"M00/OL09"
-						};
-
 	// Public 変数
 	public RobotParam.PARTS_TYPE	mTypeIndex = RobotParam.PARTS_TYPE.NONE;
 
@@ -72,10 +33,10 @@ public class FactoryRobotParts : FactoryBase
 	{
 		string[] animName = null;
 		switch( mTypeIndex ) {
-		case RobotParam.PARTS_TYPE.LEG:		animName = LegTypeAnimName;		break;
-		case RobotParam.PARTS_TYPE.BODY:	animName = BodyTypeAnimName;	break;
+		case RobotParam.PARTS_TYPE.LEG:		animName = HangarRobotParts.LegTypeAnimName;		break;
+		case RobotParam.PARTS_TYPE.BODY:	animName = HangarRobotParts.BodyTypeAnimName;	break;
 		case RobotParam.PARTS_TYPE.WEAPON1:
-		case RobotParam.PARTS_TYPE.WEAPON2:	animName = WeaponTypeAnimName;	break;
+		case RobotParam.PARTS_TYPE.WEAPON2:	animName = HangarRobotParts.WeaponTypeAnimName;	break;
 		}
 		// An unset part (-1) is drawn as nothing.
 		if( (animName == null) || (partsIndex < 0) || (partsIndex >= animName.Length) ) {

@@ -7,7 +7,7 @@ using UnityEngine;
 public class HangarRobotParts : HangarBase
 {
 	// Private 変数
-	private string[]	LegTypeAnimName = new string[5]
+	internal static string[]	LegTypeAnimName = new string[5]
 						{
 							"M00/LE01",
 							"M00/LE02",
@@ -15,7 +15,7 @@ public class HangarRobotParts : HangarBase
 							"M00/LE04",
 							"M00/LE05"
 						};
-	private string[]	BodyTypeAnimName = new string[6]
+	internal static string[]	BodyTypeAnimName = new string[6]
 						{
 							"M00/BO01",
 							"M00/BO02",
@@ -27,7 +27,7 @@ public class HangarRobotParts : HangarBase
 	/// <summary>
 	/// Indexed by the weapon's part index, shared by both weapon slots.
 	/// </summary>
-	private string[]	WeaponTypeAnimName = new string[17]
+	internal static string[]	WeaponTypeAnimName = new string[17]
 						{
 							"M00/AR01",
 							"M00/AR02",
