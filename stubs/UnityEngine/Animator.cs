@@ -26,10 +26,8 @@ namespace UnityEngine
 
 	public struct AnimatorStateInfo
 	{
-		internal string m_Name;
 		public int nameHash;
 		public float normalizedTime;
-		public bool IsName(string name) { return name == m_Name || name == "Base Layer." + m_Name; }
 	}
 
 	public class Animator : Behaviour
@@ -42,7 +40,6 @@ namespace UnityEngine
 		AnimatorClip m_Clip;
 		float m_Frame;
 		readonly Dictionary<string, int> m_Ints = new Dictionary<string, int>();
-		readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 		readonly Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
 
 		public static int StringToHash(string name)
@@ -76,7 +73,6 @@ namespace UnityEngine
 		{
 			return new AnimatorStateInfo
 			{
-				m_Name = m_State,
 				nameHash = StringToHash("Base Layer." + m_State),
 				normalizedTime = m_Clip != null && m_Clip.frames > 0 ? m_Frame / m_Clip.frames : 1f,
 			};
@@ -84,8 +80,6 @@ namespace UnityEngine
 
 		public void SetInteger(string name, int value) { m_Ints[name] = value; }
 		public int GetInteger(string name) { return m_Ints.TryGetValue(name, out int v) ? v : 0; }
-		public void SetFloat(string name, float value) { m_Floats[name] = value; }
-		public float GetFloat(string name) { return m_Floats.TryGetValue(name, out float v) ? v : 0f; }
 		public void SetBool(string name, bool value) { m_Bools[name] = value; }
 		public bool GetBool(string name) { return m_Bools.TryGetValue(name, out bool v) && v; }
 

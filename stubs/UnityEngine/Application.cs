@@ -23,14 +23,11 @@ namespace UnityEngine
 			}
 		}
 
-		public static string loadedLevelName { get { return Engine.LoadedScene; } }
-
 		public static void LoadLevel(string name) { Engine.QueueLoad(name, false); }
 		public static AsyncOperation LoadLevelAsync(string name) { return Engine.QueueLoad(name, false); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Engine.QueueLoad(name, true); }
 
 		public static AsyncOperation RequestUserAuthorization(UserAuthorization mode) { return new AsyncOperation { m_Done = true }; }
-		public static bool HasUserAuthorization(UserAuthorization mode) { return true; }
 
 		public static void Quit() { Engine.Quit(); }
 	}

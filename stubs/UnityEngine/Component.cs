@@ -36,7 +36,6 @@ namespace UnityEngine
 				if (m_GameObject != null) Engine.EnabledChanged(this);
 			}
 		}
-		public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; } }
 	}
 
 	public class YieldInstruction { }
@@ -64,8 +63,6 @@ namespace UnityEngine
 		internal Action m_Activate;
 		public bool allowSceneActivation = true;
 		public bool isDone { get { return m_Done; } }
-		public float progress { get { return m_Done ? 1f : 0.9f; } }
-		public int priority { get; set; }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -87,7 +84,6 @@ namespace UnityEngine
 		{
 			foreach (Coroutine c in m_Coroutines) if (c.methodName == methodName) c.done = true;
 		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopAllCoroutines() { foreach (Coroutine c in m_Coroutines) c.done = true; }
 	}
 }

@@ -43,8 +43,6 @@ namespace UnityEngine
 			Engine.ActiveChanged(this, was);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
 		{
@@ -92,10 +90,5 @@ namespace UnityEngine
 
 		public static GameObject Find(string name) { return Engine.Find(name); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.FindWithTag(tag); }
-		public static GameObject FindWithTag(string tag)
-		{
-			GameObject[] all = Engine.FindWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
 	}
 }

@@ -25,8 +25,6 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { return s_Touches[index]; }
 		public static bool GetKey(KeyCode key) { return s_Keys.Contains(key); }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_MouseUp; }
-		public static bool GetMouseButton(int button) { return button == 0 && s_MouseHeld; }
-		public static Vector3 mousePosition { get; private set; }
 
 		/// <summary>Host: the fingers now on the screen (none = all lifted, which reads as a mouse-up).</summary>
 		public static void SetTouches(params Vector2[] positions)
@@ -43,7 +41,6 @@ namespace UnityEngine
 				}
 				s_Touches.Add(t);
 			}
-			if (positions.Length > 0) mousePosition = positions[0];
 			if (s_MouseHeld && positions.Length == 0) s_MouseUp = true;
 			s_MouseHeld = positions.Length > 0;
 		}

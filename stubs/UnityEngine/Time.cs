@@ -9,7 +9,6 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get { return FrameSeconds; } }
 		public static float time { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
 
 		internal static void Advance()
@@ -17,7 +16,6 @@ namespace UnityEngine
 			frameCount++;
 			deltaTime = FrameSeconds * timeScale;
 			time += deltaTime;
-			realtimeSinceStartup += FrameSeconds;
 		}
 
 		internal static void Reset()
@@ -25,7 +23,6 @@ namespace UnityEngine
 			timeScale = 1f;
 			deltaTime = 0f;
 			time = 0f;
-			realtimeSinceStartup = 0f;
 			frameCount = 0;
 		}
 	}
