@@ -119,8 +119,8 @@ public class TutorialVp8 : TutorialVpBase
 			break;
 
 		case BaseInfoData.Language.English:
-			mJpText1.text = "If the enemy does not exist, it proceeds to";
-			mJpText2.text = "If the enemy exists, it proceeds to";
+			mJpText1.text = "If the enemy exists, it proceeds to";
+			mJpText2.text = "If the enemy does not exist, it proceeds to";
 			pos = mJpYes.localPosition;
 			pos.x = 262f;
 			pos.y = 0f;

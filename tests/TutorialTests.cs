@@ -199,6 +199,22 @@ public class TutorialTests : GameTest
 	}
 
 	[Fact]
+	public void BranchWindowCaptionsLeadToYesThenNo()
+	{
+		Prepare(i => i != 308);
+		FirstRobot();
+		PlayerPrefs.SetInt("VpSelectRobotIndex", 0);
+		Engine.LoadScene("RcVisualProgramNgui");
+		Engine.Frames(30);
+
+		Transform window = Window().transform;
+		Assert.IsType<TutorialVp8>(Window());
+		Assert.Equal("If the enemy exists, it proceeds to", window.Find("Win1/Title/Text").GetComponent<UILabel>().text);
+		Assert.Equal("If the enemy does not exist, it proceeds to", window.Find("Win2/Title/Text").GetComponent<UILabel>().text);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void StepsSpeakTheSavedLanguageAndFollowASwitch()
 	{
 		Prepare(i => false, 0);
