@@ -51,6 +51,16 @@ public class TutorialTests : GameTest
 		PlayerPrefs.SetInt("RobotPartsWeapon20", 8);
 	}
 
+	// The program editor opened on robot 0 from a prepared save, then the given frames.
+	static void OpenEditor(Func<int, bool> done, int frames)
+	{
+		Prepare(done);
+		FirstRobot();
+		PlayerPrefs.SetInt("VpSelectRobotIndex", 0);
+		Engine.LoadScene("RcVisualProgramNgui");
+		Engine.Frames(frames);
+	}
+
 	static TutorialManager Manager { get { return TutorialManager.Instance; } }
 
 	// The step window on show (the manager's third child), or null.
@@ -145,11 +155,7 @@ public class TutorialTests : GameTest
 	[Fact]
 	public void ProgramChapterOpensEveryWindowTypeAndEndsAtTheSave()
 	{
-		Prepare(i => i < 300 || i > 315);
-		FirstRobot();
-		PlayerPrefs.SetInt("VpSelectRobotIndex", 0);
-		Engine.LoadScene("RcVisualProgramNgui");
-		Engine.Frames(3);
+		OpenEditor(i => i < 300 || i > 315, 3);
 
 		HashSet<string> seen = new HashSet<string>();
 		for (int step = 300; step < 314; step++)
@@ -181,11 +187,7 @@ public class TutorialTests : GameTest
 	[Fact]
 	public void FirstVpWindowShowsItsPagesWithoutKeywords()
 	{
-		Prepare(i => i != 301);
-		FirstRobot();
-		PlayerPrefs.SetInt("VpSelectRobotIndex", 0);
-		Engine.LoadScene("RcVisualProgramNgui");
-		Engine.Frames(30);
+		OpenEditor(i => i != 301, 30);
 
 		Transform window = Window().transform;
 		Assert.Equal("Here is how the screen works.", WindowText());
@@ -201,11 +203,7 @@ public class TutorialTests : GameTest
 	[Fact]
 	public void BranchWindowCaptionsLeadToYesThenNo()
 	{
-		Prepare(i => i != 308);
-		FirstRobot();
-		PlayerPrefs.SetInt("VpSelectRobotIndex", 0);
-		Engine.LoadScene("RcVisualProgramNgui");
-		Engine.Frames(30);
+		OpenEditor(i => i != 308, 30);
 
 		Transform window = Window().transform;
 		Assert.IsType<TutorialVp8>(Window());
