@@ -125,7 +125,8 @@ namespace UnityEngine
 			return texture.LoadImage(File.ReadAllBytes(path)) ? texture : null;
 		}
 
-		static byte[] ToRgbaTopDown(Color32[] pixels, int width, int height)
+		// Texture rows are bottom-up; PNG and ZXing want top-down RGBA.
+		internal static byte[] ToRgbaTopDown(Color32[] pixels, int width, int height)
 		{
 			byte[] data = new byte[width * height * 4];
 			for (int row = 0; row < height; row++)

@@ -57,21 +57,7 @@ namespace CielaSpike.Unity.Barcode
 			if (w <= 0 || h <= 0 || pixels == null || pixels.Length < w * h)
 				return;
 
-			// Texture rows are bottom-up; ZXing wants top-down RGBA.
-			var rgba = new byte[w * h * 4];
-			for (int y = 0; y < h; y++)
-			{
-				int src = (h - 1 - y) * w;
-				int dst = y * w * 4;
-				for (int x = 0; x < w; x++, dst += 4)
-				{
-					Color32 c = pixels[src + x];
-					rgba[dst] = c.r;
-					rgba[dst + 1] = c.g;
-					rgba[dst + 2] = c.b;
-					rgba[dst + 3] = c.a;
-				}
-			}
+			byte[] rgba = Texture2D.ToRgbaTopDown(pixels, w, h);
 
 			DecodeOptions options = Options ?? new DecodeOptions();
 			var reader = new BarcodeReaderGeneric
