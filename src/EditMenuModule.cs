@@ -55,16 +55,7 @@ public class EditMenuModule
 		EntryButton();
 		mEditCmdInfo = cmdInfo;
 
-		// A value not in the list falls back to slot 0.
-		mSub1Index = 0;
-		for (int i = 0; i < CommandInfoEdit.CommandSub1ListNum; i++)
-		{
-			if (GetCommandSub1List(cmdInfo.cmdType, i) == cmdInfo.cmdSub1)
-			{
-				mSub1Index = i;
-				break;
-			}
-		}
+		mSub1Index = GetSub1Index(cmdInfo, CommandInfoEdit.CommandSub1ListNum);
 		mEditCmdInfo.cmdSub1 = GetCommandSub1List(cmdInfo.cmdType, mSub1Index);
 
 		for (int i = 0; i < mSub1Button.Length; i++)
@@ -77,6 +68,19 @@ public class EditMenuModule
 		UpdateSub2(cmdInfo.cmdSub2);
 	}
 
+	// The slot of cmdInfo's cmdSub1 among the first count entries; a value not in the list falls back to slot 0.
+	private int GetSub1Index(CommandInfo.CmdInfo cmdInfo, int count)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			if (GetCommandSub1List(cmdInfo.cmdType, i) == cmdInfo.cmdSub1)
+			{
+				return i;
+			}
+		}
+		return 0;
+	}
+
 	//*********************************************************************
 	// ライン編集開始
 	//*********************************************************************
@@ -85,15 +89,7 @@ public class EditMenuModule
 		EntryButton();
 		mEditCmdInfo = cmdInfo;
 
-		mLineIndex = 0;
-		for (int i = 0; i < CommandInfoEdit.LineSubListNum; i++)
-		{
-			if (GetCommandSub1List(cmdInfo.cmdType, i) == cmdInfo.cmdSub1)
-			{
-				mLineIndex = i;
-				break;
-			}
-		}
+		mLineIndex = GetSub1Index(cmdInfo, CommandInfoEdit.LineSubListNum);
 		mEditCmdInfo.cmdSub1 = GetCommandSub1List(cmdInfo.cmdType, mLineIndex);
 
 		// The plain line shows the line itself; Yes and No show their line marks.
