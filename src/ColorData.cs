@@ -98,7 +98,7 @@ public class ColorData
 				default:
 					{
 						// データが無い場合は無視
-						if (textItem[0] == string.Empty)
+						if (textItem[0].Trim() == string.Empty)
 						{
 							continue;
 						}

@@ -2,6 +2,8 @@ using UnityEngine;
 using System.IO;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
 
 public class CsvdataManager : SingletonMonoBehaviour<CsvdataManager>
 {
@@ -112,9 +114,7 @@ public class CsvdataManager : SingletonMonoBehaviour<CsvdataManager>
 	{
 
 		FileInfo tCsvFile = new FileInfo( path + name);
-		// OpenWrite does not truncate the file. If the old file was longer, its trailing bytes
-		// stay after the new content.
-		StreamWriter tStreamWriter = new StreamWriter(tCsvFile.OpenWrite());
+		StreamWriter tStreamWriter = new StreamWriter(tCsvFile.Create());
 
 		//識別コード
 		tStreamWriter.WriteLine("RCR");
@@ -320,6 +320,12 @@ public class CsvdataManager : SingletonMonoBehaviour<CsvdataManager>
 			string p1name = SaveManager.Instance.GetRobotName(robotIndex);
 			robotIndex = SaveManager.Instance.GetVsSelectRobotIndex(1);
 			string p2name = SaveManager.Instance.GetRobotName(robotIndex);
+			// The names become part of the file name, so they must not lead out of the folder.
+			foreach (char c in Path.GetInvalidFileNameChars())
+			{
+				p1name = p1name.Replace(c, '_');
+				p2name = p2name.Replace(c, '_');
+			}
 
 
 			//セーブパスの確認
@@ -397,12 +403,16 @@ public class CsvdataManager : SingletonMonoBehaviour<CsvdataManager>
 		List<ShotBase> shotList)
 	{
 		// One frame is a "Frame,n" line, then only the changed fields, then a blank line. The
-		// reader treats that blank line as the end of the frame.
+		// reader treats that blank line as the end of the frame. Decimals are written with '.',
+		// whatever the device's locale, as ',' separates the fields.
+		CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+		Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
 		CsvVsRecordLine("Frame," + frame);
 		SaveManagerSeq(seq);
 		SaveRobotTag(frame,robotTbl);
 		SaveBallTag(shotList);
 		CsvVsRecordLine("");
+		Thread.CurrentThread.CurrentCulture = culture;
 	}
 
 	//マネージャーの保存
@@ -706,6 +716,8 @@ public class CsvdataManager : SingletonMonoBehaviour<CsvdataManager>
 		if(isReadRecord == true)
 		{
 			bool isFrameEnd = false;
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
 			// Each call applies the log lines of one frame onto mBackup, mBackupBall and
 			// mBackupManager. Fields not listed for this frame keep the values from earlier
 			// frames, which is how the change-only log is rebuilt.
@@ -895,6 +907,7 @@ public class CsvdataManager : SingletonMonoBehaviour<CsvdataManager>
 				// place.
 				mReadIndex++;
 			}
+			Thread.CurrentThread.CurrentCulture = culture;
 		}
 		
 	}

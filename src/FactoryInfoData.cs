@@ -29,7 +29,7 @@ public class FactoryInfoData
 		{
 			this.mInfomationLeg = new string[5, 2];
 			this.mInfomationBody = new string[6, 2];
-			this.mInfomationWeapon = new string[18, 2];
+			this.mInfomationWeapon = new string[17, 2];
 			this.mInfomationName = new string[1, 2];
 			this.LoadRcOffsetDataFile();
 		}

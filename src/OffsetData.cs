@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Threading;
 using UnityEngine;
 
 /// <summary>
@@ -200,6 +202,9 @@ public class OffsetData
 
 
         Debug.Log("ロボットオフセットデータ(CSV)の読み込み開始");
+        // The file writes decimals with '.', whatever the device's locale.
+        CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
         int index;
         for (int y = 0; y < fileLine; y++)
         {
@@ -372,6 +377,7 @@ public class OffsetData
             case 62:
             case 69:
             case 76:
+            case 83:
                 index = (y - 55) / 7;
                 for (int k = 0; k < 8; k++)
                 {
@@ -507,6 +513,7 @@ public class OffsetData
                 break;
             }
         }
+        Thread.CurrentThread.CurrentCulture = culture;
         Debug.Log("ロボットオフセットデータ(CSV)の読み込み終了");
     }
 

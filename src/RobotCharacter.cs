@@ -2373,7 +2373,8 @@ public class RobotCharacter : VsBase {
 		case RobotAction.RobotActionEnergyOut:
 		case RobotAction.RobotActionShieldBreak:
 			RobotData.WeaponParam  weaponParam	= GetManager().GetRobotData().GetWeaponParam( (int)RobotParam.WeaponKind.R_OPT_SOLAR );
-			robotData.useEnergy( weaponParam.power );
+			// Like the energy tank, the panel charges by its power.
+			robotData.useEnergy( -weaponParam.power );
 			break;
 		default:
 			break;

@@ -74,7 +74,7 @@ public class RobotData {
 		{   0,  0,  1,  0, 1, 0,  0, 0.0f, -1 },		// R_OPT_RADER
 		{ 150, 20, 30,  0, 0, 0, 50, 0.0f,  3 },		// R_OPT_MINE
 		{  20, 15, 40,  0, 1, 0, 10, 0.8f, -1 },		// R_OPT_FLAME
-		{ -0.05f, 0, 1, 0, 1, 0,  0, 0.0f, -1 },		// R_OPT_SOLAR (charges each frame)
+		{ 0.05f, 0, 1, 0, 1, 0,  0, 0.0f, -1 },		// R_OPT_SOLAR (charges each frame)
 		{  60,  5, 30,  0, 1, 0, 30, 0.0f, -1 },		// L_ARM_KNUCKLE
 		{  90, 15, 40,  6, 1, 0, 40, 0.0f, 10 },		// L_ARM_CANON
 		{  15, -2, 40, 15, 1, 0, 10, 0.0f, -1 },		// L_ARM_LASER (power x 1..9)

@@ -51,8 +51,8 @@ public class RobotEff : VsBase
         //KillフラグがたってDefstateになったら破棄
         if ((mCurrentBaseState.nameHash == DefState) && (mDefKill) && (mDefCount != 0))
         {
-            // mDefCount != 0 stops the first Update from destroying the object, when the animator
-            // may still report Def before a newly played kill animation takes over.
+            // mDefCount != 0 stops the first Update after a kill request from destroying the
+            // object, when the animator may still report Def before the kill animation takes over.
             Destroy(gameObject);
         }
         mDefCount++;
@@ -168,6 +168,7 @@ public class RobotEff : VsBase
         mDir = RobotParam.DirsChangeAnim[dir];
         // Setting mDefKill makes the object destroy itself the next time the animator reaches Def.
         mDefKill = true;
+        mDefCount = 0;
     }
 
     /// <summary>

@@ -1295,7 +1295,7 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
                         float minposy = mrh * -1.0f + tmp.y;
 
                         if (minposx < pos.x && pos.x < maxposx
-                        && maxposy < pos.y && pos.y < minposy) {
+                        && minposy < pos.y && pos.y < maxposy) {
                             float len = Vector2.Distance(v1, v2);
                             if (hitPosDistance > len) {
                                 hitPosDistance = len;
@@ -1379,7 +1379,7 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
             float minposy = mrh * -1.0f + tmp.y;
 
             if (minposx < pos.x && pos.x < maxposx
-            && maxposy < pos.y && pos.y < minposy) {
+            && minposy < pos.y && pos.y < maxposy) {
                 return true;
             }
         }

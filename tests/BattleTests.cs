@@ -602,4 +602,44 @@ public class BattleTests : GameTest
 		Assert.Equal((int)Kind.L_OPT_NONE, Data(0).Weapon2Type);
 		Assert.Empty(Engine.Errors);
 	}
+
+	// Runs the body with a locale that writes and reads "0,5" for a half, as a device may.
+	static void InCommaLocale(System.Action body)
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { body(); }
+		finally { CultureInfo.CurrentCulture = culture; }
+	}
+
+	[Fact]
+	public void OffsetTableGivesEveryLegItsBobbingWhateverTheLocale()
+	{
+		InCommaLocale(() =>
+		{
+			OffsetData offset = new OffsetData();
+			offset.Init();
+			Assert.Equal(0.005f, offset.GetUpDownStopPosY(0, 1));
+			for (int leg = 0; leg < 5; leg++)
+				Assert.NotEqual(0f, offset.GetUpDownMovePosY(leg, 1));
+		});
+	}
+
+	[Fact]
+	public void RecordAndReplayKeepTheirFieldsUnderACommaLocale()
+	{
+		InCommaLocale(() =>
+		{
+			Build(0, "PUNCHER", 0, 0, Kind.R_ARM_KNUCKLE, Kind.L_ARM_KNUCKLE, ToB, new[] { Use1 });
+			Build(1, "TURNER", 0, 2, Kind.R_ARM_KNUCKLE, Kind.L_ARM_KNUCKLE, None, new[] { TurnRight });
+			Fight(1);
+
+			string[] lines = File.ReadAllLines(RecordFile);
+			Assert.All(System.Array.FindAll(lines, l => l.StartsWith("rbpos,")), l => Assert.Equal(6, l.Split(',').Length));
+			string[] last = System.Array.FindLast(lines, l => l.StartsWith("rbpos,0,")).Split(',');
+			RunTo(Seq.GameEnd);
+			Assert.Equal(float.Parse(last[2], CultureInfo.InvariantCulture), Robot(0).transform.localPosition.x, 3);
+			Assert.Empty(Engine.Errors);
+		});
+	}
 }
