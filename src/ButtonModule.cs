@@ -189,7 +189,7 @@ public class ButtonModule
 				}
 			} else{
 				// ボタンは今ONだけど色が違うので更新が必要
-				if( baseSprite.color != mOffColorTbl[0] ){
+				if( baseSprite.color != mOnColorTbl[0] ){
 					update = true;
 				}
 			}

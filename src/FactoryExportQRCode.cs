@@ -95,9 +95,11 @@ public class FactoryExportQRCode : FactoryBase
             {
                 yield return null;
             }
-            if (string.IsNullOrEmpty(www.error) && www.texture != null)
+            // Each read of www.texture makes a new texture, so it is read once.
+            Texture2D texture = www.texture;
+            if (string.IsNullOrEmpty(www.error) && texture != null)
             {
-                mTexture.mainTexture = www.texture;
+                mTexture.mainTexture = texture;
                 // Point filtering keeps the QR modules sharp when the texture is scaled.
                 mTexture.mainTexture.filterMode = FilterMode.Point;
                 mQRStep = QRStep.QRImageLeadEnd;

@@ -1378,9 +1378,7 @@ public class FactoryManager : SingletonMonoBehaviour<FactoryManager> {
 	 * 武器２更新
 	 */
 	public void UpdateWeapon2() {
-		// Weapon 2 display is gated on weapon 1 being set, like UpdateRobotOffset. After a body
-		// change clears both weapons, both get reset together.
-		if (!mPartsData.IsWeapon1Enable()) {
+		if (!mPartsData.IsWeapon2Enable()) {
 			mPartsWeapon2.ResetInfo();
 		} else {
 			mPartsWeapon2.SetInfo( Weapon2TypeToIndex( mPartsData.mWeapon2Index, mPartsData.mBodyIndex ), mPartsData.mWeapon2ColorIndex );

@@ -804,8 +804,8 @@ public class HangarManager : SingletonMonoBehaviour<HangarManager> {
 	// 箱を初期化
 	private void SetBoxPositon(int boxTweenIndex) {
 		for (int i = 0; i < mBox.Count; i++) {
-			// Places each box at its offset from the given page plus one.
-			mBox[i].InitTween(i - boxTweenIndex + 1);
+			// Places each box at its offset from the given page, as CreateDispRobot does.
+			mBox[i].InitTween(i - boxTweenIndex);
 		}
 	}
 

@@ -64,10 +64,11 @@ public class HowtoManager : SingletonMonoBehaviour<HowtoManager> {
         // リスト内の要素を削除
         for(int i=0; i<grid.transform.childCount; ++i ) {
             // Destroy is deferred to the end of the frame, so childCount does not shrink during
-            // this loop and every old item is removed. The old items are still present when the
-            // new ones are added below.
+            // this loop and every old item is removed.
             GameObject.Destroy(grid.transform.GetChild(i).gameObject);
         }
+        // The old items leave the grid now, so Reposition below lays out the new ones alone.
+        grid.transform.DetachChildren();
 
         // リストを順次生成
         for(int i=0; i<mTutorialData.GetTutorialNum(); ++i) {

@@ -235,8 +235,7 @@ public class OptionManager : SingletonMonoBehaviour<OptionManager> {
 
     /// <summary>
     /// Only one button press is handled per frame, and the order of this chain gives ButtonTween
-    /// priority. The Vp and language branches call SoundManager with no null check, unlike the
-    /// Tween branch.
+    /// priority.
     /// </summary>
     private void OptionSeqPanelDown() {
 
@@ -259,31 +258,41 @@ public class OptionManager : SingletonMonoBehaviour<OptionManager> {
         }
         // ボタンVpOff
         else if( IsFlag( OptionManager.FlagType.ButtonVpOff ) ) {
-            SoundManager.Instance.PlaySE( SoundManager.SeIndex.Ui_CommonB, false );
+            if( SoundManager.Instance != null ) {
+                SoundManager.Instance.PlaySE( SoundManager.SeIndex.Ui_CommonB, false );
+            }
             // Pressing the Off button turns the window on, and the same inversion applies to the
             // language buttons below.
             SetVpWindowOn();
         }
         // ボタンVpOn
         else if( IsFlag( OptionManager.FlagType.ButtonVpOn ) ) {
-            SoundManager.Instance.PlaySE( SoundManager.SeIndex.Ui_CommonB, false );
+            if( SoundManager.Instance != null ) {
+                SoundManager.Instance.PlaySE( SoundManager.SeIndex.Ui_CommonB, false );
+            }
             SetVpWindowOff();
         }
 
         // ボタン日本語.
         else if( IsFlag( OptionManager.FlagType.ButtonLangJapanese ) ) {
-            SoundManager.Instance.PlaySE( SoundManager.SeIndex.Ui_CommonB, false );
+            if( SoundManager.Instance != null ) {
+                SoundManager.Instance.PlaySE( SoundManager.SeIndex.Ui_CommonB, false );
+            }
             SetLanguageEnglish();
         }
         // ボタン英語.
         else if( IsFlag( OptionManager.FlagType.ButtonLangEnglish ) ) {
-            SoundManager.Instance.PlaySE( SoundManager.SeIndex.Ui_CommonB, false );
+            if( SoundManager.Instance != null ) {
+                SoundManager.Instance.PlaySE( SoundManager.SeIndex.Ui_CommonB, false );
+            }
             SetLanguageJapanese();
         }
 
         // ボタンチュートリアル.
         else if( IsFlag( OptionManager.FlagType.ButtonHowto ) ) {
-            SoundManager.Instance.PlaySE( SoundManager.SeIndex.Ui_CommonA, false );
+            if( SoundManager.Instance != null ) {
+                SoundManager.Instance.PlaySE( SoundManager.SeIndex.Ui_CommonA, false );
+            }
             // Swaps the menu for the how-to window; TweenFinishUp swaps them back.
             transform.FindChild("Window/WindowMenu").gameObject.SetActive(false);
             transform.FindChild("Window/WindowHowto").gameObject.SetActive(true);            

@@ -133,8 +133,9 @@ public class TutorialBase : MonoBehaviour
 			if(IsMoveEnd())
 				return ;
 
-			movePos.x += xdir * moveSpeed;
-			movePos.y += ydir * moveSpeed;
+			// An axis stops once it has passed its target.
+			if(!xflag) movePos.x += xdir * moveSpeed;
+			if(!yflag) movePos.y += ydir * moveSpeed;
 
 			if(xdir == 0)
 			{

@@ -113,9 +113,9 @@ public class TutorialManager : SingletonMonoBehaviour <TutorialManager>
 			// Two children stay for the whole session, "ButtonSkip" and "CheckSkip", so a count of
 			// 2 means every tutorial child has gone. Only then is a new check run. Adding another
 			// permanent child would stop the return to Check.
-			if( transform.childCount == 2 && CheckTutorial() == false)
+			if( transform.childCount == 2 )
 			{
-				SetState(State.Check);
+				SetState( CheckTutorial() ? State.Action : State.Check );
 			}
 			break;
 		}
@@ -278,10 +278,7 @@ public class TutorialManager : SingletonMonoBehaviour <TutorialManager>
 
 				//===バトルロビー
 			case 130:
-				//ロボット作成
 				isPlay = true;
-				SaveManager.Instance.CreateSampleRobot(1, 3, false);
-				HangarManager.Instance.ResetRobotState();
 				break;
 			case 132:
 				if( HangarManager.Instance.GetHangarSeq() == HangarManager.HangarSequence.BattleType )
@@ -314,11 +311,7 @@ public class TutorialManager : SingletonMonoBehaviour <TutorialManager>
 				}
 				break;
 			case 150:
-				//ロボット作成
 				isPlay = true;
-				SaveManager.Instance.CreateSampleRobot(2, 0, false);
-				SaveManager.Instance.CreateSampleRobot(3, 1, false);
-				HangarManager.Instance.ResetRobotState();
 				break;
 
 				//===工場
@@ -362,7 +355,6 @@ public class TutorialManager : SingletonMonoBehaviour <TutorialManager>
 				if( FactoryManager.Instance.GetFactorySeq() == FactoryManager.FactorySequence.StatusParts )
 				{
 					isPlay = true;
-					SaveManager.Instance.CreateSampleRobot(0, 2, true);
 				}
 				break;
 			}
@@ -389,6 +381,24 @@ public class TutorialManager : SingletonMonoBehaviour <TutorialManager>
 			//実行する
 			if( isPlay )
 			{
+				// A step's sample robots are made only once the step is sure to play.
+				switch( tutorial.mIndex )
+				{
+				case 130:
+					//ロボット作成
+					SaveManager.Instance.CreateSampleRobot(1, 3, false);
+					HangarManager.Instance.ResetRobotState();
+					break;
+				case 150:
+					//ロボット作成
+					SaveManager.Instance.CreateSampleRobot(2, 0, false);
+					SaveManager.Instance.CreateSampleRobot(3, 1, false);
+					HangarManager.Instance.ResetRobotState();
+					break;
+				case 223:
+					SaveManager.Instance.CreateSampleRobot(0, 2, true);
+					break;
+				}
 				switch( tutorial.mType )
 				{
 				case TutorialData.Type.Tex_tap:

@@ -23,8 +23,8 @@ public class TutorialVp8 : TutorialVpBase
 	override public void Start()
 	{
 		base.Start ();
-		// Clears the wait flag set by the base class so this window doesn't start its own Touch
-		// prompt once the item tween finishes.
+		// ActiveFirstWindow sets the wait flag again later; ActionWin1 and ActionWin2 clear it, as
+		// they start their own Touch prompt.
 		mWait = false;
 
 		Transform child;
@@ -61,6 +61,7 @@ public class TutorialVp8 : TutorialVpBase
 		}
 		// Stops any earlier Touch prompt first so only one countdown runs. Otherwise the shorter
 		// delay could end the wait early.
+		mWait = false;
 		StopCoroutine("TouchWindow");
 		StartCoroutine("TouchWindow", 1.5f);
 	}
@@ -74,6 +75,7 @@ public class TutorialVp8 : TutorialVpBase
 			mWin2Disable.SetActive(false);
 			mWin2View.enabled = true;
 		}
+		mWait = false;
 		StopCoroutine("TouchWindow");
 		StartCoroutine("TouchWindow", 2.0f);
 	}

@@ -21,8 +21,8 @@ public class TutorialVp9 : TutorialVpBase
 	override public void Start()
 	{
 		base.Start ();
-		// Clears the base wait flag so the Touch prompt only starts from ActionWin1 and
-		// ActionWin2.
+		// The Touch prompt only starts from ActionWin1 and ActionWin2, which clear the wait flag
+		// that ActiveFirstWindow sets after this.
 		mWait = false;
 
 		Transform child;
@@ -56,6 +56,7 @@ public class TutorialVp9 : TutorialVpBase
 			mWin2View.enabled = false;
 		}
 		// Win1 waits 3.5 s before the Touch prompt is shown.
+		mWait = false;
 		StopCoroutine("TouchWindow");
 		StartCoroutine("TouchWindow", 3.5f);
 	}
@@ -69,6 +70,7 @@ public class TutorialVp9 : TutorialVpBase
 			mWin2Disable.SetActive(false);
 			mWin2View.enabled = true;
 		}
+		mWait = false;
 		StopCoroutine("TouchWindow");
 		// Win2 waits longer, 5.5 s, before the Touch prompt is shown.
 		StartCoroutine("TouchWindow", 5.5f);

@@ -126,6 +126,12 @@ public class TutorialTests : GameTest
 	[Fact]
 	public void BattleChapterAddsTheSparringRobotOnce()
 	{
+		// Not while the first chapter waits at the factory button.
+		Prepare(i => i <= 102 || i >= 200);
+		Engine.LoadScene("RcHangarNgui");
+		Engine.Frames(3);
+		Assert.NotEqual("RIVAL", PlayerPrefs.GetString("RobotName1"));
+
 		Prepare(i => i < 130 || i >= 200);
 		FirstRobot();
 		Engine.LoadScene("RcHangarNgui");
@@ -209,6 +215,24 @@ public class TutorialTests : GameTest
 		Assert.IsType<TutorialVp8>(Window());
 		Assert.Equal("If the enemy exists, it proceeds to", window.Find("Win1/Title/Text").GetComponent<UILabel>().text);
 		Assert.Equal("If the enemy does not exist, it proceeds to", window.Find("Win2/Title/Text").GetComponent<UILabel>().text);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AttackWindowHoldsTheTouchPromptForItsFirstWindow()
+	{
+		OpenEditor(i => i != 310, 3);
+		Assert.IsType<TutorialVp9>(Window());
+		Transform window = Window().transform;
+		for (int i = 0; i < 600 && !window.Find("Win1").gameObject.activeSelf; i++)
+			Engine.Frame();
+
+		// Win1 holds the prompt 3.5 s; 2 s on, the wait collider is still up.
+		Engine.Frames(120);
+		Assert.True(window.Find("ColWait").gameObject.activeSelf);
+		Assert.False(window.Find("Item/Touch").gameObject.activeSelf);
+		Engine.Frames(120);
+		Assert.True(window.Find("Item/Touch").gameObject.activeSelf);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -333,6 +357,8 @@ public class TutorialTests : GameTest
 
 		Tap("SubCommand");
 		Assert.Equal(10, grid.childCount);
+		Assert.Equal(0f, grid.GetChild(0).localPosition.x);
+		Assert.Equal(0f, grid.GetChild(0).localPosition.y);
 		Assert.Equal("Move", grid.GetChild(0).Find("Title").GetComponent<UILabel>().text);
 		Tap("HowtoItem(Clone)");
 		Assert.Contains("HowtoCommand", GoogleAnalytics.Logged);

@@ -73,6 +73,7 @@ namespace UnityEngine
 		public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
 		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild(int index) { return m_Children[index]; }
+		public void DetachChildren() { while (m_Children.Count > 0) m_Children[0].parent = null; }
 
 		public Transform Find(string path)
 		{
