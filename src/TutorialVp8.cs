@@ -94,43 +94,42 @@ public class TutorialVp8 : TutorialVpBase
 	{
 		base.SetLanguage (language);
 
-		// Despite the names, these labels are filled for both languages.
-		UILabel mJpText1;
-		UILabel mJpText2;
-		Transform mJpYes;
-		Transform mJpNo;
-		mJpText1 = transform.FindChild("Win1/Title/Text").GetComponent<UILabel>();
-		mJpText2 = transform.FindChild("Win2/Title/Text").GetComponent<UILabel>();
-		mJpYes = transform.FindChild("Win1/Title/Yes");
-		mJpNo = transform.FindChild("Win2/Title/No");
+		UILabel labelWin1;
+		UILabel labelWin2;
+		Transform yes;
+		Transform no;
+		labelWin1 = transform.FindChild("Win1/Title/Text").GetComponent<UILabel>();
+		labelWin2 = transform.FindChild("Win2/Title/Text").GetComponent<UILabel>();
+		yes = transform.FindChild("Win1/Title/Yes");
+		no = transform.FindChild("Win2/Title/No");
 		
 		switch(language){
 		case BaseInfoData.Language.Japanese:
-			mJpText1.text = "敵がいた場合は　　へ";
-			mJpText2.text = "敵がいない場合は　　へ";
+			labelWin1.text = "敵がいた場合は　　へ";
+			labelWin2.text = "敵がいない場合は　　へ";
 			// The Yes/No markers sit inside the label's blank gap, so their x offsets have to
 			// follow the length of each language's sentence.
-			Vector3 pos = mJpYes.localPosition;
+			Vector3 pos = yes.localPosition;
 			pos.x = 50f;
 			pos.y = 0f;
-			mJpYes.localPosition = pos;
-			pos = mJpNo.localPosition;
+			yes.localPosition = pos;
+			pos = no.localPosition;
 			pos.x = 70f;
 			pos.y = 0f;
-			mJpNo.localPosition = pos;
+			no.localPosition = pos;
 			break;
 
 		case BaseInfoData.Language.English:
-			mJpText1.text = "If the enemy exists, it proceeds to";
-			mJpText2.text = "If the enemy does not exist, it proceeds to";
-			pos = mJpYes.localPosition;
+			labelWin1.text = "If the enemy exists, it proceeds to";
+			labelWin2.text = "If the enemy does not exist, it proceeds to";
+			pos = yes.localPosition;
 			pos.x = 262f;
 			pos.y = 0f;
-			mJpYes.localPosition = pos;
-			pos = mJpNo.localPosition;
+			yes.localPosition = pos;
+			pos = no.localPosition;
 			pos.x = 270f;
 			pos.y = 0f;
-			mJpNo.localPosition = pos;
+			no.localPosition = pos;
 			break;
 		}
 	}

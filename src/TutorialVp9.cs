@@ -98,19 +98,19 @@ public class TutorialVp9 : TutorialVpBase
 	{
 		base.SetLanguage (language);
 		
-		UILabel mJpText1;
-		UILabel mJpText2;
-		mJpText1 = transform.FindChild("Win1/Title/Text").GetComponent<UILabel>();
-		mJpText2 = transform.FindChild("Win2/Title/Text").GetComponent<UILabel>();
+		UILabel labelWin1;
+		UILabel labelWin2;
+		labelWin1 = transform.FindChild("Win1/Title/Text").GetComponent<UILabel>();
+		labelWin2 = transform.FindChild("Win2/Title/Text").GetComponent<UILabel>();
 		
 		switch(language){
 		case BaseInfoData.Language.Japanese:
-			mJpText1.text = "敵に対して攻撃する";
-			mJpText2.text = "DAMが100になった場合";
+			labelWin1.text = "敵に対して攻撃する";
+			labelWin2.text = "DAMが100になった場合";
 			break;
 		case BaseInfoData.Language.English:
-			mJpText1.text = "Attack the enemy";
-			mJpText2.text = "If the DAM becomes 100%";
+			labelWin1.text = "Attack the enemy";
+			labelWin2.text = "If the DAM becomes 100%";
 			break;
 		}
 	}
