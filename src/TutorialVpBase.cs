@@ -238,11 +238,11 @@ public class TutorialVpBase : TutorialBase
 		while(true){
 			if(posIndex==0){
 				cursorAnim.Init(movePos[posIndex],movePos[posIndex+1],moveSpeed);
-				cursor.transform.localPosition = (Vector3)cursorAnim.MovePos();
+				cursor.transform.localPosition = cursorAnim.MovePos();
 				posIndex++;
 			}else{
 				cursorAnim.Move();
-				cursor.transform.localPosition = (Vector3)cursorAnim.MovePos();
+				cursor.transform.localPosition = cursorAnim.MovePos();
 				
 				//移動終了
 				if(cursorAnim.IsMoveEnd()) {
@@ -253,7 +253,7 @@ public class TutorialVpBase : TutorialBase
 					}
 					if(movePos[posIndex+1]==Vector2.zero){//一瞬止まる
 						posIndex+=2;
-						cursor.transform.localPosition = (Vector3)movePos[posIndex];
+						cursor.transform.localPosition = movePos[posIndex];
 					}
 					cursorAnim.Init(movePos[posIndex],movePos[posIndex+1],moveSpeed);
 					posIndex++;
@@ -294,11 +294,11 @@ public class TutorialVpBase : TutorialBase
 			while(true){
 				if(posIndex==0){
 					cursorAnim.Init(pos[posIndex],pos[posIndex+1],moveSpeed);
-					cursor.transform.localPosition = (Vector3)cursorAnim.MovePos();
+					cursor.transform.localPosition = cursorAnim.MovePos();
 					posIndex++;
 				}else{
 					cursorAnim.Move();
-					cursor.transform.localPosition = (Vector3)cursorAnim.MovePos();
+					cursor.transform.localPosition = cursorAnim.MovePos();
 					
 					//移動終了
 					if(cursorAnim.IsMoveEnd()) {
@@ -307,7 +307,7 @@ public class TutorialVpBase : TutorialBase
 						}
 						if(pos[posIndex+1]==Vector2.zero){//一瞬止まる
 							posIndex+=2;
-							cursor.transform.localPosition = (Vector3)pos[posIndex];
+							cursor.transform.localPosition = pos[posIndex];
 						}
 						cursorAnim.Init(pos[posIndex],pos[posIndex+1],moveSpeed);
 						posIndex++;
