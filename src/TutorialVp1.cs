@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public class TutorialVp1 : TutorialVpBase
 {
-	private UnityEngine.GameObject		mWin1Disable= null;
-	private UnityEngine.GameObject		mWin2Disable= null;
+	private GameObject		mWin1Disable= null;
+	private GameObject		mWin2Disable= null;
 	public override void	Init(
 		int									index,
 		TutorialData.Tutorial				tutorial,
