@@ -76,8 +76,8 @@ public class HowtoManager : SingletonMonoBehaviour<HowtoManager> {
             if(EnableTutorial(tutorial, mHowtoType)) {
 
                 GameObject item = NGUITools.AddChild(grid.gameObject, mHowtoItemPrefab.gameObject);
-                HowtoItem address = item.GetComponent<HowtoItem>();
-                address.Init(tutorial, mLanguage);
+                HowtoItem howtoItem = item.GetComponent<HowtoItem>();
+                howtoItem.Init(tutorial, mLanguage);
             }
         }
 
