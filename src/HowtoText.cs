@@ -16,9 +16,6 @@ public class HowtoText : TutorialBase {
 	private GameObject mColWait = null;
 	private GameObject mColExit = null;
 
-	private static Dictionary<string, int> di;
-	private static Dictionary<string, int> dj;
-
 	public HowtoText()
 	{
 	}
