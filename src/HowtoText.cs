@@ -46,16 +46,16 @@ public class HowtoText : TutorialBase {
 
 		// The text area is 668 by 440 (768-100, 500-2*30), and its left edge sits at -334 so it
 		// lines up with the window.
-		int mWindowWidth = 768;
-		int mWindowHeight = 500;
-		int mWindowMargin = 30;
-		WindowText.GetComponent<UIWidget>().width = mWindowWidth - 100;
-		WindowText.GetComponent<UIWidget>().height = mWindowHeight - mWindowMargin*2;
+		int windowWidth = 768;
+		int windowHeight = 500;
+		int windowMargin = 30;
+		WindowText.GetComponent<UIWidget>().width = windowWidth - 100;
+		WindowText.GetComponent<UIWidget>().height = windowHeight - windowMargin*2;
 		WindowText.transform.localPosition = new Vector3(-WindowText.GetComponent<UIWidget>().width/2, 0);
 		
-		BackWindow.GetComponent<UIWidget>().width = mWindowWidth;
-		BackWindow.GetComponent<UIWidget>().height = mWindowHeight;
-		BackTouch.transform.localPosition = new Vector3(mWindowWidth/2 - mWindowMargin*2, -mWindowHeight/2 + mWindowMargin);
+		BackWindow.GetComponent<UIWidget>().width = windowWidth;
+		BackWindow.GetComponent<UIWidget>().height = windowHeight;
+		BackTouch.transform.localPosition = new Vector3(windowWidth/2 - windowMargin*2, -windowHeight/2 + windowMargin);
 	}
 	
 	// Use this for initialization
