@@ -603,7 +603,7 @@ public class TutorialManager : SingletonMonoBehaviour <TutorialManager>
 	private void CheckFlagReset()
 	{
 		int endCheck = 0;
-		bool flag = false;
+		bool chapterDone = false;
 		for( int i=0; i<mTutorialData.GetTutorialNum(); ++i )
 		{
 			TutorialData.Tutorial tutorial = mTutorialData.GetTutorial(i);
@@ -614,12 +614,12 @@ public class TutorialManager : SingletonMonoBehaviour <TutorialManager>
 			if( endCheck != tutorial.mEndIndex )
 			{
 				endCheck = tutorial.mEndIndex;
-				flag = CheckFlag(tutorial.mEndIndex);
+				chapterDone = CheckFlag(tutorial.mEndIndex);
 			}
-			SaveManager.Instance.SetTutorialFlag(i, flag);
+			SaveManager.Instance.SetTutorialFlag(i, chapterDone);
 
 			//未完了のリセット対象を見つけたらセーブデータ消しちゃう
-			if( flag == false && tutorial.mReset )
+			if( chapterDone == false && tutorial.mReset )
 			{
 				SaveManager.Instance.DeleteSaveAll();
 			}
