@@ -17,8 +17,8 @@ public class TutorialVp10:TutorialVpBase
 	{
 		base.Init(index, tutorial, language);
 
-		// The frame intro is started by name so it can be stopped by name elsewhere; Start runs
-		// after Init, so the window lookups below are not ready yet when this begins.
+		// The frame intro starts here; Start runs after Init, so the window lookups below are not
+		// ready yet when this begins.
 		StartCoroutine("FrameAnimation");
 	}
 
