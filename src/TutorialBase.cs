@@ -95,12 +95,12 @@ public class TutorialBase : MonoBehaviour
 	//===========================================================================
 	// class CursorAnim
 	//===========================================================================
+	/// <summary>
+	/// Moves a point toward a target at a fixed step on each axis; both axes step at the same
+	/// speed, so a diagonal path is not straight.
+	/// </summary>
 	public class CursorAnim
 	{
-		/// <summary>
-		/// Moves a point toward a target at a fixed step on each axis; both axes step at the same
-		/// speed, so a diagonal path is not straight.
-		/// </summary>
 		private Vector2 movePos;
 		private Vector2 startPos;
 		private Vector2 targetPos;
