@@ -75,51 +75,51 @@ public class FactoryInfoData
 		private void LoadRcOffsetDataFile()
 		{
 			TextAsset textAsset = Resources.Load<TextAsset>("RcFactoryInfomation");
-			string[] array = textAsset.text.Split(new string[]
+			string[] textLines = textAsset.text.Split(new string[]
 				{
 					"\n"
 				}, StringSplitOptions.None);
-			string[] array2;
-			int num;
-			int num2;
-			int num3;
-			int num4 = array.Length;
+			string[] textItem;
+			int index;
+			int lineIndex;
+			int itemLength;
+			int lineCount = textLines.Length;
 			// Drops a trailing empty line, such as one left by a final newline, so the loop does
 			// not read it.
-			if (array[array.Length - 1].Trim() == string.Empty)
+			if (textLines[textLines.Length - 1].Trim() == string.Empty)
 			{
-				num4--;
+				lineCount--;
 			}
-			array2 = array[0].Split(new string[]
+			textItem = textLines[0].Split(new string[]
 				{
 					","
 				}, StringSplitOptions.None);
-			num3 = array2.Length;
-			if (array2[array2.Length - 1].Trim() == string.Empty)
+			itemLength = textItem.Length;
+			if (textItem[textItem.Length - 1].Trim() == string.Empty)
 			{
-				num3--;
+				itemLength--;
 			}
 
 			Debug.Log("Factoryインフォメーション(CSV)の読み込み開始");
 
-			for (num2 = 0; num2 < num4; num2++)
+			for (lineIndex = 0; lineIndex < lineCount; lineIndex++)
 			{
-				array2 = array[num2].Split(new string[]
+				textItem = textLines[lineIndex].Split(new string[]
 					{
 						","
 					}, StringSplitOptions.None);
-				switch (num2)
+				switch (lineIndex)
 				{
 				case 3:
 				case 4:
 				case 5:
 				case 6:
 				case 7:
-					num = num2 - 3;
+					index = lineIndex - 3;
 					// Column 1 is language 0 and column 2 is language 1. The two-character
 					// sequence \n in the file becomes a real line break.
-					this.mInfomationLeg[num, 0] = array2[1].Replace("\\n", "\n");
-					this.mInfomationLeg[num, 1] = array2[2].Replace("\\n", "\n");
+					this.mInfomationLeg[index, 0] = textItem[1].Replace("\\n", "\n");
+					this.mInfomationLeg[index, 1] = textItem[2].Replace("\\n", "\n");
 					break;
 				case 10:
 				case 11:
@@ -127,9 +127,9 @@ public class FactoryInfoData
 				case 13:
 				case 14:
 				case 15:
-					num = num2 - 10;
-					this.mInfomationBody[num, 0] = array2[1].Replace("\\n", "\n");
-					this.mInfomationBody[num, 1] = array2[2].Replace("\\n", "\n");
+					index = lineIndex - 10;
+					this.mInfomationBody[index, 0] = textItem[1].Replace("\\n", "\n");
+					this.mInfomationBody[index, 1] = textItem[2].Replace("\\n", "\n");
 					break;
 				case 18:
 				case 19:
@@ -148,16 +148,15 @@ public class FactoryInfoData
 				case 32:
 				case 33:
 				case 34:
-					// 17 rows (18 to 34) fill indexes 0 to 16. Index 17 of the 18-row table stays
-					// null, and the getter then returns null rather than an empty string.
-					num = num2 - 18;
-					this.mInfomationWeapon[num, 0] = array2[1].Replace("\\n", "\n");
-					this.mInfomationWeapon[num, 1] = array2[2].Replace("\\n", "\n");
+					// 17 rows (18 to 34) fill indexes 0 to 16 of the weapon table.
+					index = lineIndex - 18;
+					this.mInfomationWeapon[index, 0] = textItem[1].Replace("\\n", "\n");
+					this.mInfomationWeapon[index, 1] = textItem[2].Replace("\\n", "\n");
 					break;
 				case 37:
-					num = num2 - 37;
-					this.mInfomationName[num, 0] = array2[1].Replace("\\n", "\n");
-					this.mInfomationName[num, 1] = array2[2].Replace("\\n", "\n");
+					index = lineIndex - 37;
+					this.mInfomationName[index, 0] = textItem[1].Replace("\\n", "\n");
+					this.mInfomationName[index, 1] = textItem[2].Replace("\\n", "\n");
 					break;
 				}
 			}
