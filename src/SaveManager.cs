@@ -140,13 +140,11 @@ public class SaveManager : SingletonMonoBehaviour<SaveManager> {
 	public void SetCmdInfoLast( CommandInfo cmdInfo ) {
 
 		PlayerPrefs.SetInt( "RobotCmdLastEnable", 1 );
-		// The last-command snapshot is indexed y 0..8 by x 0..19, the reverse of how the per-robot
-		// grid keys are built in export.
-		for( int y = 0; y < 9; y++ ){
-			for( int x = 0; x < 20; x++ ){
-				PlayerPrefs.SetInt( "RobotCmdTypeLast_" + y + "_" + x, (int)cmdInfo.GetCmdInfo( y, x ).cmdType   );
-				PlayerPrefs.SetInt( "RobotCmdSub1Last_" + y + "_" + x, (int)cmdInfo.GetCmdInfo( y, x ).cmdSub1   );
-				PlayerPrefs.SetInt( "RobotCmdSub2Last_" + y + "_" + x, (int)cmdInfo.GetCmdInfo( y, x ).cmdSub2  );
+		for( int x = 0; x < CommandInfo.MassNumX; x++ ){
+			for( int y = 0; y < CommandInfo.MassNumY; y++ ){
+				PlayerPrefs.SetInt( "RobotCmdTypeLast_" + x + "_" + y, (int)cmdInfo.GetCmdInfo( x, y ).cmdType   );
+				PlayerPrefs.SetInt( "RobotCmdSub1Last_" + x + "_" + y, (int)cmdInfo.GetCmdInfo( x, y ).cmdSub1   );
+				PlayerPrefs.SetInt( "RobotCmdSub2Last_" + x + "_" + y, (int)cmdInfo.GetCmdInfo( x, y ).cmdSub2  );
 			}
 		}
 	}
@@ -154,11 +152,11 @@ public class SaveManager : SingletonMonoBehaviour<SaveManager> {
 	// 最後に保存したコマンド情報を削除
 	public void DeleteCmdInfoLast() {
 		PlayerPrefs.DeleteKey( "RobotCmdLastEnable" );
-		for( int y = 0; y < 9; y++ ){
-			for( int x = 0; x < 20; x++ ){
-				PlayerPrefs.DeleteKey( "RobotCmdTypeLast_" + y + "_" + x );
-				PlayerPrefs.DeleteKey( "RobotCmdSub1Last_" + y + "_" + x );
-				PlayerPrefs.DeleteKey( "RobotCmdSub2Last_" + y + "_" + x );
+		for( int x = 0; x < CommandInfo.MassNumX; x++ ){
+			for( int y = 0; y < CommandInfo.MassNumY; y++ ){
+				PlayerPrefs.DeleteKey( "RobotCmdTypeLast_" + x + "_" + y );
+				PlayerPrefs.DeleteKey( "RobotCmdSub1Last_" + x + "_" + y );
+				PlayerPrefs.DeleteKey( "RobotCmdSub2Last_" + x + "_" + y );
 			}
 		}
 	}
@@ -169,13 +167,13 @@ public class SaveManager : SingletonMonoBehaviour<SaveManager> {
 		// trusting the result.
 		CommandInfo cmdInfo = new CommandInfo();
 		cmdInfo.Init();
-		for( int y = 0; y < 9; y++ ){
-			for( int x = 0; x < 20; x++ ){
+		for( int x = 0; x < CommandInfo.MassNumX; x++ ){
+			for( int y = 0; y < CommandInfo.MassNumY; y++ ){
 				cmdInfo.SetCmdInfo( 
-					y, x,
-					(CommandInfo.CommandType)PlayerPrefs.GetInt( "RobotCmdTypeLast_" + y + "_" + x ),
-					(CommandInfo.CommandSub1)PlayerPrefs.GetInt( "RobotCmdSub1Last_" + y + "_" + x ),
-					(CommandInfo.CommandSub2)PlayerPrefs.GetInt( "RobotCmdSub2Last_" + y + "_" + x ),
+					x, y,
+					(CommandInfo.CommandType)PlayerPrefs.GetInt( "RobotCmdTypeLast_" + x + "_" + y ),
+					(CommandInfo.CommandSub1)PlayerPrefs.GetInt( "RobotCmdSub1Last_" + x + "_" + y ),
+					(CommandInfo.CommandSub2)PlayerPrefs.GetInt( "RobotCmdSub2Last_" + x + "_" + y ),
 					false
 				 );
 			}
@@ -221,11 +219,11 @@ public class SaveManager : SingletonMonoBehaviour<SaveManager> {
 		PlayerPrefs.DeleteKey( "BattleLoseCount" + robotIndex );
 		PlayerPrefs.DeleteKey( "BattleDrawCount" + robotIndex );
 		
-		for( int y = 0; y < 9; y++ ){
-			for( int x = 0; x < 20; x++ ){
-				PlayerPrefs.DeleteKey( "RobotCmdType" + robotIndex + "_" + y + "_" + x );
-				PlayerPrefs.DeleteKey( "RobotCmdSub1" + robotIndex + "_" + y + "_" + x );
-				PlayerPrefs.DeleteKey( "RobotCmdSub2" + robotIndex + "_" + y + "_" + x );	
+		for( int x = 0; x < CommandInfo.MassNumX; x++ ){
+			for( int y = 0; y < CommandInfo.MassNumY; y++ ){
+				PlayerPrefs.DeleteKey( "RobotCmdType" + robotIndex + "_" + x + "_" + y );
+				PlayerPrefs.DeleteKey( "RobotCmdSub1" + robotIndex + "_" + x + "_" + y );
+				PlayerPrefs.DeleteKey( "RobotCmdSub2" + robotIndex + "_" + x + "_" + y );	
 			}
 		}
 
@@ -260,11 +258,11 @@ public class SaveManager : SingletonMonoBehaviour<SaveManager> {
 		PlayerPrefs.SetInt( "BattleLoseCount" + rIndex, PlayerPrefs.GetInt( "BattleLoseCount" + crIndex ) );
 		PlayerPrefs.SetInt( "BattleDrawCount" + rIndex, PlayerPrefs.GetInt( "BattleDrawCount" + crIndex ) );
 
-		for( int y = 0; y < 9; y++ ){
-			for( int x = 0; x < 20; x++ ){
-				PlayerPrefs.SetInt( "RobotCmdType" + rIndex + "_" + y + "_" + x, PlayerPrefs.GetInt( "RobotCmdType" + crIndex + "_" + y + "_" + x ) );
-				PlayerPrefs.SetInt( "RobotCmdSub1" + rIndex + "_" + y + "_" + x, PlayerPrefs.GetInt( "RobotCmdSub1" + crIndex + "_" + y + "_" + x ) );
-				PlayerPrefs.SetInt( "RobotCmdSub2" + rIndex + "_" + y + "_" + x, PlayerPrefs.GetInt( "RobotCmdSub2" + crIndex + "_" + y + "_" + x ) );	
+		for( int x = 0; x < CommandInfo.MassNumX; x++ ){
+			for( int y = 0; y < CommandInfo.MassNumY; y++ ){
+				PlayerPrefs.SetInt( "RobotCmdType" + rIndex + "_" + x + "_" + y, PlayerPrefs.GetInt( "RobotCmdType" + crIndex + "_" + x + "_" + y ) );
+				PlayerPrefs.SetInt( "RobotCmdSub1" + rIndex + "_" + x + "_" + y, PlayerPrefs.GetInt( "RobotCmdSub1" + crIndex + "_" + x + "_" + y ) );
+				PlayerPrefs.SetInt( "RobotCmdSub2" + rIndex + "_" + x + "_" + y, PlayerPrefs.GetInt( "RobotCmdSub2" + crIndex + "_" + x + "_" + y ) );	
 			}
 		}
 	}
@@ -489,10 +487,10 @@ public class SaveManager : SingletonMonoBehaviour<SaveManager> {
 		CommandInfo.CommandSub1 cmdSub1;
 		CommandInfo.CommandSub2 cmdSub2;
 
-		int[] cmdIndex = new int[9 * 20];
-		CommandInfo.CommandType[] cmdArray = new CommandInfo.CommandType[9 * 20];
-		CommandInfo.CommandSub1[] cmdSub1Array = new CommandInfo.CommandSub1[9 * 20];
-		CommandInfo.CommandSub2[] cmdSub2Array = new CommandInfo.CommandSub2[9 * 20];
+		int[] cmdIndex = new int[CommandInfo.MassNumX * CommandInfo.MassNumY];
+		CommandInfo.CommandType[] cmdArray = new CommandInfo.CommandType[CommandInfo.MassNumX * CommandInfo.MassNumY];
+		CommandInfo.CommandSub1[] cmdSub1Array = new CommandInfo.CommandSub1[CommandInfo.MassNumX * CommandInfo.MassNumY];
+		CommandInfo.CommandSub2[] cmdSub2Array = new CommandInfo.CommandSub2[CommandInfo.MassNumX * CommandInfo.MassNumY];
 
 
 		// Export code layout, comma separated: "RCR", name, leg, body, weapon1, weapon2 indices,
@@ -513,8 +511,8 @@ public class SaveManager : SingletonMonoBehaviour<SaveManager> {
 		// Here x runs 0..8 and y 0..19. Each cell is converted to a single index and written as
 		// two lowercase hex digits, so an index above 255 would take three digits and break the
 		// fixed width.
-		for( int x = 0; x < 9; x++ ){
-			for( int y = 0; y < 20; y++ ){
+		for( int x = 0; x < CommandInfo.MassNumX; x++ ){
+			for( int y = 0; y < CommandInfo.MassNumY; y++ ){
 
 				cmd		= (CommandInfo.CommandType)GetCmdType( robotIndex, x, y );
 				cmdSub1	= (CommandInfo.CommandSub1)GetCmdSub1( robotIndex, x, y );
@@ -564,8 +562,8 @@ public class SaveManager : SingletonMonoBehaviour<SaveManager> {
 
 				// The command field must hold at least 9*20 two-digit hex pairs. Extra trailing
 				// characters are allowed and ignored.
-				if ( robotData[i].Length < 9 * 20 * 2 ) { Debug.Log( "ImportRobotData　不正データ" ); return false; }
-				for ( int c = 0; c < 9 * 20 * 2; c += 2 ) {
+				if ( robotData[i].Length < CommandInfo.MassNumX * CommandInfo.MassNumY * 2 ) { Debug.Log( "ImportRobotData　不正データ" ); return false; }
+				for ( int c = 0; c < CommandInfo.MassNumX * CommandInfo.MassNumY * 2; c += 2 ) {
 					if ( !int.TryParse( robotData[i].Substring( c, 2 ), System.Globalization.NumberStyles.HexNumber, null, out value ) ) {
 						Debug.Log( "ImportRobotData　不正データ" ); return false;
 					}
@@ -604,12 +602,12 @@ public class SaveManager : SingletonMonoBehaviour<SaveManager> {
 			case 9:  SetRobotWeapon2Color( robotIndex, int.Parse( robotData[i] ) ); break;
 			case 10: 
 
-				for( int x = 0; x < 9; ++x ){
-					for( int y = 0; y < 20; y++ ){
+				for( int x = 0; x < CommandInfo.MassNumX; ++x ){
+					for( int y = 0; y < CommandInfo.MassNumY; y++ ){
 	
 						// This is the character offset of cell (x, y) in the hex string and
 						// matches export order. Example: x 1, y 3 gives (3 + 20) * 2 = 46.
-						int hexStr = ( y ) + ( 20 * x );
+						int hexStr = ( y ) + ( CommandInfo.MassNumY * x );
 						hexStr *= 2;
 					
 						int cmdIndex = int.Parse( robotData[i].Substring( hexStr, 2 ), System.Globalization.NumberStyles.HexNumber );
