@@ -24,10 +24,10 @@ public class SaveManager : SingletonMonoBehaviour<SaveManager> {
 
 	//---------------------------------------------
 
-	private CommandInfo.CommandType MCmdType;
-	private CommandInfo.CommandSub1 MCmdSub1;
-	private CommandInfo.CommandSub2 MCmdSub2;
-	private int MCmdToIndex;
+	private CommandInfo.CommandType mCmdType;
+	private CommandInfo.CommandSub1 mCmdSub1;
+	private CommandInfo.CommandSub2 mCmdSub2;
+	private int mCmdToIndex;
 
 
 	void Awake() {
@@ -518,15 +518,15 @@ public class SaveManager : SingletonMonoBehaviour<SaveManager> {
 				cmdSub1	= (CommandInfo.CommandSub1)GetCmdSub1( robotIndex, x, y );
 				cmdSub2	= (CommandInfo.CommandSub2)GetCmdSub2( robotIndex, x, y );
 
-				// MCmdToIndex is a shared field used as scratch space, so export and import must
+				// mCmdToIndex is a shared field used as scratch space, so export and import must
 				// not run at the same time on this instance.
-				CommandIndexModule.ChangeCmdToIndex( ref MCmdToIndex, cmd, cmdSub1, cmdSub2 );
-				cmdIndex[idx]	= MCmdToIndex;
+				CommandIndexModule.ChangeCmdToIndex( ref mCmdToIndex, cmd, cmdSub1, cmdSub2 );
+				cmdIndex[idx]	= mCmdToIndex;
 				cmdArray[idx]	= cmd;
 				cmdSub1Array[idx]	= cmdSub1;
 				cmdSub2Array[idx]	= cmdSub2;
 				idx++;
-				data += MCmdToIndex.ToString("x2");
+				data += mCmdToIndex.ToString("x2");
 			}
 		}
 		data += ",";
@@ -607,15 +607,15 @@ public class SaveManager : SingletonMonoBehaviour<SaveManager> {
 	
 						// This is the character offset of cell (x, y) in the hex string and
 						// matches export order. Example: x 1, y 3 gives (3 + 20) * 2 = 46.
-						int hexStr = ( y ) + ( CommandInfo.MassNumY * x );
-						hexStr *= 2;
+						int hexOffset = ( y ) + ( CommandInfo.MassNumY * x );
+						hexOffset *= 2;
 					
-						int cmdIndex = int.Parse( robotData[i].Substring( hexStr, 2 ), System.Globalization.NumberStyles.HexNumber );
+						int cmdIndex = int.Parse( robotData[i].Substring( hexOffset, 2 ), System.Globalization.NumberStyles.HexNumber );
 		
-						CommandIndexModule.ChangeIndexToCmd( cmdIndex, ref MCmdType, ref MCmdSub1, ref MCmdSub2 );
-						SetCmdType( robotIndex, x, y, (int)MCmdType );
-						SetCmdSub1( robotIndex, x, y, (int)MCmdSub1 );
-						SetCmdSub2( robotIndex, x, y, (int)MCmdSub2 );
+						CommandIndexModule.ChangeIndexToCmd( cmdIndex, ref mCmdType, ref mCmdSub1, ref mCmdSub2 );
+						SetCmdType( robotIndex, x, y, (int)mCmdType );
+						SetCmdSub1( robotIndex, x, y, (int)mCmdSub1 );
+						SetCmdSub2( robotIndex, x, y, (int)mCmdSub2 );
 					}
 				}
 				break;
@@ -710,12 +710,12 @@ public class SaveManager : SingletonMonoBehaviour<SaveManager> {
 				break;
 			default:
 				// Rows from 7 cycle type, sub1, sub2, so row 7 + 3*y + k writes component k of
-				// grid row y. Example: row 11 gives robot_x 1, robot_y 1, the Sub1 values for y =
+				// grid row y. Example: row 11 gives cmd_part 1, robot_y 1, the Sub1 values for y =
 				// 1 across x = 0..8.
-				int robot_x = ( elements_row - 7 ) % 3;
+				int cmd_part = ( elements_row - 7 ) % 3;
 				int robot_y = ( elements_row - 7 ) / 3;
 
-				switch( robot_x )
+				switch( cmd_part )
 				{
 				case 0:
 					SetCmdType( robotIndex, 0, robot_y, int.Parse( elements[0] ) );
