@@ -491,8 +491,8 @@ public class FactoryButtonBase : FactoryBase
         case FactoryManager.FactorySequence.SelectCopy:
         case FactoryManager.FactorySequence.ExportData:
         case FactoryManager.FactorySequence.ImportData:
-            // A robot-enable value of 3 disables editing in every sequence but Option.
-            if (SingletonMonoBehaviour<SaveManager>.Instance.GetRobotEnable() == 3)
+            // A Friend robot-enable status disables editing in every sequence but Option.
+            if (SingletonMonoBehaviour<SaveManager>.Instance.GetRobotEnable() == (int)SaveManager.EnableStatus.Friend)
             {
                 this.ChangeStatus(ButtonModule.Status.Off);
             }
@@ -701,8 +701,8 @@ public class FactoryButtonBase : FactoryBase
     /// </summary>
     void UpdateButtonColorQROpen()
     {
-        // The same robot-enable value of 3 that blocks editing also disables both QR buttons.
-        if (SingletonMonoBehaviour<SaveManager>.Instance.GetRobotEnable() == 3)
+        // The same Friend status that blocks editing also disables both QR buttons.
+        if (SingletonMonoBehaviour<SaveManager>.Instance.GetRobotEnable() == (int)SaveManager.EnableStatus.Friend)
         {
             this.ChangeStatus(ButtonModule.Status.Off);
             ChangeColorChild(ButtonModule.Status.Off);
@@ -726,7 +726,7 @@ public class FactoryButtonBase : FactoryBase
     /// </summary>
     void UpdateButtonColorQRNoOpen()
     {
-        if (SingletonMonoBehaviour<SaveManager>.Instance.GetRobotEnable() == 3)
+        if (SingletonMonoBehaviour<SaveManager>.Instance.GetRobotEnable() == (int)SaveManager.EnableStatus.Friend)
         {
             this.ChangeStatus(ButtonModule.Status.Off);
             ChangeColorChild(ButtonModule.Status.Off);

@@ -597,7 +597,7 @@ public class FactoryManager : SingletonMonoBehaviour<FactoryManager> {
 	private void FactorySeqStatusMenu() {
 		if( IsFlag(FlagType.ButtonEdit) ) {
 			//　未登録機体は編集できない（念のため）
-			if( SaveManager.Instance.GetRobotEnable() != 3 ) {
+			if( SaveManager.Instance.GetRobotEnable() != (int)SaveManager.EnableStatus.Friend ) {
 				SoundManager.Instance.PlaySE( SoundManager.SeIndex.Ui_CommonB );
 				mEditCursorIndex = 0;
 				mWindowModeEditCursor.SetActive( true );
@@ -1721,12 +1721,12 @@ public class FactoryManager : SingletonMonoBehaviour<FactoryManager> {
 		// 箱の作成
 		int createBoxCnt = 0;
 		// Box numbers run up to and including num. Each box covers
-		// ROBOT_MASS_X_NUM*ROBOT_MASS_Y_NUM robot slots, and only slots whose enable state is 1
+		// ROBOT_MASS_X_NUM*ROBOT_MASS_Y_NUM robot slots, and only slots whose enable state is Enable
 		// get an entry.
 		for( int boxNo=0; boxNo<=num; ++boxNo ) {
 			for( int robotIndex=0; robotIndex<HangarRobot.ROBOT_MASS_X_NUM * HangarRobot.ROBOT_MASS_Y_NUM; ++robotIndex ) {
 				int index = robotIndex + (boxNo * HangarRobot.ROBOT_MASS_X_NUM * HangarRobot.ROBOT_MASS_Y_NUM);
-				if( SaveManager.Instance.GetRobotEnable( index ) == 1 ) {
+				if( SaveManager.Instance.GetRobotEnable( index ) == (int)SaveManager.EnableStatus.Enable ) {
 					
 					// 箱を追加する
 					GameObject obj = NGUITools.AddChild( mRobotGrid, mBoxBasePrefab );

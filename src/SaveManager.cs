@@ -583,9 +583,9 @@ public class SaveManager : SingletonMonoBehaviour<SaveManager> {
 		// in the work list.
 		if( ImportRobotDataEnable( qrdata ) == false ) return false;
 		
-		// The enable status is set to 1 (Enable) before the fields are parsed. Field 14 then
-		// lowers it to 3 (Friend) when the exported state was 0.
-		PlayerPrefs.SetInt( "RobotEnable" + robotIndex, 1 );
+		// The enable status is set to Enable before the fields are parsed. Field 14 then
+		// changes it to Friend when the exported state was 0.
+		PlayerPrefs.SetInt( "RobotEnable" + robotIndex, (int)EnableStatus.Enable );
 
 		string[] robotData = qrdata.Split( ',' );
 		for ( int i = 0; i < robotData.Length; i++ ) {
@@ -622,7 +622,7 @@ public class SaveManager : SingletonMonoBehaviour<SaveManager> {
 			case 11: SetBattleWinCount( robotIndex, int.Parse( robotData[i] ) ); break;
 			case 12: SetBattleLoseCount( robotIndex, int.Parse( robotData[i] ) ); break;
 			case 13: SetBattleDrawCount( robotIndex, int.Parse( robotData[i] ) ); break;
-			case 14: if ( int.Parse( robotData[i] ) == 0 ) PlayerPrefs.SetInt( "RobotEnable" + robotIndex, 3 ); break;
+			case 14: if ( int.Parse( robotData[i] ) == 0 ) PlayerPrefs.SetInt( "RobotEnable" + robotIndex, (int)EnableStatus.Friend ); break;
 			}
 		}
 		
