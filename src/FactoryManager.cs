@@ -331,22 +331,22 @@ public class FactoryManager : SingletonMonoBehaviour<FactoryManager> {
 		LoadMenu( mPartsData.mRobotIndex );
 		
 		// 色情報ウインドウの作成
-        GameObject button_objtb = GameObject.Find("SelectColor");
-        if (button_objtb != null) {
+        GameObject selectColor = GameObject.Find("SelectColor");
+        if (selectColor != null) {
             // Colour slots 0..4 are filled from ColorData. Missing "ButtonColor"+i or "Color"
             // children are skipped rather than failing.
             for (int i = 0; i < 5; ++i) {
                 ColorData.ColorDataInfo colorData = this.colorData.GetColor( i );
                 
-                Transform colorMgrTb = button_objtb.transform.FindChild("ButtonColor" + i);
-                if (colorMgrTb == null) {
+                Transform colorButton = selectColor.transform.FindChild("ButtonColor" + i);
+                if (colorButton == null) {
                     continue;
                 }
-                Transform color18Tb = colorMgrTb.FindChild("Color");
-                if (color18Tb == null) {
+                Transform colorSprite = colorButton.FindChild("Color");
+                if (colorSprite == null) {
                     continue;
                 }
-				color18Tb.GetComponent<UISprite>().color = colorData.mColor;
+				colorSprite.GetComponent<UISprite>().color = colorData.mColor;
             }
         }
 	}
@@ -1716,26 +1716,26 @@ public class FactoryManager : SingletonMonoBehaviour<FactoryManager> {
 	 * 箱の作成
 	 */
 	private void BoxRobotCreate() {
-		int num = SaveManager.Instance.GetBoxNum();
+		int boxNum = SaveManager.Instance.GetBoxNum();
 		
 		// 箱の作成
 		int createBoxCnt = 0;
-		// Box numbers run up to and including num. Each box covers
+		// Box numbers run up to and including boxNum. Each box covers
 		// ROBOT_MASS_X_NUM*ROBOT_MASS_Y_NUM robot slots, and only slots whose enable state is Enable
 		// get an entry.
-		for( int boxNo=0; boxNo<=num; ++boxNo ) {
+		for( int boxNo=0; boxNo<=boxNum; ++boxNo ) {
 			for( int robotIndex=0; robotIndex<HangarRobot.ROBOT_MASS_X_NUM * HangarRobot.ROBOT_MASS_Y_NUM; ++robotIndex ) {
 				int index = robotIndex + (boxNo * HangarRobot.ROBOT_MASS_X_NUM * HangarRobot.ROBOT_MASS_Y_NUM);
 				if( SaveManager.Instance.GetRobotEnable( index ) == (int)SaveManager.EnableStatus.Enable ) {
 					
 					// 箱を追加する
-					GameObject obj = NGUITools.AddChild( mRobotGrid, mBoxBasePrefab );
+					GameObject boxObject = NGUITools.AddChild( mRobotGrid, mBoxBasePrefab );
 					
 					// 箱は取得出来たか
-					if( obj ) {
+					if( boxObject ) {
 						
 						// 追加した箱からスクリプトを取得して格納しておく
-						FactoryBoxBase box = obj.GetComponent<FactoryBoxBase>();
+						FactoryBoxBase box = boxObject.GetComponent<FactoryBoxBase>();
 						mBox.Add( box );
 						
 						// 初期設定
@@ -1845,8 +1845,8 @@ public class FactoryManager : SingletonMonoBehaviour<FactoryManager> {
 	private void BoxRobotDestroy() {
 		// The list is always emptied from the front, so each index 0 removal shifts the next box
 		// down. The tiles go with their boxes, and the scroll starts again at the first box.
-		int num = mBox.Count;
-		for( int i=0; i<num; ++i ) {
+		int boxCount = mBox.Count;
+		for( int i=0; i<boxCount; ++i ) {
 			Destroy( mBox[0].gameObject );
 			mBox.RemoveAt( 0 );
 		}
