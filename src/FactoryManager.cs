@@ -1522,7 +1522,7 @@ public class FactoryManager : SingletonMonoBehaviour<FactoryManager> {
 		// This is the reverse of the TypeToIndex tables. A saved weapon index becomes the
 		// selection slot within its mount family, for example 10 -> 2 and 16 -> 4. -1 stays -1,
 		// and any index past the table gives 0.
-		if (weaponIndex == -1) {
+		if (weaponIndex == RobotPartsData.INDEX_ERROR) {
 			return weaponIndex;
 		}
 		int type = 0;
@@ -1539,7 +1539,7 @@ public class FactoryManager : SingletonMonoBehaviour<FactoryManager> {
 		// A weapon of -1 (INDEX_ERROR) passes straight through so an unset weapon stays unset in
 		// the save. The selection index 0..3 picks a slot in the table for the body's first mount.
 		// For example, body 1 with type 2 reads WeaponLATypeIndex[2] = 10.
-		if (weaponType == -1) {
+		if (weaponType == RobotPartsData.INDEX_ERROR) {
 			return weaponType;
 		}
 		int type = 0;
@@ -1562,7 +1562,7 @@ public class FactoryManager : SingletonMonoBehaviour<FactoryManager> {
 	private int Weapon2TypeToIndex( int weaponType, int bodyIndex ) {
 		// This works like Weapon1TypeToIndex but uses the body's second mount. For example, body 1
 		// with type 4 reads WeaponLOTypeIndex[4] = 16, the only index above 15.
-		if (weaponType == -1) {
+		if (weaponType == RobotPartsData.INDEX_ERROR) {
 			return weaponType;
 		}
 		int type = 0;
