@@ -18,7 +18,7 @@ public class GoogleAnalyticsManager : MonoBehaviour
 
 	public GoogleAnalyticsType mGoogleAnalyticsType;
 
-	private bool flag = false;
+	private bool logged = false;
 
 	/// <summary>
 	/// Indexed by the enum's int value, so entries must stay in enum order. Num has no entry.
@@ -43,9 +43,9 @@ public class GoogleAnalyticsManager : MonoBehaviour
 	{
 		// Reports on the first Update, not in Start; the flag limits this to one report per
 		// component.
-		if( !flag )
+		if( !logged )
 		{
-			flag = true;
+			logged = true;
 			LogScreen();
 		}
 	}
