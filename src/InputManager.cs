@@ -175,16 +175,16 @@ public class InputManager : SingletonMonoBehaviour<InputManager> {
     // 2点間スワイプ認識処理
     private void LenSwipeControl() {
 
-        int tc = Input.touchCount;
+        int touchCount = Input.touchCount;
 
         //タッチ数が1だったら（以下大きい数を指定していない時）
-        if (tc == 1) {
+        if (touchCount == 1) {
 
             //Touch変数にタッチ情報を代入
             Vector2 Touch0;
             Touch0 = Input.GetTouch(0).position;
 
-            if(tc!=OldTouchCount) {
+            if(touchCount!=OldTouchCount) {
                 OldTouch0LenSwipe = Touch0;
             }
             
