@@ -527,9 +527,9 @@ public class OptionManager : SingletonMonoBehaviour<OptionManager> {
                 if( vsInfomation != null ) {
                     vsInfomation.SetLanguage( language );
                 }
-                ShopManager mShopMng = go.GetComponent<ShopManager>();
-                if( mShopMng != null ) {
-                    mShopMng.SetLanguage( language );
+                ShopManager shopManager = go.GetComponent<ShopManager>();
+                if( shopManager != null ) {
+                    shopManager.SetLanguage( language );
                 }
             }
 
