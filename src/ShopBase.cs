@@ -12,7 +12,7 @@ public class ShopBase : MonoBehaviour
 	{
 		// The manager is cleared first, so IsManager is false when no such object exists.
 		SetManager(null);
-		EntryTitleManager();
+		EntryShopManager();
 	}
 
 	// Update is called once per frame
@@ -21,13 +21,13 @@ public class ShopBase : MonoBehaviour
 
 	}
 
-	void EntryTitleManager()
+	void EntryShopManager()
 	{
-		GameObject tmManager = GameObject.Find("ShopManager");
+		GameObject managerObject = GameObject.Find("ShopManager");
 
-		if (tmManager)
+		if (managerObject)
 		{
-			SetManager(tmManager.GetComponent<ShopManager>());
+			SetManager(managerObject.GetComponent<ShopManager>());
 		}
 	}
 
