@@ -10,16 +10,16 @@ public class ShopBuyItem : MonoBehaviour
 		// The child names must match exactly. FindChild returns null otherwise, and the
 		// GetComponent call on it then throws.
 		Transform money = transform.FindChild("LabelMoney");
-		UILabel mLabel = money.GetComponent<UILabel>();
-		mLabel.text = skuInfo.price;
+		UILabel moneyLabel = money.GetComponent<UILabel>();
+		moneyLabel.text = skuInfo.price;
 		Transform infoTitle = transform.FindChild("LabelInfoTitle");
-		UILabel mLabel2 = infoTitle.GetComponent<UILabel>();
+		UILabel titleLabel = infoTitle.GetComponent<UILabel>();
 		// This literal suffix is removed from the store title. Titles without it are shown
 		// unchanged.
-		mLabel2.text = skuInfo.title.Replace("(Robot Construction R)", string.Empty);
+		titleLabel.text = skuInfo.title.Replace("(Robot Construction R)", string.Empty);
 		Transform infoText = transform.FindChild("LabelInfoText");
-		UILabel mLabel3 = infoText.GetComponent<UILabel>();
-		mLabel3.text = skuInfo.description;
+		UILabel textLabel = infoText.GetComponent<UILabel>();
+		textLabel.text = skuInfo.description;
 
 		Transform buy = transform.FindChild("ButtonBuy");
 		ShopButtonBase button = buy.GetComponent<ShopButtonBase>();
