@@ -271,8 +271,7 @@ public class ButtonModule
 		if( mBoxCollSize == Vector3.zero ){
 			// The target must have a BoxCollider. Its first size is recorded once and is the base
 			// for all later resizes. A zero-size collider is captured again on each call.
-			var baseColl = target.GetComponent<BoxCollider>();
-			mBoxCollSize = baseColl.size;
+			mBoxCollSize = target.GetComponent<BoxCollider>().size;
 		}
 		Vector3 size		= GetStatusScale( status, button );
 		Vector3 targetSize	= target.transform.localScale;
@@ -307,7 +306,7 @@ public class ButtonModule
 		}
 		// Only On follows NGUI's hover and pressed state. Off, Select and None always get the
 		// Normal scale. The cast relies on NGUIButtonColor matching NGUI's state order.
-		NGUIButtonColor state = (int)status == (int)Status.On ? (NGUIButtonColor)button.state : NGUIButtonColor.Normal;
+		NGUIButtonColor state = status == Status.On ? (NGUIButtonColor)button.state : NGUIButtonColor.Normal;
 
 		// The state must be 0 to 3, because the table has exactly four entries in NGUI state
 		// order.
