@@ -10,7 +10,7 @@ public class OptionButtonBase : OptionBase {
 	private delegate void Execute();
 
 	/// <summary>
-	/// Pairs a flag type with a handler; this class does not use it yet.
+	/// Pairs a flag type with a handler; this class does not use it.
 	/// </summary>
 	private struct FlagTypeFuncData {
 		public OptionManager.FlagType type;

@@ -70,8 +70,8 @@ public class ShopButtonBase : ShopBase {
 
 		switch(mflagType)	{
 
-		// No and Restore are enabled only while the option panel is up; Yes is always forced off
-		// here.
+		// No and Restore are enabled only while the option panel is closed (PanelUp); Yes is always
+		// forced off here.
 		case ShopManager.FlagType.ButtonNo:
 		case ShopManager.FlagType.ButtonRestore:
 			if (OptionManager.Instance.GetOptionSeq() == OptionManager.OptionSequence.PanelUp) {
