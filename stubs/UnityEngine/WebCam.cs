@@ -36,8 +36,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				string path = ImagePath();
-				if (path == null)
+				if (ImagePath() == null)
 					return new WebCamDevice[0];
 				return new[] { new WebCamDevice("Camera") };
 			}
