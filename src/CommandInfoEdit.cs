@@ -249,35 +249,35 @@ public class CommandInfoEdit
 				}
 			}
 			this.commandSub2List = new CommandInfo.CommandSub2[29, 10];
-			for (int k = 0; k < 29; k++)
+			for (int i = 0; i < 29; i++)
 			{
-				for (int l = 0; l < 10; l++)
+				for (int j = 0; j < 10; j++)
 				{
-					this.commandSub2List[k, l] = CommandInfo.CommandSub2.CommandSub2None;
+					this.commandSub2List[i, j] = CommandInfo.CommandSub2.CommandSub2None;
 				}
 			}
 			this.commandSub2List_Weapon1 = new CommandInfo.CommandSub2[29, 10];
-			for (int m = 0; m < 29; m++)
+			for (int i = 0; i < 29; i++)
 			{
-				for (int n = 0; n < 10; n++)
+				for (int j = 0; j < 10; j++)
 				{
-					this.commandSub2List_Weapon1[m, n] = CommandInfo.CommandSub2.CommandSub2None;
+					this.commandSub2List_Weapon1[i, j] = CommandInfo.CommandSub2.CommandSub2None;
 				}
 			}
 			this.commandSub2List_Weapon2 = new CommandInfo.CommandSub2[29, 10];
-			for (int num = 0; num < 29; num++)
+			for (int i = 0; i < 29; i++)
 			{
-				for (int n = 0; n < 10; n++)
+				for (int j = 0; j < 10; j++)
 				{
-					this.commandSub2List_Weapon2[num, n] = CommandInfo.CommandSub2.CommandSub2None;
+					this.commandSub2List_Weapon2[i, j] = CommandInfo.CommandSub2.CommandSub2None;
 				}
 			}
 			// Attack's first option picks the weapon slot, and the second options for that slot
 			// come from the weapon's id.
 			this.commandSub1List[1, 0] = CommandInfo.CommandSub1.CommandSub1AttackWpn1;
 			this.commandSub1List[1, 1] = CommandInfo.CommandSub1.CommandSub1AttackWpn2;
-			bool flag = false;
-			bool flag2 = false;
+			bool weapon1Set = false;
+			bool weapon2Set = false;
 			// Weapon id 10 gets nine graded choices from 10 to 90 percent. Ids 11 and 3 get Use
 			// plus Rmv, and any other id gets Use alone.
 			if (weapon1 == 10)
@@ -291,7 +291,7 @@ public class CommandInfoEdit
 				this.commandSub2List_Weapon1[1, 6] = CommandInfo.CommandSub2.CommandSub2Attack70p;
 				this.commandSub2List_Weapon1[1, 7] = CommandInfo.CommandSub2.CommandSub2Attack80p;
 				this.commandSub2List_Weapon1[1, 8] = CommandInfo.CommandSub2.CommandSub2Attack90p;
-				flag = true;
+				weapon1Set = true;
 			}
 			if (weapon2 == 10)
 			{
@@ -304,27 +304,27 @@ public class CommandInfoEdit
 				this.commandSub2List_Weapon2[1, 6] = CommandInfo.CommandSub2.CommandSub2Attack70p;
 				this.commandSub2List_Weapon2[1, 7] = CommandInfo.CommandSub2.CommandSub2Attack80p;
 				this.commandSub2List_Weapon2[1, 8] = CommandInfo.CommandSub2.CommandSub2Attack90p;
-				flag2 = true;
+				weapon2Set = true;
 			}
 			if (weapon1 == 11 || weapon1 == 3)
 			{
 				this.commandSub2List_Weapon1[1, 0] = CommandInfo.CommandSub2.CommandSub2AttackUse;
 				this.commandSub2List_Weapon1[1, 1] = CommandInfo.CommandSub2.CommandSub2AttackRmv;
-				flag = true;
+				weapon1Set = true;
 			}
 			if (weapon2 == 11 || weapon2 == 3)
 			{
 				this.commandSub2List_Weapon2[1, 0] = CommandInfo.CommandSub2.CommandSub2AttackUse;
 				this.commandSub2List_Weapon2[1, 1] = CommandInfo.CommandSub2.CommandSub2AttackRmv;
-				flag2 = true;
+				weapon2Set = true;
 			}
 			// The flags stop this default from overwriting the lists set above. An unmatched
 			// weapon still ends up with one selectable option.
-			if (!flag)
+			if (!weapon1Set)
 			{
 				this.commandSub2List_Weapon1[1, 0] = CommandInfo.CommandSub2.CommandSub2AttackUse;
 			}
-			if (!flag2)
+			if (!weapon2Set)
 			{
 				this.commandSub2List_Weapon2[1, 0] = CommandInfo.CommandSub2.CommandSub2AttackUse;
 			}
