@@ -240,34 +240,34 @@ public class CommandInfoEdit
 		/// </summary>
 		public void Init(int weapon1, int weapon2, int leg)
 		{
-			this.commandSub1List = new CommandInfo.CommandSub1[29, 10];
-			for (int i = 0; i < 29; i++)
+			this.commandSub1List = new CommandInfo.CommandSub1[(int)CommandInfo.CommandType.CommandTypeNum, CommandSub1ListNum];
+			for (int i = 0; i < (int)CommandInfo.CommandType.CommandTypeNum; i++)
 			{
-				for (int j = 0; j < 10; j++)
+				for (int j = 0; j < CommandSub1ListNum; j++)
 				{
 					this.commandSub1List[i, j] = CommandInfo.CommandSub1.CommandSub1None;
 				}
 			}
-			this.commandSub2List = new CommandInfo.CommandSub2[29, 10];
-			for (int i = 0; i < 29; i++)
+			this.commandSub2List = new CommandInfo.CommandSub2[(int)CommandInfo.CommandType.CommandTypeNum, CommandSub2ListNum];
+			for (int i = 0; i < (int)CommandInfo.CommandType.CommandTypeNum; i++)
 			{
-				for (int j = 0; j < 10; j++)
+				for (int j = 0; j < CommandSub2ListNum; j++)
 				{
 					this.commandSub2List[i, j] = CommandInfo.CommandSub2.CommandSub2None;
 				}
 			}
-			this.commandSub2List_Weapon1 = new CommandInfo.CommandSub2[29, 10];
-			for (int i = 0; i < 29; i++)
+			this.commandSub2List_Weapon1 = new CommandInfo.CommandSub2[(int)CommandInfo.CommandType.CommandTypeNum, CommandSub2ListNum];
+			for (int i = 0; i < (int)CommandInfo.CommandType.CommandTypeNum; i++)
 			{
-				for (int j = 0; j < 10; j++)
+				for (int j = 0; j < CommandSub2ListNum; j++)
 				{
 					this.commandSub2List_Weapon1[i, j] = CommandInfo.CommandSub2.CommandSub2None;
 				}
 			}
-			this.commandSub2List_Weapon2 = new CommandInfo.CommandSub2[29, 10];
-			for (int i = 0; i < 29; i++)
+			this.commandSub2List_Weapon2 = new CommandInfo.CommandSub2[(int)CommandInfo.CommandType.CommandTypeNum, CommandSub2ListNum];
+			for (int i = 0; i < (int)CommandInfo.CommandType.CommandTypeNum; i++)
 			{
-				for (int j = 0; j < 10; j++)
+				for (int j = 0; j < CommandSub2ListNum; j++)
 				{
 					this.commandSub2List_Weapon2[i, j] = CommandInfo.CommandSub2.CommandSub2None;
 				}
@@ -280,7 +280,7 @@ public class CommandInfoEdit
 			bool weapon2Set = false;
 			// Weapon id 10 gets nine graded choices from 10 to 90 percent. Ids 11 and 3 get Use
 			// plus Rmv, and any other id gets Use alone.
-			if (weapon1 == 10)
+			if (weapon1 == (int)RobotParam.WeaponKind.L_ARM_LASER)
 			{
 				this.commandSub2List_Weapon1[1, 0] = CommandInfo.CommandSub2.CommandSub2Attack10p;
 				this.commandSub2List_Weapon1[1, 1] = CommandInfo.CommandSub2.CommandSub2Attack20p;
@@ -293,7 +293,7 @@ public class CommandInfoEdit
 				this.commandSub2List_Weapon1[1, 8] = CommandInfo.CommandSub2.CommandSub2Attack90p;
 				weapon1Set = true;
 			}
-			if (weapon2 == 10)
+			if (weapon2 == (int)RobotParam.WeaponKind.L_ARM_LASER)
 			{
 				this.commandSub2List_Weapon2[1, 0] = CommandInfo.CommandSub2.CommandSub2Attack10p;
 				this.commandSub2List_Weapon2[1, 1] = CommandInfo.CommandSub2.CommandSub2Attack20p;
@@ -306,13 +306,13 @@ public class CommandInfoEdit
 				this.commandSub2List_Weapon2[1, 8] = CommandInfo.CommandSub2.CommandSub2Attack90p;
 				weapon2Set = true;
 			}
-			if (weapon1 == 11 || weapon1 == 3)
+			if (weapon1 == (int)RobotParam.WeaponKind.L_ARM_RIFLE || weapon1 == (int)RobotParam.WeaponKind.R_ARM_SHIELD)
 			{
 				this.commandSub2List_Weapon1[1, 0] = CommandInfo.CommandSub2.CommandSub2AttackUse;
 				this.commandSub2List_Weapon1[1, 1] = CommandInfo.CommandSub2.CommandSub2AttackRmv;
 				weapon1Set = true;
 			}
-			if (weapon2 == 11 || weapon2 == 3)
+			if (weapon2 == (int)RobotParam.WeaponKind.L_ARM_RIFLE || weapon2 == (int)RobotParam.WeaponKind.R_ARM_SHIELD)
 			{
 				this.commandSub2List_Weapon2[1, 0] = CommandInfo.CommandSub2.CommandSub2AttackUse;
 				this.commandSub2List_Weapon2[1, 1] = CommandInfo.CommandSub2.CommandSub2AttackRmv;
@@ -375,7 +375,7 @@ public class CommandInfoEdit
 			this.commandSub2List[5, 4] = CommandInfo.CommandSub2.CommandSub2Diss5hex;
 			// The 6 to 8 hex distance options appear only when either slot holds weapon id 4.
 			// Otherwise slots 5 to 7 stay None.
-			if (weapon1 == 4 || weapon2 == 4)
+			if (weapon1 == (int)RobotParam.WeaponKind.R_OPT_RADER || weapon2 == (int)RobotParam.WeaponKind.R_OPT_RADER)
 			{
 				this.commandSub2List[5, 5] = CommandInfo.CommandSub2.CommandSub2Diss6hex;
 				this.commandSub2List[5, 6] = CommandInfo.CommandSub2.CommandSub2Diss7hex;
@@ -476,7 +476,7 @@ public class CommandInfoEdit
 		/// </summary>
 		public bool CheckIntegritySub1(CommandInfo.CommandType type, CommandInfo.CommandSub1 sub1)
 		{
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < CommandSub1ListNum; i++)
 			{
 				if (this.commandSub1List[(int)type, i] == sub1)
 				{
@@ -491,7 +491,7 @@ public class CommandInfoEdit
 		/// </summary>
 		public bool CheckIntegritySub2(CommandInfo.CommandType type, CommandInfo.CommandSub1 sub1, CommandInfo.CommandSub2 sub2)
 		{
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < CommandSub2ListNum; i++)
 			{
 				if (type == CommandInfo.CommandType.CommandTypeCmdAttack)
 				{
