@@ -17,11 +17,10 @@ public class CommandInfoBackup {
 	}
 	
 	public void Init() {
-		int num = CommandInfoBackup.BackupInfoNum;
-		this.infoTbl = new CommandInfo[num];
-		this.infoEnable = new bool[num];
+		this.infoTbl = new CommandInfo[CommandInfoBackup.BackupInfoNum];
+		this.infoEnable = new bool[CommandInfoBackup.BackupInfoNum];
 		this.infoIndex = 0;
-		for(int a=0; a<num; a++) {
+		for(int a=0; a<CommandInfoBackup.BackupInfoNum; a++) {
 			this.infoTbl[a] = new CommandInfo();
 			this.infoTbl[a].Init();
 			this.infoEnable[a] = false;
