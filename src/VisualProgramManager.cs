@@ -159,11 +159,11 @@ public class VisualProgramManager : SingletonMonoBehaviour<VisualProgramManager>
 		createMenuIndex = MenuIndex.Command;
 		traceCount = 0;
 		
-		int	malm1Index = SaveManager.Instance.GetRobotWeapon1Index(robotIndex);
-		int	malm2Index = SaveManager.Instance.GetRobotWeapon2Index(robotIndex);
+		int	weapon1Index = SaveManager.Instance.GetRobotWeapon1Index(robotIndex);
+		int	weapon2Index = SaveManager.Instance.GetRobotWeapon2Index(robotIndex);
 		int	legIndex = SaveManager.Instance.GetRobotLegIndex(robotIndex);
 		// エディトメニューの初期化（robot index）
-		mEditMenuModule.Init(malm1Index, malm2Index, legIndex);
+		mEditMenuModule.Init(weapon1Index, weapon2Index, legIndex);
 
 		// バックアップ情報を一つ前を基準に設定
 		SetFisetBackupCmdInfo();
@@ -853,9 +853,9 @@ public class VisualProgramManager : SingletonMonoBehaviour<VisualProgramManager>
 		else 
 		{
 			// 移動終了
-			bool move = moveVpCommand.CheckTheSamePos(movingVpCommand);
+			bool samePos = moveVpCommand.CheckTheSamePos(movingVpCommand);
 			
-			if (!move)
+			if (!samePos)
 			{
 				// VPコマンド位置変更
 				cmdInfo.CopySelect(cmdInfoMove);
@@ -1200,10 +1200,10 @@ public class VisualProgramManager : SingletonMonoBehaviour<VisualProgramManager>
 	{
 		if (inputManager.IsPinchFlag() == true)
 		{
-			bool pinchX = AddVpCommandScale(inputManager.GetAddScale());
+			bool addPosition = AddVpCommandScale(inputManager.GetAddScale());
 			// The position offset from the pinch is applied only if the scale actually changed or
 			// was not at a limit.
-			if (pinchX == true)
+			if (addPosition == true)
 			{
 				AddVpCommandPosition(inputManager.GetAddPosition());
 			}
