@@ -117,7 +117,7 @@ public class VisualProgramManager : SingletonMonoBehaviour<VisualProgramManager>
 	private CommandInfo		cmdInfoMove = new CommandInfo();
 	private CommandInfoBackup	cmdInfoBackup = new CommandInfoBackup();
 	
-	private VpCommand[,]		mVpCommandList = new VpCommand[9, 20];
+	private VpCommand[,]		mVpCommandList = new VpCommand[CommandInfo.MassNumX, CommandInfo.MassNumY];
 	private EditMenuModule 	mEditMenuModule = new EditMenuModule();
 	
 	private int		traceCount;
@@ -169,9 +169,9 @@ public class VisualProgramManager : SingletonMonoBehaviour<VisualProgramManager>
 		SetFisetBackupCmdInfo();
 
 		// VPコマンド、表示用オブジェクト作成
-		for(int x = 0; x < 9; x++)
+		for(int x = 0; x < CommandInfo.MassNumX; x++)
 		{
-			for(int y = 0; y < 20; y++)
+			for(int y = 0; y < CommandInfo.MassNumY; y++)
 			{
 				mVpCommandList[x, y] = CreateVpCommand(x, y);
 			}
@@ -1111,9 +1111,9 @@ public class VisualProgramManager : SingletonMonoBehaviour<VisualProgramManager>
 	//*********************************************************************
 	private void UpdateCommandSpriteAll()
 	{
-		for (int x = 0; x < 9; x++)
+		for (int x = 0; x < CommandInfo.MassNumX; x++)
 		{
-			for (int y = 0; y < 20; y++)
+			for (int y = 0; y < CommandInfo.MassNumY; y++)
 			{
 				switch (vpSeq) 
 				{

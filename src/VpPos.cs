@@ -97,7 +97,7 @@ public class VpPos{
 		if(IsPosEnable() == false) {
 			// Moving up past row 0 wraps to the bottom row 19, which must match the height limit
 			// in IsPosEnable.
-			y = 19;
+			y = CommandInfo.MassNumY - 1;
 		}
 	}
 
@@ -119,7 +119,7 @@ public class VpPos{
 		if(IsPosEnable() == false) {
 			// Moving left past column 0 wraps to column 8, which must match the width limit in
 			// IsPosEnable.
-			x = 8;
+			x = CommandInfo.MassNumX - 1;
 		}
 	}
 	
@@ -165,8 +165,8 @@ public class VpPos{
 
 		// Board bounds: 9 columns and 20 rows. The wrap values in the AddPos methods depend on
 		// these limits.
-		if(x >= 0 && x < 9 &&  
-		   y >= 0 && y < 20 )
+		if(x >= 0 && x < CommandInfo.MassNumX &&  
+		   y >= 0 && y < CommandInfo.MassNumY )
 		{
 			bRet = true;
 		}

@@ -405,9 +405,9 @@ public class VpTraceManager : SingletonMonoBehaviour<VpTraceManager>
 		RoutineModule vp = this.mRobot.GetRoutineModule();
 		
 		// The program grid is scanned as 9 columns by 20 rows.
-		for (int x = 0; x < 9; x++)
+		for (int x = 0; x < CommandInfo.MassNumX; x++)
 		{
-			for (int y = 0; y < 20; y++)
+			for (int y = 0; y < CommandInfo.MassNumY; y++)
 			{
 				int cmdType = (int)vp.GetCommandType(x, y);
 				int cmdSub1 = (int)vp.GetCommandSub1(x, y);
