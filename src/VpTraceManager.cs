@@ -205,19 +205,19 @@ public class VpTraceManager : SingletonMonoBehaviour<VpTraceManager>
 	{
 		for (; ; )
 		{
-			bool bre = true;
+			bool ready = true;
 			if (SingletonMonoBehaviour<SaveManager>.Instance == null)
-				bre = false;
+				ready = false;
 			if (SingletonMonoBehaviour<VsBattleManager>.Instance == null)
-				bre = false;
+				ready = false;
 			else if (SingletonMonoBehaviour<VsBattleManager>.Instance.robotCharacter == null)
-				bre = false;
+				ready = false;
 			else if (SingletonMonoBehaviour<VsBattleManager>.Instance.robotCharacter[0] == null)
-				bre = false;
+				ready = false;
 			else if (SingletonMonoBehaviour<VsBattleManager>.Instance.robotCharacter[1] == null)
-				bre = false;
+				ready = false;
 
-			if (bre) break;
+			if (ready) break;
 			yield return null;
 		}
 
@@ -417,11 +417,11 @@ public class VpTraceManager : SingletonMonoBehaviour<VpTraceManager>
 				string name = mCmdTypeName[cmdType] + mCmdSub1Name[cmdSub1] + mCmdSub2Name[cmdSub2];
 				if (name != string.Empty)
 				{
-					GameObject obj = NGUITools.AddChild(this.mCommandPanel.gameObject, this.mCommandPrefab);
-					obj.GetComponent<UI2DSprite>().sprite2D = Resources.Load<Sprite>("VPT/" + name);
+					GameObject icon = NGUITools.AddChild(this.mCommandPanel.gameObject, this.mCommandPrefab);
+					icon.GetComponent<UI2DSprite>().sprite2D = Resources.Load<Sprite>("VPT/" + name);
 					// Grid spacing is 28.5 across and 22 down; cell (2, 3) lands at (57, -66),
 					// matching the selection frame placed in UpdateCommandSelect.
-					obj.transform.localPosition = new Vector3(x * 28.5f, y * -22.0f, 1);
+					icon.transform.localPosition = new Vector3(x * 28.5f, y * -22.0f, 1);
 				}
 			}
 		}
