@@ -152,7 +152,7 @@ public class HangarRobot : HangarBase {
 	/// </summary>
 	private void UpdateColor()
 	{
-		bool flag = false;
+		bool isOn = false;
 		if( IsManager() ) {
 			// Battle steps light finished and skeleton robots, versus steps light only finished
 			// ones, factory steps light every slot, and any other step leaves the robot dimmed.
@@ -163,18 +163,18 @@ public class HangarRobot : HangarBase {
 			case HangarManager.HangarSequence.BattleStage:
 			case HangarManager.HangarSequence.BattleDecide:
 				if( (mEnable == 1) || (mEnable == 3) ) {
-					flag = true;
+					isOn = true;
 				}
 				break;
 			case HangarManager.HangarSequence.VpSelect:
 			case HangarManager.HangarSequence.VpDecide:
 				if( mEnable == 1 ) {
-					flag = true;
+					isOn = true;
 				}
 				break;
 			case HangarManager.HangarSequence.FactorySelect:
 			case HangarManager.HangarSequence.FactoryDecide:
-				flag = true;
+				isOn = true;
 				break;
 			}
 		}
@@ -183,7 +183,7 @@ public class HangarRobot : HangarBase {
 		// チュートリアル状態で非表示
 		if( this.mRobotIndex == 0 ) {
 			if( SingletonMonoBehaviour<TutorialManager>.Instance.GetPlayIndex() == 136 ) {
-				flag = false;
+				isOn = false;
 			}
 		}
 		else {
@@ -193,21 +193,21 @@ public class HangarRobot : HangarBase {
 			case 113:
 			case 114:
 			case 135:
-				flag = false;
+				isOn = false;
 				break;
 			case 136:
 				if( this.mRobotIndex != 1 ) {
-					flag = false;
+					isOn = false;
 				}
 				break;
 			}
 		}
 		//--------------------------------------------------------------
 
-		ButtonModule.Status status = flag ? ButtonModule.Status.On : ButtonModule.Status.Off;
+		ButtonModule.Status status = isOn ? ButtonModule.Status.On : ButtonModule.Status.Off;
 		mButtonModule.ChangeStatusScale( status, mButton, this.gameObject );
 
-		Color addColor = flag ? ButtonModule.GetOnColor() : ButtonModule.GetOffColor();
+		Color addColor = isOn ? ButtonModule.GetOnColor() : ButtonModule.GetOffColor();
 		// The colours, enable icon and collider are pushed only when the on or off state changes,
 		// not every frame.
 		if( mBackupColor != addColor ) {
@@ -225,7 +225,7 @@ public class HangarRobot : HangarBase {
 				mRobotMessage.color = addColor;
 			}
 			if( mRobotEnable != null ) {
-				mRobotEnable.gameObject.SetActive( (flag) ? true : false );
+				mRobotEnable.gameObject.SetActive( (isOn) ? true : false );
 			}
 			if( mRobotBody != null ) {
 				mRobotBody.color = addColor;
@@ -246,7 +246,7 @@ public class HangarRobot : HangarBase {
 				mSecret.color = addColor;
 			}
 			// Turning the collider off makes a dimmed robot unclickable through OnMouseUpAsButton.
-			this.GetComponent<BoxCollider>().enabled = flag;
+			this.GetComponent<BoxCollider>().enabled = isOn;
 		}
 	}
 
@@ -385,7 +385,7 @@ public class HangarRobot : HangarBase {
 	/// <returns>true：クリック可能、false：クリック不可</returns>
 	private bool IsClick()
 	{
-		bool flag = true;
+		bool clickable = true;
 		if( IsManager() ) {
 			switch( GetManager().GetHangarSeq() ) {
 			case HangarManager.HangarSequence.BattleType:
@@ -394,19 +394,19 @@ public class HangarRobot : HangarBase {
 			case HangarManager.HangarSequence.BattleStage:
 			case HangarManager.HangarSequence.BattleDecide:
 				if( (mEnable == 0) || (mEnable == 2) ) {
-					flag = false;
+					clickable = false;
 				}
 				break;
 			case HangarManager.HangarSequence.VpSelect:
 			case HangarManager.HangarSequence.VpDecide:
 				if( (mEnable == 0) || (mEnable == 2) || (mEnable == 3) ) {
-					flag = false;
+					clickable = false;
 				}
 				break;
 			}
 		}
 
-		return flag;
+		return clickable;
 	}
 
 	/// <summary>
