@@ -750,8 +750,8 @@ public class HangarManager : SingletonMonoBehaviour<HangarManager> {
 
 	// ロボットプレハブを生成
 	private void CreateRobotObj(int robotIndex, HangarBoxBase box) {
-		GameObject racket = NGUITools.AddChild(box.gameObject, mRobotBasePrefab);
-		HangarRobot robot = racket.GetComponent<HangarRobot>();
+		GameObject robotObj = NGUITools.AddChild(box.gameObject, mRobotBasePrefab);
+		HangarRobot robot = robotObj.GetComponent<HangarRobot>();
 		mRobot.Add(robot);
 
 		robot.Init(robotIndex, SingletonMonoBehaviour<SaveManager>.Instance.GetRobotName(robotIndex), true);
