@@ -39,8 +39,8 @@ public class VpCommand : VpBase
 
 		// Cells are 97 units apart across and 75 units apart downward. For example, cell (2,1)
 		// goes to x = -387 + 2*97 = -193 and y = 237 - 75 = 162.
-		float posX = baseX + (float)(x * linkX);
-		float posY = baseY + (float)(y * linkY);
+		float posX = baseX + (x * linkX);
+		float posY = baseY + (y * linkY);
 
 		transform.localPosition = new Vector3(posX, posY);
 		transform.localScale = new Vector3(0.79f, 0.79f);
