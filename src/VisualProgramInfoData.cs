@@ -52,9 +52,9 @@ public class VisualProgramInfoData : BaseInfoData {
 
 	public void Init(){
 		//インフォメーションメッセージの格納用
-		mInfomationSave = new string[(int)Save.Num,2];
-		mInfomationDelete = new string[(int)Delete.Num,2];
-		mInfomationTrace   = new string[(int)Trace.Num,2];
+		mInfomationSave = new string[(int)Save.Num,(int)Language.Num];
+		mInfomationDelete = new string[(int)Delete.Num,(int)Language.Num];
+		mInfomationTrace   = new string[(int)Trace.Num,(int)Language.Num];
 
 		LoadRcOffsetDataFile ();
 	}
