@@ -444,18 +444,18 @@ public class CommandInfoEdit
 			return this.commandSub1List[(int)type, sub1];
 		}
 		/// <summary>
-		/// For type 1, a sub1 of 1 or 2 reads that weapon's table. Any other sub1 falls through to
-		/// the shared row 1, which is all None.
+		/// For attack, a sub1 of Wpn1 or Wpn2 reads that weapon's table. Any other sub1 falls through
+		/// to the shared row 1, which is all None.
 		/// </summary>
 		public CommandInfo.CommandSub2 GetCommandSub2List(int type, int sub1, int sub2)
 		{
-			if (type == 1)
+			if (type == (int)CommandInfo.CommandType.CommandTypeCmdAttack)
 			{
-				if (sub1 == 1)
+				if (sub1 == (int)CommandInfo.CommandSub1.CommandSub1AttackWpn1)
 				{
 					return this.commandSub2List_Weapon1[type, sub2];
 				}
-				if (sub1 == 2)
+				if (sub1 == (int)CommandInfo.CommandSub1.CommandSub1AttackWpn2)
 				{
 					return this.commandSub2List_Weapon2[type, sub2];
 				}
@@ -463,8 +463,7 @@ public class CommandInfoEdit
 			return this.commandSub2List[type, sub2];
 		}
 		/// <summary>
-		/// Passes the enum values through as integers, so the weapon selection depends on sub1's
-		/// numeric value being 1 or 2.
+		/// Passes the enum values through as integers to the overload above.
 		/// </summary>
 		public CommandInfo.CommandSub2 GetCommandSub2List(CommandInfo.CommandType type, CommandInfo.CommandSub1 sub1, int sub2)
 		{
