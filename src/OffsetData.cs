@@ -142,13 +142,13 @@ public class OffsetData
         offsetFirePos = new OffsetPassParts[2];
 
         //各パーツ毎にメモリの確保
-        for (int i = 0; i < (int)5; i++ )
+        for (int i = 0; i < 5; i++ )
         {
             offsetLeg[i].init();
             offsetBody[i].init();
             offsetUpDown[i].Init();
         }
-        for (int i = 0; i < (int)6; i++ )
+        for (int i = 0; i < 6; i++ )
         {
             offsetWeapon1[i].init();
             offsetWeapon2[i].init();
@@ -523,16 +523,12 @@ public class OffsetData
     /// </summary>
     public int GetUpDownStopFrameLen(int legIndex, int startPos, int endPos)
     {
-        int retStopFrame;
-        retStopFrame = offsetUpDown[legIndex].stopFrame[endPos] - offsetUpDown[legIndex].stopFrame[startPos];
-        return retStopFrame;
+        return offsetUpDown[legIndex].stopFrame[endPos] - offsetUpDown[legIndex].stopFrame[startPos];
     }
 
     public int GetUpDownStopFrame(int legIndex, int posIndex)
     {
-        int retLen;
-        retLen = offsetUpDown[legIndex].stopFrame[posIndex];
-        return retLen;
+        return offsetUpDown[legIndex].stopFrame[posIndex];
     }
 
     /// <summary>
@@ -541,44 +537,32 @@ public class OffsetData
     /// </summary>
     public float GetUpDownStopPosYLen(int legIndex, int startPos, int endPos)
     {
-        float retStopPosLen;
-        retStopPosLen = offsetUpDown[legIndex].stopPosY[endPos] - offsetUpDown[legIndex].stopPosY[startPos];
-        return retStopPosLen;
+        return offsetUpDown[legIndex].stopPosY[endPos] - offsetUpDown[legIndex].stopPosY[startPos];
     }
 
     public float GetUpDownStopPosY(int legIndex, int posIndex)
     {
-        float retLen;
-        retLen = offsetUpDown[legIndex].stopPosY[posIndex];
-        return retLen;
+        return offsetUpDown[legIndex].stopPosY[posIndex];
     }
 
     public int GetUpDownMoveFrameLen(int legIndex, int startPos, int endPos)
     {
-        int retMoveFrame;
-        retMoveFrame = offsetUpDown[legIndex].moveFrame[endPos] - offsetUpDown[legIndex].moveFrame[startPos];
-        return retMoveFrame;
+        return offsetUpDown[legIndex].moveFrame[endPos] - offsetUpDown[legIndex].moveFrame[startPos];
     }
 
     public int GetUpDownMoveFrame(int legIndex, int posIndex)
     {
-        int retLen;
-        retLen = offsetUpDown[legIndex].moveFrame[posIndex];
-        return retLen;
+        return offsetUpDown[legIndex].moveFrame[posIndex];
     }
 
     public float GetUpDownMovePosYLen(int legIndex, int startPos, int endPos)
     {
-        float retMovePosLen;
-        retMovePosLen = offsetUpDown[legIndex].movePosY[endPos] - offsetUpDown[legIndex].movePosY[startPos];
-        return retMovePosLen;
+        return offsetUpDown[legIndex].movePosY[endPos] - offsetUpDown[legIndex].movePosY[startPos];
     }
 
     public float GetUpDownMovePosY(int legIndex, int posIndex)
     {
-        float retLen;
-        retLen = offsetUpDown[legIndex].movePosY[posIndex];
-        return retLen;
+        return offsetUpDown[legIndex].movePosY[posIndex];
     }
 
     /// <summary>
