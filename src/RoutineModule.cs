@@ -1097,28 +1097,28 @@ public class RoutineModule
             // For example, energy 30 of a maximum of 120 gives 25%, which passes at the 30%
             // setting. A maximum of zero produces a float infinity or NaN rather than an
             // exception, and either makes the test fail.
-            if ( ( ( ( (float)cnrllRobot.GetRobotData().Energy ) * 100.0f ) / ( (float)cnrllRobot.GetRobotData().EnergyMax) ) <= checkPercent[number])
+            if ( ( ( ( cnrllRobot.GetRobotData().Energy ) * 100.0f ) / ( cnrllRobot.GetRobotData().EnergyMax) ) <= checkPercent[number])
             {
                 bRes = true;
             }
         }
         if (command.GetCommandSub1(pos.GetPosX(), pos.GetPosY()) == CommandInfo.CommandSub1.CommandSub1CheckSlfD)
         {
-            if ((((((float)cnrllRobot.GetRobotData().HitPoint) * 100.0f) / ((float)cnrllRobot.GetRobotData().HitPointMax)) <= checkPercent[number]))
+            if (((((cnrllRobot.GetRobotData().HitPoint) * 100.0f) / (cnrllRobot.GetRobotData().HitPointMax)) <= checkPercent[number]))
             {
                 bRes = true;
             }
         }
         if (command.GetCommandSub1(pos.GetPosX(), pos.GetPosY()) == CommandInfo.CommandSub1.CommandSub1CheckEndE)
         {
-            if ((((((float)enemyRobot.GetRobotData().Energy) * 100.0f) / ((float)enemyRobot.GetRobotData().EnergyMax)) <= checkPercent[number]))
+            if (((((enemyRobot.GetRobotData().Energy) * 100.0f) / (enemyRobot.GetRobotData().EnergyMax)) <= checkPercent[number]))
             {
                 bRes = true;
             }
         }
         if (command.GetCommandSub1(pos.GetPosX(), pos.GetPosY()) == CommandInfo.CommandSub1.CommandSub1CheckEndD)
         {
-            if ((((((float)enemyRobot.GetRobotData().HitPoint) * 100.0f) / ((float)enemyRobot.GetRobotData().HitPointMax)) <= checkPercent[number]))
+            if (((((enemyRobot.GetRobotData().HitPoint) * 100.0f) / (enemyRobot.GetRobotData().HitPointMax)) <= checkPercent[number]))
             {
                 bRes = true;
             }
@@ -1129,7 +1129,7 @@ public class RoutineModule
             // Weapon 2 uses the same rule.
             if (cnrllRobot.GetRobotData().Weapon1Type == 10)
             {
-                if ((((((float)cnrllRobot.GetRobotData().Energy) * 100.0f) / ((float)cnrllRobot.GetRobotData().EnergyMax)) <= checkPercent[number]))
+                if (((((cnrllRobot.GetRobotData().Energy) * 100.0f) / (cnrllRobot.GetRobotData().EnergyMax)) <= checkPercent[number]))
                 {
                     bRes = true;
                 }
@@ -1147,7 +1147,7 @@ public class RoutineModule
         {
             if (cnrllRobot.GetRobotData().Weapon2Type == 10)
             {
-                if ((((((float)cnrllRobot.GetRobotData().Energy) * 100.0f) / ((float)cnrllRobot.GetRobotData().EnergyMax)) <= checkPercent[number]))
+                if (((((cnrllRobot.GetRobotData().Energy) * 100.0f) / (cnrllRobot.GetRobotData().EnergyMax)) <= checkPercent[number]))
                 {
                     bRes = true;
                 }
@@ -1464,11 +1464,11 @@ public class RoutineModule
             int chkX = posx + RobotParam.DirsValue[dir, 0] * (aa+1);
             int chkY = posy + RobotParam.DirsValue[dir, 1] * (aa+1);
 
-            if ((chkX < 0) || (chkX >= 15))
+            if ((chkX < 0) || (chkX >= MapData.MapX))
             {
                 continue;
             }
-            if ((chkY < 0) || (chkY >= 27))
+            if ((chkY < 0) || (chkY >= MapData.MapY))
             {
                 continue;
             }
@@ -1494,11 +1494,11 @@ public class RoutineModule
             int chkX = posx + RobotParam.DirsValue[dir, 0] * (aa+1);
             int chkY = posy + RobotParam.DirsValue[dir, 1] * (aa+1);
 
-            if ((chkX < 0) || (chkX >= 15))
+            if ((chkX < 0) || (chkX >= MapData.MapX))
             {
                 continue;
             }
-            if ((chkY < 0) || (chkY >= 27))
+            if ((chkY < 0) || (chkY >= MapData.MapY))
             {
                 continue;
             }
@@ -1546,11 +1546,11 @@ public class RoutineModule
             {
                 bRes = true;
             }
-            if ((chkX < 0) || (chkX >= 15))
+            if ((chkX < 0) || (chkX >= MapData.MapX))
             {
                 continue;
             }
-            if ((chkY < 0) || (chkY >= 27))
+            if ((chkY < 0) || (chkY >= MapData.MapY))
             {
                 continue;
             }
