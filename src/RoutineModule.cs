@@ -1125,9 +1125,9 @@ public class RoutineModule
         }
         if (command.GetCommandSub1(pos.GetPosX(), pos.GetPosY()) == CommandInfo.CommandSub1.CommandSub1CheckWpn1)
         {
-            // A weapon of type 10 is measured by the robot's energy instead of by its own count.
+            // The laser is measured by the robot's energy instead of by its own count.
             // Weapon 2 uses the same rule.
-            if (cnrllRobot.GetRobotData().Weapon1Type == 10)
+            if (cnrllRobot.GetRobotData().Weapon1Type == (int)RobotParam.WeaponKind.L_ARM_LASER)
             {
                 if (((((cnrllRobot.GetRobotData().Energy) * 100.0f) / (cnrllRobot.GetRobotData().EnergyMax)) <= checkPercent[number]))
                 {
@@ -1145,7 +1145,7 @@ public class RoutineModule
         }
         if (command.GetCommandSub1(pos.GetPosX(), pos.GetPosY()) == CommandInfo.CommandSub1.CommandSub1CheckWpn2)
         {
-            if (cnrllRobot.GetRobotData().Weapon2Type == 10)
+            if (cnrllRobot.GetRobotData().Weapon2Type == (int)RobotParam.WeaponKind.L_ARM_LASER)
             {
                 if (((((cnrllRobot.GetRobotData().Energy) * 100.0f) / (cnrllRobot.GetRobotData().EnergyMax)) <= checkPercent[number]))
                 {
@@ -1244,18 +1244,18 @@ public class RoutineModule
             CommandInfo.CommandSub1.CommandSub1DirsFrL
         };
 
-        // The look range is 5 cells, or 8 if either weapon is of type 4.
+        // The look range is 5 cells, or 8 if either weapon is the radar.
         int chkNum = 5;
 
         //ミサイルあったら８
-        if ((cnrllRobot.GetRobotData().Weapon1Type == 4)
-            || (cnrllRobot.GetRobotData().Weapon2Type == 4))
+        if ((cnrllRobot.GetRobotData().Weapon1Type == (int)RobotParam.WeaponKind.R_OPT_RADER)
+            || (cnrllRobot.GetRobotData().Weapon2Type == (int)RobotParam.WeaponKind.R_OPT_RADER))
         {
             chkNum = 8;
         }
 
         bool isWater = false;
-        if (cnrllRobot.GetRobotData().legType == 3)
+        if (cnrllRobot.GetRobotData().legType == (int)RobotData.LEG_TYPE.Hover)
         {
             isWater = true;
         }
@@ -1333,7 +1333,7 @@ public class RoutineModule
         };
 
         bool isWater = false;
-        if (cnrllRobot.GetRobotData().legType == 3)
+        if (cnrllRobot.GetRobotData().legType == (int)RobotData.LEG_TYPE.Hover)
         {
             isWater = true;
         }
