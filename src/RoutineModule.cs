@@ -477,12 +477,12 @@ public class RoutineModule
     {
         pos.Init();
 
-        bool pos1Res = SearchCommandPos(ref pos, CommandInfo.CommandType.CommandTypeConnectorOutStart);
-        if (pos1Res == true)
+        bool found = SearchCommandPos(ref pos, CommandInfo.CommandType.CommandTypeConnectorOutStart);
+        if (found == true)
         {
             pos.SetDir(VpPos.Direct.Down);
         }
-        return pos1Res;
+        return found;
     }
 
     //命令検索
@@ -1387,11 +1387,11 @@ public class RoutineModule
     }
 
     /// <summary>
-    /// `number` indexes the Yes percentage, and subDirTbl must stay parallel with checkDir.
+    /// `number` indexes the Yes percentage, and subTbl must stay parallel with checkPercent.
     /// </summary>
     private bool CommandFuncActionRandom(ref VpPos pos)
     {
-        int[] checkDir = new int[]
+        int[] checkPercent = new int[]
         {
             13,
             25,
@@ -1402,7 +1402,7 @@ public class RoutineModule
             88,
             100
         };
-        CommandInfo.CommandSub2[] subDirTbl = new CommandInfo.CommandSub2[]
+        CommandInfo.CommandSub2[] subTbl = new CommandInfo.CommandSub2[]
         {
             CommandInfo.CommandSub2.CommandSub2Random13p,
             CommandInfo.CommandSub2.CommandSub2Random25p,
@@ -1418,9 +1418,9 @@ public class RoutineModule
 
         int number = 0;
         //何パーセントかを知る
-        for (number = 0; number < subDirTbl.Length; number++)
+        for (number = 0; number < subTbl.Length; number++)
         {
-            if (subDirTbl[number] == command.GetCommandSub2(pos.GetPosX(), pos.GetPosY()))
+            if (subTbl[number] == command.GetCommandSub2(pos.GetPosX(), pos.GetPosY()))
             {
                 break;
             }
@@ -1428,8 +1428,8 @@ public class RoutineModule
 
         // Both arguments are ints, so this is Unity's integer overload and returns 0..99. A
         // setting of 13 therefore passes on 13 values out of 100, and 100 always passes.
-        float checkPercent = UnityEngine.Random.Range(0, 100);
-        if (checkPercent < checkDir[number])
+        float randomPercent = UnityEngine.Random.Range(0, 100);
+        if (randomPercent < checkPercent[number])
         {
             pos.SetSearch(VpPos.Search.Yes);
         }
