@@ -474,8 +474,8 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
 
             // Both robots step before the shots, and the record is written after both, so every
             // CSV row holds one consistent frame.
-            for (int line = 0; line < 2; line++) {
-                robotCharacter[line].ResultUpdate();
+            for (int player = 0; player < 2; player++) {
+                robotCharacter[player].ResultUpdate();
             }
 
             // ショットの更新
@@ -511,8 +511,8 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
                         // Order matters here. The recording must close and the traces must be
                         // saved before the robots are destroyed and rebuilt by LoadInitPlayerData.
                         mCsvdataManager.CsvVsRecordEnd();
-                        for (int line = 0; line < 2; line++) {
-                            robotCharacter[line].SaveTraceData();
+                        for (int player = 0; player < 2; player++) {
+                            robotCharacter[player].SaveTraceData();
                         }
 
                         ResetShotIndex();
@@ -540,9 +540,9 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
                         // ゲーム時間モジュール
                         mGameTimeModule.Init(mRobotData.GetGameTime());
 
-                        for (int line = 0; line < 2; line++) {
-                            robotCharacter[line].SetResultFlag(true);
-                            robotCharacter[line].DeleteQueueCommand();
+                        for (int player = 0; player < 2; player++) {
+                            robotCharacter[player].SetResultFlag(true);
+                            robotCharacter[player].DeleteQueueCommand();
                         }
 
                         // ゲームの進行は終了したので、再生モードに戻る
@@ -652,8 +652,8 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
         if (IsGameEnd(false)) {
             SetGameSeq(VsBattleManager.GameSequence.GameEnd);
 
-            for (int line = 0; line < 2; line++) {
-                robotCharacter[line].SaveTraceData();
+            for (int player = 0; player < 2; player++) {
+                robotCharacter[player].SaveTraceData();
             }
         } else {
             // フラグで終了するようにした
@@ -693,8 +693,8 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
         if (IsGameEnd(false)) {
             // 死んでいる（結果表示をしない）ロボットを生きている状態にして、結果表示をするようにした
             // ロボットが攻撃したショットの飛んだ軌跡バグ対応
-            for (int line = 0; line < 2; line++) {
-                robotCharacter[line].SetResultFlag(false);
+            for (int player = 0; player < 2; player++) {
+                robotCharacter[player].SetResultFlag(false);
             }
             foreach (var shot in mShotList) {
                 if (shot == null) {
@@ -998,7 +998,7 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
             mCsvdataManager.ReadCsvVsRecordNext();
 
             // プレイヤー処理
-            CsvdataManager.BackupManager childTextManager = mCsvdataManager.GetBackupManager();
+            CsvdataManager.BackupManager backupManager = mCsvdataManager.GetBackupManager();
 
             //
             // 結果表示切り替え
@@ -1006,7 +1006,7 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
             {
                 // Record codes 2–4 and 5–7 both map to wait, play and end. Codes 5–7 are written
                 // by the cut mode.
-                switch (childTextManager.mSeq) {
+                switch (backupManager.mSeq) {
                     case 2:
                         SetFlag(VsBattleManager.FlagType.SeqWait, true);
                         break;
@@ -1035,20 +1035,20 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
             // ロボットデータの設定
             //
             {
-                mGameTimeModule.SetGameTime(childTextManager.mTime);
+                mGameTimeModule.SetGameTime(backupManager.mTime);
 
                 CsvdataManager.BackupRecord[] backupRecord = mCsvdataManager.GetBackupRobot();
-                for (int line = 0; line < 2; line++) {
-                    robotCharacter[line].SetResult(backupRecord[line]);
+                for (int player = 0; player < 2; player++) {
+                    robotCharacter[player].SetResult(backupRecord[player]);
                 }
-                List<CsvdataManager.BackupBall> b = mCsvdataManager.GetBackupBall();
+                List<CsvdataManager.BackupBall> backupBall = mCsvdataManager.GetBackupBall();
 
                 foreach (var shot in mShotList) {
                     int index = shot.GetBallIndex();
                     // Shots whose index is beyond the recorded ball list for this frame keep their
                     // current state.
-                    if (index < b.Count) {
-                        shot.SetResult(b[index]);
+                    if (index < backupBall.Count) {
+                        shot.SetResult(backupBall[index]);
                     }
                 }
             }
@@ -1120,16 +1120,16 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
     private void LoadInitPlayerData() {
         Debug.Log("プレイヤーデータの読み込み開始");
         GameObject parent = GameObject.Find("VsBattle");
-        for (int line = 0; line < 2; line++) {
-            if (robotCharacter[line] != null) {
-                Destroy(robotCharacter[line].gameObject);
-                robotCharacter[line] = null;
+        for (int player = 0; player < 2; player++) {
+            if (robotCharacter[player] != null) {
+                Destroy(robotCharacter[player].gameObject);
+                robotCharacter[player] = null;
             }
             // Both robots are rebuilt from the prefab on every call, and any old instances are
             // destroyed first. This also runs when the result pass switches to playback.
             RobotCharacter prefab = GameObject.Instantiate(Resources.Load<RobotCharacter>("VsBattle/VsRobot")) as RobotCharacter;
             prefab.transform.parent = parent.transform;
-            robotCharacter[line] = prefab;
+            robotCharacter[player] = prefab;
         }
 
         // ロボットの方向
@@ -1175,9 +1175,9 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
         // The hit radius is widened by half a hex width. For example, with hitLen 0.1 and a hex
         // width of 0.2, a hit registers within 0.2 of the target's centre.
         hitLen += MapData.GetMapPosXLen() / 2;
-        Vector2 tmp = new Vector2(robotCharacter[attackTarget].transform.localPosition.x, robotCharacter[attackTarget].transform.localPosition.y);
-        float den = Vector2.Distance(pos, tmp);
-        if (den <= hitLen) {
+        Vector2 targetPos = new Vector2(robotCharacter[attackTarget].transform.localPosition.x, robotCharacter[attackTarget].transform.localPosition.y);
+        float distance = Vector2.Distance(pos, targetPos);
+        if (distance <= hitLen) {
             robotCharacter[attackTarget].AddDamageInfo(damage, weaponIndex, GetAim(pos2, oldPos2));
             hit = true;
         }
@@ -1505,8 +1505,8 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
     //
     private bool IsGameStartWait() {
         bool isWait = true;
-        for (int line = 0; line < 2; line++) {
-            if (!robotCharacter[line].IsRobotActionStartWait()) {
+        for (int player = 0; player < 2; player++) {
+            if (!robotCharacter[player].IsRobotActionStartWait()) {
                 isWait = false;
             }
         }
@@ -1689,8 +1689,8 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
     // ロボットの行動コルーチン起動
     //
     private void StartRobotRoutine() {
-        for (int line = 0; line < 2; line++) {
-            robotCharacter[line].StartRobotAction();
+        for (int player = 0; player < 2; player++) {
+            robotCharacter[player].StartRobotAction();
         }
     }
 
