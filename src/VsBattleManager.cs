@@ -1274,11 +1274,11 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
         bool isHit = false;
         float mrw = MapData.GetMapPosXLen();
         float mrh = MapData.GetMapPosYLen();
-        // The loops scan a 15 by 27 grid and pass (y, x) to both the wall lookup and GetMapPos.
-        for (int y = 0; y < 15; y++) {
-            for (int x = 0; x < 27; x++) {
-                if (mMapData.IsObjectAttackWall(y, x)) { //壁なら
-                    Vector3 tmp = MapData.GetMapPos(y, x);
+        // The loops scan the MapX by MapY grid and pass (x, y) to both the wall lookup and GetMapPos.
+        for (int x = 0; x < MapData.MapX; x++) {
+            for (int y = 0; y < MapData.MapY; y++) {
+                if (mMapData.IsObjectAttackWall(x, y)) { //壁なら
+                    Vector3 tmp = MapData.GetMapPos(x, y);
                     Vector2 t = new Vector2(tmp.x, tmp.y);
                     float distancePos = Vector2.Distance(v1, t);
                     // A cheap pre-filter skips walls farther than 0.5 from the start of the move
@@ -1770,9 +1770,9 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
     /// <returns><c>true</c> if this instance is target use shield the specified playerIndex; otherwise, <c>false</c>.</returns>
     /// <param name="playerIndex">Player index.</param>
     public bool IsTargetUseShield(int playerIndex) {
-        // Weapon type 3 is tested in either slot.
-        if (robotCharacter[playerIndex].GetRobotData().Weapon1Type == 3 ||
-            robotCharacter[playerIndex].GetRobotData().Weapon2Type == 3) {
+        // The shield is tested in either slot.
+        if (robotCharacter[playerIndex].GetRobotData().Weapon1Type == (int)RobotParam.WeaponKind.R_ARM_SHIELD ||
+            robotCharacter[playerIndex].GetRobotData().Weapon2Type == (int)RobotParam.WeaponKind.R_ARM_SHIELD) {
             return true;
         }
         return false;
