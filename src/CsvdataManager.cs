@@ -329,7 +329,7 @@ public class CsvdataManager : SingletonMonoBehaviour<CsvdataManager>
 
 
 			//セーブパスの確認
-			string nowtime = 
+			string resultPath = 
                     SaveManager.Instance.GetResultPath() +
 					DateTime.Now.Year.ToString("D4") + 
 					DateTime.Now.Month.ToString("D2") + 
@@ -340,10 +340,10 @@ public class CsvdataManager : SingletonMonoBehaviour<CsvdataManager>
 					"RCR" +"Result_"+ 
 					p1name+"_"+p2name+"_Map"+mapIndex+".csv";
 
-			Debug.Log ("SAVEPath : " + nowtime);
+			Debug.Log ("SAVEPath : " + resultPath);
 
-			mRecordPath = nowtime;
-			mSwStream = new StreamWriter( nowtime ,false);
+			mRecordPath = resultPath;
+			mSwStream = new StreamWriter( resultPath ,false);
 			isRecord = true;
 		}
 	}
