@@ -31,7 +31,7 @@ public class BattleInfoData : BaseInfoData
 		// Sized End.Num by Language.Num, here 1 by 2; Init must run before any lookup.
 		mInfomationEnd = new string[(int)End.Num, (int)Language.Num];
 
-		LoadRcOffsetDataFile();
+		LoadRcBattleInfomationFile();
 	}
 
 	/// <summary>
@@ -59,7 +59,7 @@ public class BattleInfoData : BaseInfoData
 	/// <summary>
 	/// Battleインフォメーション情報の取得
 	/// </summary>
-	private void LoadRcOffsetDataFile()
+	private void LoadRcBattleInfomationFile()
 	{
 		// CSVファイルから、インフォメーションのテキストを取得
 		TextAsset csvFile = Resources.Load("RcBattleInfomation") as TextAsset;
