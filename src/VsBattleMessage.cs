@@ -23,8 +23,8 @@ public class VsBattleMessage : MonoBehaviour {
 		}
 	}
 
-	public void NowLoadingActive( bool flag ) {
-		SetActive( transform, NowLoading, flag );
+	public void NowLoadingActive( bool active ) {
+		SetActive( transform, NowLoading, active );
 	}
 
 	public void SetMessageStart( string name1, string name2 ) {
@@ -63,13 +63,13 @@ public class VsBattleMessage : MonoBehaviour {
 		return transform.FindChild( panelName );
 	}
 
-	private static void SetActive( Transform parent, string childName, bool flag ) {
+	private static void SetActive( Transform parent, string childName, bool active ) {
 		if ( parent == null ) {
 			return;
 		}
 		Transform child = parent.FindChild( childName );
 		if ( child != null ) {
-			child.gameObject.SetActive( flag );
+			child.gameObject.SetActive( active );
 		}
 	}
 
