@@ -133,9 +133,9 @@ public class CsvdataManager : SingletonMonoBehaviour<CsvdataManager>
 		tStreamWriter.WriteLine("");
 
 		//プログラミングセット
-		for(int i=0;i<9;i++)
+		for(int i=0;i<CommandInfo.MassNumX;i++)
 		{
-			for(int j=0;j<20;j++)
+			for(int j=0;j<CommandInfo.MassNumY;j++)
 			{
 				//Type	
 				tStreamWriter.Write(SaveManager.Instance.GetCmdType(robotIndex,i,j) + ",");
@@ -226,8 +226,8 @@ public class CsvdataManager : SingletonMonoBehaviour<CsvdataManager>
 			default:	//レイアウト情報
 				// For example, y = 45 gives linenum (45-3)/20 = 2 and linenumsub 42%20 = 2. This
 				// matches the 9 x 20 loop in CsvExport.
-				int linenum = ( y - 3 ) / 20;
-				int linenumsub = ( y - 3 ) % 20;
+				int linenum = ( y - 3 ) / CommandInfo.MassNumY;
+				int linenumsub = ( y - 3 ) % CommandInfo.MassNumY;
 				SaveManager.Instance.SetCmdInfo(robotIndex,linenum,linenumsub,int.Parse(line0[0]),int.Parse(line0[1]),int.Parse(line0[2]));
 				break;
 			}
@@ -288,8 +288,8 @@ public class CsvdataManager : SingletonMonoBehaviour<CsvdataManager>
 				SaveManager.Instance.SetRobotWeapon2Color(	robot_num	,int.Parse(line0[7]));
 				break;
 			default:	//レイアウト情報
-				int linenum = ( y - 3 ) / 20;
-				int linenumsub = ( y - 3 ) % 20;
+				int linenum = ( y - 3 ) / CommandInfo.MassNumY;
+				int linenumsub = ( y - 3 ) % CommandInfo.MassNumY;
 				SaveManager.Instance.SetCmdInfo(robot_num,linenum,linenumsub,int.Parse(line0[0]),int.Parse(line0[1]),int.Parse(line0[2]));
 				break;
 			}

@@ -488,9 +488,9 @@ public class RoutineModule
     //命令検索
     private bool SearchCommandPos(ref VpPos pos, CommandInfo.CommandType CmdType)
     {
-        for (int x = 0; x < 9; x++)
+        for (int x = 0; x < CommandInfo.MassNumX; x++)
         {
-            for (int y = 0; y < 20; y++)
+            for (int y = 0; y < CommandInfo.MassNumY; y++)
             {
                 if (command.GetCommandType(x, y) == CmdType)
                 {
