@@ -57,7 +57,7 @@ public class MapData
     public void Init()
     {
         // マップデータを作る
-        mapInfo = new MapObjectType[(int)MapX, (int)MapY];
+        mapInfo = new MapObjectType[MapX, MapY];
         // csvから読み込み
         int tmpVsRobotMap = SaveManager.Instance.GetVsSelectRobotMap();
         // A saved value of 0 means a random stage. Any other value is a 1-based stage number.
