@@ -42,7 +42,7 @@ public class OffsetData
         public void init()
         {
             name = new string[7];
-            offsetZ = new float[6, 7];
+            offsetZ = new float[(int)OffsetZ.Num, 7];
         }
     }
     //上下ボビング用オフセット
@@ -134,7 +134,7 @@ public class OffsetData
         offsetWeapon2 = new OffsetPassParts[6];
 
         offsetUpDown = new OffsetUpDown[5];
-        offsetDashUpDown = new OffsetUpDown[3];
+        offsetDashUpDown = new OffsetUpDown[(int)DashType.Num];
 
         offsetShot = new OffsetPassParts[18];
 
