@@ -456,8 +456,8 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
     private void GameSeqResult() {
         bool isBreak = false;
         if (SingletonMonoBehaviour<SaveManager>.Instance.IsResultMode()) {
-            // In result mode this is raised to 36000 frames per call. At one frame per step that
-            // is one hour of game time at 10 steps per second, or 36000 steps in total.
+            // In result mode this is raised to 36000 frames per call, which is ten minutes of game
+            // time at 60 frames per second.
             mResultThinkNum = 36000;
             //1時間の高速再生
         }
