@@ -1007,24 +1007,24 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
                 // Record codes 2–4 and 5–7 both map to wait, play and end. Codes 5–7 are written
                 // by the cut mode.
                 switch (backupManager.mSeq) {
-                    case 2:
+                    case (int)GameSequence.StartWait:
                         SetFlag(VsBattleManager.FlagType.SeqWait, true);
                         break;
-                    case 5:
+                    case (int)GameSequence.StartWaitCut:
                         //vp_cut
                         SetFlag(VsBattleManager.FlagType.SeqWait, true);
                         break;
-                    case 3:
+                    case (int)GameSequence.Playing:
                         SetFlag(VsBattleManager.FlagType.SeqPlaying, true);
                         break;
-                    case 6:
+                    case (int)GameSequence.PlayingCut:
                         //vp_cut
                         SetFlag(VsBattleManager.FlagType.SeqPlaying, true);
                         break;
-                    case 4:
+                    case (int)GameSequence.GameEnd:
                         SetFlag(VsBattleManager.FlagType.SeqEnd, true);
                         break;
-                    case 7:
+                    case (int)GameSequence.GameEndCut:
                         //vp_cut
                         SetFlag(VsBattleManager.FlagType.SeqEnd, true);
                         break;
