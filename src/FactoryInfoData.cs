@@ -31,7 +31,7 @@ public class FactoryInfoData
 			this.mInfomationBody = new string[6, 2];
 			this.mInfomationWeapon = new string[17, 2];
 			this.mInfomationName = new string[1, 2];
-			this.LoadRcOffsetDataFile();
+			this.LoadRcFactoryInfomationFile();
 		}
 
 		public string GetInfomationLeg(int index, int language)
@@ -72,7 +72,7 @@ public class FactoryInfoData
 		/// Throws if the resource is missing. The CSV layout is fixed by line number: lines 3–7 are
 		/// legs, 10–15 bodies, 18–34 weapons and 37 the name. Other lines are skipped.
 		/// </summary>
-		private void LoadRcOffsetDataFile()
+		private void LoadRcFactoryInfomationFile()
 		{
 			TextAsset textAsset = Resources.Load<TextAsset>("RcFactoryInfomation");
 			string[] textLines = textAsset.text.Split(new string[]

@@ -94,7 +94,7 @@ public class HangarInfoData : BaseInfoData
         mInfomationBattleInfo = new string[(int)BattleInfo.Num, (int)Language.Num];
         mInfomationTop = new string[(int)TopInfo.Num, (int)Language.Num];
         // インフォメーションデータファイルの読み込み
-		LoadRcOffsetDataFile();
+		LoadRcHangarInfomationFile();
         // 初期化フラグを立てる
         mInit = true;
 	}
@@ -229,7 +229,7 @@ public class HangarInfoData : BaseInfoData
     /// <summary>
     /// インフォメーションデータを読み込み
     /// </summary>
-    private void LoadRcOffsetDataFile()
+    private void LoadRcHangarInfomationFile()
     {
         TextAsset csvFile;		//csvファイル
 

@@ -56,7 +56,7 @@ public class VisualProgramInfoData : BaseInfoData {
 		mInfomationDelete = new string[(int)Delete.Num,(int)Language.Num];
 		mInfomationTrace   = new string[(int)Trace.Num,(int)Language.Num];
 
-		LoadRcOffsetDataFile ();
+		LoadRcVisualProgramInfomationFile ();
 	}
 
 	public string GetInfomationSave(Save index, Language language){
@@ -94,7 +94,7 @@ public class VisualProgramInfoData : BaseInfoData {
 	/// <summary>
 	/// RCオフセットデータ読み込み(テキスト)
 	/// </summary>
-	private void LoadRcOffsetDataFile(){
+	private void LoadRcVisualProgramInfomationFile(){
 		TextAsset textAsset = Resources.Load<TextAsset>("RcVisualProgramInfomation");
 		// Splits on "\n" only, so a file saved with "\r\n" keeps a trailing "\r" on the last
 		// column of each line.
