@@ -124,7 +124,7 @@ public class HangarRobot : HangarBase {
 
 		if( mSecret != null ) {
 			// The secret label shows only for skeleton robots.
-			mSecret.gameObject.SetActive( (mEnable == 3) ? true : false );
+			mSecret.gameObject.SetActive( (mEnable == (int)SaveManager.EnableStatus.Friend) ? true : false );
 		}
 
 		if( mRobotName != null ) {
@@ -162,13 +162,13 @@ public class HangarRobot : HangarBase {
 			case HangarManager.HangarSequence.BattleRobot2:
 			case HangarManager.HangarSequence.BattleStage:
 			case HangarManager.HangarSequence.BattleDecide:
-				if( (mEnable == 1) || (mEnable == 3) ) {
+				if( (mEnable == (int)SaveManager.EnableStatus.Enable) || (mEnable == (int)SaveManager.EnableStatus.Friend) ) {
 					isOn = true;
 				}
 				break;
 			case HangarManager.HangarSequence.VpSelect:
 			case HangarManager.HangarSequence.VpDecide:
-				if( mEnable == 1 ) {
+				if( mEnable == (int)SaveManager.EnableStatus.Enable ) {
 					isOn = true;
 				}
 				break;
@@ -322,14 +322,14 @@ public class HangarRobot : HangarBase {
 	private void UpdateSelectMessage()
 	{
 		switch( mEnable ) {
-		case 0:// 空
+		case (int)SaveManager.EnableStatus.UnEnable:// 空
 			SelectMessage( HangarRobot.MessageType.Empty );
 			break;
-		case 1:// 完成
-		case 3:// スケルトン
+		case (int)SaveManager.EnableStatus.Enable:// 完成
+		case (int)SaveManager.EnableStatus.Friend:// スケルトン
 			SelectMessage( HangarRobot.MessageType.None );
 			break;
-		case 2:// 未完成
+		case (int)SaveManager.EnableStatus.Doing:// 未完成
 			SelectMessage( HangarRobot.MessageType.Unfinished );
 			break;
 		}
@@ -393,13 +393,13 @@ public class HangarRobot : HangarBase {
 			case HangarManager.HangarSequence.BattleRobot2:
 			case HangarManager.HangarSequence.BattleStage:
 			case HangarManager.HangarSequence.BattleDecide:
-				if( (mEnable == 0) || (mEnable == 2) ) {
+				if( (mEnable == (int)SaveManager.EnableStatus.UnEnable) || (mEnable == (int)SaveManager.EnableStatus.Doing) ) {
 					clickable = false;
 				}
 				break;
 			case HangarManager.HangarSequence.VpSelect:
 			case HangarManager.HangarSequence.VpDecide:
-				if( (mEnable == 0) || (mEnable == 2) || (mEnable == 3) ) {
+				if( (mEnable == (int)SaveManager.EnableStatus.UnEnable) || (mEnable == (int)SaveManager.EnableStatus.Doing) || (mEnable == (int)SaveManager.EnableStatus.Friend) ) {
 					clickable = false;
 				}
 				break;
@@ -495,7 +495,7 @@ public class HangarRobot : HangarBase {
 	/// <returns>true：未完成状態、false：未完成状態以外</returns>
 	public bool IsUnfinished()
 	{
-		return (mEnable == 2) ? true : false;
+		return (mEnable == (int)SaveManager.EnableStatus.Doing) ? true : false;
 	}
 
 	/// <summary>
@@ -504,6 +504,6 @@ public class HangarRobot : HangarBase {
 	/// <returns>true：作成OKの状態、false：作成OKの状態以外</returns>
 	public bool IsEnable()
 	{
-		return (mEnable == 1) ? true : false;
+		return (mEnable == (int)SaveManager.EnableStatus.Enable) ? true : false;
 	}
 }

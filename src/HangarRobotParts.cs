@@ -113,7 +113,7 @@ public class HangarRobotParts : HangarBase
 	private void UpdatePartsSprite()
 	{
 		// Reset parts and empty slots keep their current sprite.
-		if( (this.mPartsIndex == -1) || (this.mRobotEnable == 0) ) {
+		if( (this.mPartsIndex == -1) || (this.mRobotEnable == (int)SaveManager.EnableStatus.UnEnable) ) {
 			return;
 		}
 

@@ -687,7 +687,7 @@ public class TutorialManager : SingletonMonoBehaviour <TutorialManager>
 	private void CheckFirstRobot()
 	{
 		// 最初のロボットが有効でなければサンプルロボットを作成
-		if( GetTutorial(mPlayIndex).mFirstRobot == true && SaveManager.Instance.GetRobotEnable(0) != 1 )
+		if( GetTutorial(mPlayIndex).mFirstRobot == true && SaveManager.Instance.GetRobotEnable(0) != (int)SaveManager.EnableStatus.Enable )
 		{
 			SaveManager.Instance.CreateSampleRobot(0, 2, false);
 		}

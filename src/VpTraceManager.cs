@@ -385,10 +385,10 @@ public class VpTraceManager : SingletonMonoBehaviour<VpTraceManager>
 		this.mPlayerIndex = playerIndex;
 		this.mRobot = SingletonMonoBehaviour<VsBattleManager>.Instance.robotCharacter[playerIndex];
 		
-		// A robot-enable value of 3 marks the program as private: no icons are built and the
+		// A Friend robot-enable status marks the program as private: no icons are built and the
 		// message reads PRIVATE.
 		mSecret = SingletonMonoBehaviour<SaveManager>.Instance.GetRobotEnable(this.mRobot.GetRobotIndex()) ==
-			3 ? true : false;
+			(int)SaveManager.EnableStatus.Friend ? true : false;
 		
 		if (mSecret)
 		{
