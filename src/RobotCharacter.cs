@@ -635,14 +635,14 @@ public class RobotCharacter : VsBase {
 	}
 
 	private bool CheckPosTarget() {
-		bool flag = false;
+		bool isSamePos = false;
 
 		if ( (GetRobotData().posX == targetRobot.GetRobotData().posX) &&
 			 (GetRobotData().posY == targetRobot.GetRobotData().posY) ) {
-			flag	= true;
+			isSamePos	= true;
 		}
 		
-		return	flag;
+		return	isSamePos;
 	}
 
 	private void SetDefaultPos() {
@@ -772,14 +772,14 @@ public class RobotCharacter : VsBase {
 	/// cleared first so it runs once.
 	/// </summary>
 	private bool UpdateCheckShieldBreak() {
-		bool flag = false;
+		bool started = false;
 
 		if ( mReqShieldBreak == true ) {
-			flag				= true;
+			started				= true;
 			mReqShieldBreak		= false;
 			AttackRArmShieldBreak();
 		}
-		return flag;
+		return started;
 	}
 
 	private Vector3 AddPartsPos( Vector3 localPos, OffsetData.OffsetPass offset, float offsetZ ) {
@@ -897,18 +897,18 @@ public class RobotCharacter : VsBase {
 	/// gives level 2, while a jump past 3.0 shows no new level.
 	/// </summary>
 	private void CheckEnchantFire( float firePoint, float firePointOld ) {
-		int		flag	= 	0;
+		int		level	= 	0;
 		float[] firelv	= new float[] { 0,
 										1.5f,
 										3.0f };
 
 		for ( int i = 0; i < firelv.Length-1; i++ ) {
 			if ( ( firePointOld <= firelv[i] ) && ( firePoint > firelv[i] ) && ( firePoint <= firelv[i+1] ) ) {
-				flag	= i+1;
+				level	= i+1;
 			}
 		}
 
-		switch ( flag ) {
+		switch ( level ) {
 		default:
 			break;
 		case 1:
@@ -1110,7 +1110,7 @@ public class RobotCharacter : VsBase {
 		int weapon	= ( robotActionData.attackWeapon == 0 ) ? robotData.Weapon1Type : robotData.Weapon2Type;
 
 		if ( robotActionData.isAttackHit == false ) {
-			int num = 0;
+			int slot = 0;
 			RobotData.WeaponCollisionBase	collistion;
 			// Picks the last of up to 5 collision slots whose start frame has passed. After slot
 			// 0, a slot with frame 0 ends the list.
@@ -1118,14 +1118,14 @@ public class RobotCharacter : VsBase {
 				collistion				= GetManager().GetRobotData().GetWeaponCollistionBase( weapon, weaponSlot );
 				if ( robotActionData.attackTime >= collistion.frame ) {
 					if ( ( weaponSlot == 0 ) || ( collistion.frame != 0 ) ) {
-						num = weaponSlot;
+						slot = weaponSlot;
 					} else {
 						break;
 					}
 				}
 			}
 
-			collistion				= GetManager().GetRobotData().GetWeaponCollistionBase( weapon, num );
+			collistion				= GetManager().GetRobotData().GetWeaponCollistionBase( weapon, slot );
 			float power				= GetManager().GetRobotData().GetWeaponParam( weapon ).power;
 			float size				= MapData.GetMapPosXLen()*0.1f*collistion.size;
 			// The slot's direction is relative to the robot's facing and wraps by the number of
@@ -1140,8 +1140,8 @@ public class RobotCharacter : VsBase {
 				Vector2 wpos;
 				wpos	= new Vector2( targetPos.x, targetPos.y );
 
-				bool flag			= GetManager().sendAttack( mArrayIndex, targetPos, robotPos, size, power, weapon );
-				if ( flag == true ) {
+				bool hit			= GetManager().sendAttack( mArrayIndex, targetPos, robotPos, size, power, weapon );
+				if ( hit == true ) {
 					robotActionData.isAttackHit		= true;
 
 					CreateHitEffect();
@@ -1152,8 +1152,8 @@ public class RobotCharacter : VsBase {
 					}
 				}
 
-				bool wflag			= GetManager().sendAttackWall( transform.localPosition, targetPos, ref wpos,size );
-				if ( wflag == true ) {
+				bool wallHit			= GetManager().sendAttackWall( transform.localPosition, targetPos, ref wpos,size );
+				if ( wallHit == true ) {
 					robotActionData.isAttackWallHit		= true;
 				}
 			}
@@ -1284,7 +1284,7 @@ public class RobotCharacter : VsBase {
 	}
 
 	private bool CommandFuncActionAttack( CommandInfo.CmdInfo cmdInfo ) {
-		bool flag = false;
+		bool started = false;
 
 		if ( cmdInfo.cmdSub1 == CommandInfo.CommandSub1.CommandSub1AttackWpn1 ) {
 			float useEnergy = GetManager().GetRobotData().GetWeaponParam( robotData.Weapon1Type ).useEnergy;
@@ -1315,7 +1315,7 @@ public class RobotCharacter : VsBase {
 				attackFuncTbl[robotData.Weapon1Type].Exe( cmdInfo.cmdSub1, cmdInfo.cmdSub2 );
 				robotData.UseWeapon1();
 				robotData.useEnergy( useEnergy );
-				flag	= true;
+				started	= true;
 			}
 		}
 
@@ -1344,35 +1344,35 @@ public class RobotCharacter : VsBase {
 				attackFuncTbl[robotData.Weapon2Type].Exe( cmdInfo.cmdSub1, cmdInfo.cmdSub2 );
 				robotData.UseWeapon2();
 				robotData.useEnergy( useEnergy );
-				flag	= true;
+				started	= true;
 			}
 		}
 
-		return	flag;
+		return	started;
 	}
 
 	private bool CommandFuncActionMove( CommandInfo.CmdInfo cmdInfo ) {
 		CommandInfo.CommandSub1[] subTypeTable		= new CommandInfo.CommandSub1[] {CommandInfo.CommandSub1.CommandSub1MoveFwrd, CommandInfo.CommandSub1.CommandSub1MoveBack, CommandInfo.CommandSub1.CommandSub1MoveDash };
 		CommandInfo.CommandSub2[] hexCountTable	= new CommandInfo.CommandSub2[] {CommandInfo.CommandSub2.CommandSub2Move1hex, CommandInfo.CommandSub2.CommandSub2Move2hex, CommandInfo.CommandSub2.CommandSub2Move3hex, CommandInfo.CommandSub2.CommandSub2Move4hex, CommandInfo.CommandSub2.CommandSub2Move5hex, CommandInfo.CommandSub2.CommandSub2Move6hex};
 		int[] nHexTable								= new int[] {1, 2, 3, 4, 5, 6};
-		bool flag									= false;
-		int moveHex;
-		int stepCount;
+		bool started									= false;
+		int hexIndex;
+		int moveType;
 		// The index found here becomes moveType: Forward 0, Back 1, Dash 2. This is the column
 		// group in the speed and energy tables.
-		for ( stepCount=0; stepCount < subTypeTable.Length; stepCount++ ) {
-			if ( subTypeTable[stepCount] == cmdInfo.cmdSub1 ) {
+		for ( moveType=0; moveType < subTypeTable.Length; moveType++ ) {
+			if ( subTypeTable[moveType] == cmdInfo.cmdSub1 ) {
 				break;
 			}
 		}
 
-		for ( moveHex=0; moveHex < hexCountTable.Length; moveHex++ ) {
-			if ( hexCountTable[moveHex] == cmdInfo.cmdSub2 ) {
+		for ( hexIndex=0; hexIndex < hexCountTable.Length; hexIndex++ ) {
+			if ( hexCountTable[hexIndex] == cmdInfo.cmdSub2 ) {
 				break;
 			}
 		}
 
-		int nHex	= nHexTable[moveHex];
+		int nHex	= nHexTable[hexIndex];
 		int targetPosX;
 		int targetPosY;
 
@@ -1401,29 +1401,29 @@ public class RobotCharacter : VsBase {
 				if ( IsDashGroundEnable() == true ) {
 					robotEffGround.SetAnimationE02();
 				}
-				robotActionData.StartMove( stepCount, nHex, targetPosX, targetPosY, robotData.posX, robotData.posY, dirCnt, true, false );
+				robotActionData.StartMove( moveType, nHex, targetPosX, targetPosY, robotData.posX, robotData.posY, dirCnt, true, false );
 				break;
 			case CommandInfo.CommandSub1.CommandSub1MoveFwrd:
 				SetAnimMove( MoveType.Walk );
-				robotActionData.StartMove( stepCount, nHex, targetPosX, targetPosY, robotData.posX, robotData.posY, dirCnt, false, false );
+				robotActionData.StartMove( moveType, nHex, targetPosX, targetPosY, robotData.posX, robotData.posY, dirCnt, false, false );
 				break;
 			case CommandInfo.CommandSub1.CommandSub1MoveBack:
 				SetAnimMove( MoveType.Back );
-				robotActionData.StartMove( stepCount, nHex, targetPosX, targetPosY, robotData.posX, robotData.posY, dirCnt, false, true );
+				robotActionData.StartMove( moveType, nHex, targetPosX, targetPosY, robotData.posX, robotData.posY, dirCnt, false, true );
 				break;
 			}
-			flag		= true;
+			started		= true;
 		}
-		return	flag;
+		return	started;
 	}
 
 	private bool CommandFuncActionTurn( CommandInfo.CmdInfo cmdInfo ) {
 		CommandInfo.CommandSub1[] directionTable	= new CommandInfo.CommandSub1[] { CommandInfo.CommandSub1.CommandSub1TurnLeft, CommandInfo.CommandSub1.CommandSub1TurnRight };
 		CommandInfo.CommandSub2[] steplTable		= new CommandInfo.CommandSub2[] { CommandInfo.CommandSub2.CommandSub2Turn1step, CommandInfo.CommandSub2.CommandSub2Turn2step, CommandInfo.CommandSub2.CommandSub2Turn3step, CommandInfo.CommandSub2.CommandSub2Turn4step, CommandInfo.CommandSub2.CommandSub2Turn5step};
 		int[] nStepTable							= new int[] {1, 2, 3, 4, 5};
-		int directionStep;
-		for ( directionStep=0; directionStep < directionTable.Length; directionStep++ ) {
-			if ( directionTable[directionStep] == cmdInfo.cmdSub1 ) {
+		int turnDir;
+		for ( turnDir=0; turnDir < directionTable.Length; turnDir++ ) {
+			if ( directionTable[turnDir] == cmdInfo.cmdSub1 ) {
 				break;
 			}
 		}
@@ -1435,7 +1435,7 @@ public class RobotCharacter : VsBase {
 		}
 
 		// Turn commands always start, even for an unmatched sub-command.
-		robotActionData.StartTurn( directionStep, robotData.dir, nStepTable[step] );
+		robotActionData.StartTurn( turnDir, robotData.dir, nStepTable[step] );
 
 		return	true;
 	}
@@ -1453,7 +1453,7 @@ public class RobotCharacter : VsBase {
 	}
 
 	private void SetAnimMove( MoveType type ) {
-		bool flag = false;
+		bool changed = false;
 
 		switch ( type ) {
 		case MoveType.Stop:
@@ -1462,31 +1462,31 @@ public class RobotCharacter : VsBase {
 			SetPartsAnimation( "Back" );
 			robotUpDownData.SetAnimTypeStop();
 			PlaySeMoveStop();
-			flag					= true;
+			changed					= true;
 			break;
 		case MoveType.Walk:
 			SetPartsAnimation( "Walk", true );
 			robotUpDownData.SetAnimTypeMove();
 			PlaySeMoveWalk();
-			flag					= true;
+			changed					= true;
 			break;
 		case MoveType.Dash:
 			SetPartsAnimation( "Dash", true );
 			robotUpDownData.SetAnimTypeStop();
 			PlaySeMoveDash();
-			flag					= true;
+			changed					= true;
 			break;
 		case MoveType.Back:
 			SetPartsAnimation( "Back", true );
 			robotUpDownData.SetAnimTypeMove();
 			PlaySeMoveWalk();
-			flag					= true;
+			changed					= true;
 			break;
 		}
 
 		// After any move-type change, leg bob restarts from step 0, except for hover, which keeps
 		// its phase.
-		if ( flag == true ) {
+		if ( changed == true ) {
 			if ( robotData.legType != (int)RobotData.LEG_TYPE.Hover ) {
 				robotUpDownData.ResetStep();
 			}
@@ -1617,7 +1617,7 @@ public class RobotCharacter : VsBase {
 	/// The chosen percentage sets laser power 1..9. Any other sub-command does not fire.
 	/// </summary>
 	private void AttackLArmLaser( CommandInfo.CommandSub1 cmdSub1, CommandInfo.CommandSub2 cmdSub2 ) {
-		bool	flag	= true;
+		bool	fire	= true;
 		float	rate	= 1.0f;
 
 		switch ( cmdSub2 ) {
@@ -1630,10 +1630,10 @@ public class RobotCharacter : VsBase {
 		case CommandInfo.CommandSub2.CommandSub2Attack70p:		rate	= 7.0f; break;
 		case CommandInfo.CommandSub2.CommandSub2Attack80p:		rate	= 8.0f; break;
 		case CommandInfo.CommandSub2.CommandSub2Attack90p:		rate	= 9.0f; break;
-		default:															flag = false; break;
+		default:															fire = false; break;
 		}
 
-		if ( flag == true ) {
+		if ( fire == true ) {
 			SetPartsAnimation(	"LArmLaser"	);
 			mReqA07.Init( 6, rate );
 		}
