@@ -744,8 +744,8 @@ public class RobotCharacter : VsBase {
 		OffsetData	offset			= GetManager().GetOffsetData();
 
 		OffsetData.OffsetPass	weapon1Offset = offset.GetOffsetWeapon1( robotData.bodyType, robotData.animDir );
-		int n = (int)(RobotParam.BodyWeapon1[robotData.bodyType]) + 2;
-		float offsetZ	= offset.GetOffsetPassZ( n, robotData.animDir );
+		int zIndex = RobotParam.BodyWeapon1[robotData.bodyType] + 2;
+		float offsetZ	= offset.GetOffsetPassZ( zIndex, robotData.animDir );
 
 		robotParts[2].transform.localPosition	= AddPartsPos( robotParts[1].transform.localPosition, weapon1Offset, offsetZ );
 	}
@@ -754,8 +754,8 @@ public class RobotCharacter : VsBase {
 		OffsetData	offset			= GetManager().GetOffsetData();
 
 		OffsetData.OffsetPass	weapon2Offset = offset.GetOffsetWeapon2( robotData.bodyType, robotData.animDir );
-		int n = (int)(RobotParam.BodyWeapon2[robotData.bodyType])+2;
-		float offsetZ	= offset.GetOffsetPassZ( n, robotData.animDir );
+		int zIndex = RobotParam.BodyWeapon2[robotData.bodyType]+2;
+		float offsetZ	= offset.GetOffsetPassZ( zIndex, robotData.animDir );
 
 		robotParts[3].transform.localPosition	= AddPartsPos( robotParts[1].transform.localPosition, weapon2Offset, offsetZ );
 	}
@@ -784,8 +784,7 @@ public class RobotCharacter : VsBase {
 
 	private Vector3 AddPartsPos( Vector3 localPos, OffsetData.OffsetPass offset, float offsetZ ) {
 
-		Vector3 pos = new Vector3( localPos.x+offset.xPos, localPos.y+offset.yPos, offsetZ );
-		return	pos;
+		return	new Vector3( localPos.x+offset.xPos, localPos.y+offset.yPos, offsetZ );
 	}
 
 ///////////////////////////////////////
@@ -954,8 +953,7 @@ public class RobotCharacter : VsBase {
 		}
 
 		int index = ( 0 + robotActionData.moveType*5 + typeCnt );
-		int speed = (int)VsBattleManager.Instance.GetRobotData().GetRobotMove( legType, index );
-		return	speed;
+		return	(int)VsBattleManager.Instance.GetRobotData().GetRobotMove( legType, index );
 	}
 
 	/// <summary>
@@ -971,8 +969,7 @@ public class RobotCharacter : VsBase {
 		int typeEnergyCnt		= ( 15 + robotActionData.moveType );
 
 		int	typeSpeed	= (int)VsBattleManager.Instance.GetRobotData().GetRobotMove( legType, typeSpeedCnt );
-		float energy	= VsBattleManager.Instance.GetRobotData().GetRobotMove( legType, typeEnergyCnt )/typeSpeed;
-		return energy;
+		return VsBattleManager.Instance.GetRobotData().GetRobotMove( legType, typeEnergyCnt )/typeSpeed;
 	}
 
 	/// <summary>
@@ -1198,13 +1195,12 @@ public class RobotCharacter : VsBase {
 		int turnDirNow		= 0;
 		int turnDirTo		= 0;
 		float sign			= ( robotActionData.turnDir == 0 ) ? -1.0f : 1.0f;
-		int	n;
+		int	next;
 		if ( robotActionData.turnDir == 0 ) {
-			n = 1;
+			next = 1;
 		} else {
-			n = 0;
+			next = 0;
 		}
-		int next = n;
 
 		robotData.rotationZ	= (360.0f + robotData.rotationZ + speed*sign)%360.0f;
 		float angle			= (360.0f + robotData.rotationZ + 30.0f*sign)%360.0f;
