@@ -2032,7 +2032,7 @@ public class RobotCharacter : VsBase {
 								Mathf.Cos(( RobotParam.DirsShotAngle[robotData.dir] +addDir)*Mathf.Deg2Rad ) );
 
 		RobotData.WeaponParam  weaponParam	= GetManager().GetRobotData().GetWeaponParam( weapon );
-		float moveSpeed = weaponParam.useSpeed* MapData.GetMapPosXLen()/( 60.0f );
+		float moveSpeed = weaponParam.useSpeed* MapData.GetMapPosXLen()/GameManager.fFPS;
 
 		// The shot is registered with the manager before Init, which takes the shot index from
 		// GetShotIndex.
@@ -2346,7 +2346,7 @@ public class RobotCharacter : VsBase {
 	/// Standby energy is drained per frame, at 1/60 of waitEnergy, in every state.
 	/// </summary>
 	private void UseWaitEnergy() {
-		robotData.useEnergy( robotData.waitEnergy/60.0f );
+		robotData.useEnergy( robotData.waitEnergy/GameManager.fFPS );
 	}
 
 	private void UpdateSolarEnergy() {
