@@ -142,12 +142,12 @@ public class BallBase : MonoBehaviour {
 	private bool UpdataAttackPlayer() {
 
 		// 自身はどちらのプレイヤーか
-		int equipmentRobotId;
-		if( 0 == mPlayerIndex) {	equipmentRobotId = 1;	}
-		else {						equipmentRobotId = 0;	}
+		int targetPlayerIndex;
+		if( 0 == mPlayerIndex) {	targetPlayerIndex = 1;	}
+		else {						targetPlayerIndex = 0;	}
 
 		// 空を飛んでいる場合は攻撃判定を行わない
-		if(mHeightType == RobotData.HEIGHT_TYPE.GROUND_ONLY && mVsBattleManager.IsPlayerFly(equipmentRobotId))
+		if(mHeightType == RobotData.HEIGHT_TYPE.GROUND_ONLY && mVsBattleManager.IsPlayerFly(targetPlayerIndex))
 		{
 			return false;
 		}

@@ -147,11 +147,11 @@ public class RobotData {
 
 	//初期化
 	public void Init() {
-		int num	= WeaponTable.GetLength(0);
-		mWeaponParam		= new WeaponParam[num];
-		mWeaponCollision	= new WeaponCollisionBase[num];
+		int weaponCount	= WeaponTable.GetLength(0);
+		mWeaponParam		= new WeaponParam[weaponCount];
+		mWeaponCollision	= new WeaponCollisionBase[weaponCount];
 
-		for ( int i = 0; i < num; i++ ) {
+		for ( int i = 0; i < weaponCount; i++ ) {
 			mWeaponParam[i].power			= WeaponTable[i,0];
 			mWeaponParam[i].useEnergy		= WeaponTable[i,1];
 			mWeaponParam[i].frame			= (int)WeaponTable[i,2];
