@@ -205,7 +205,7 @@ public class BallBase : MonoBehaviour {
 	{
 		//エフェクトを呼ぶ
 		// 攻撃エフェクトを作成
-		RobotEff clon = (RobotEff)Instantiate( Resources.Load<RobotEff>("VsBattle/VsRobotEff") );
+		RobotEff clon = Instantiate( Resources.Load<RobotEff>("VsBattle/VsRobotEff") );
 		
 		clon.transform.parent = this.transform.parent;
 		clon.SetAnimationShotHit();
