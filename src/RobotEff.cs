@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class RobotEff : VsBase
 {
@@ -8,7 +7,6 @@ public class RobotEff : VsBase
     public bool mDefKill = false;
     //元の画像の読み込みのために必要なデータ
     private static string ERROR_DATA = "ERROR_DATA";
-    private static Dictionary<string, int> dr;
 
     //Default状態のハッシュ
     private static int DefState = Animator.StringToHash("Base Layer.Def");

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -38,8 +37,6 @@ public class RobotParts : VsBase
 
   /// <summary>アニメーター.</summary>
   private Animator mAnimator;
-
-  private static Dictionary<string, int> ds;
 
   // ------------------------------------------------------------------------ //
   // CONSTANT
