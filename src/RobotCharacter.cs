@@ -1738,7 +1738,7 @@ public class RobotCharacter : VsBase {
 			jump	= true;
 		}
 
-		int j			= 0;
+		int freeHex			= 0;
 		for ( int i=0; i < hex; i++ ) {
 			int tmpx	= posx + RobotParam.DirsValue[dir,0]*(i+1);
 			int tmpy	= posy + RobotParam.DirsValue[dir,1]*(i+1);
@@ -1754,13 +1754,13 @@ public class RobotCharacter : VsBase {
 			if ( GetManager().GetMapData().IsObjectMove( tmpx, tmpy, jump ) == true ) {
 				break;
 			} else {
-				j	=i + 1;
+				freeHex	=i + 1;
 			}
 		}
 
-		posx	+= RobotParam.DirsValue[dir,0]*j;
-		posy	+= RobotParam.DirsValue[dir,1]*j;
-		hex		= j;
+		posx	+= RobotParam.DirsValue[dir,0]*freeHex;
+		posy	+= RobotParam.DirsValue[dir,1]*freeHex;
+		hex		= freeHex;
 	}
 
 ///////////////////////////////////////////////////////////////////
