@@ -660,8 +660,8 @@ public class RobotCharacter : VsBase {
 		float xLen		= MapData.GetMapPosXLen()/2;
 		float len		= 10;
 
-		for ( int xCnt = 0; xCnt < 15; xCnt++ ) {
-			for ( int yCnt = 0; yCnt < 27; yCnt++ ) {
+		for ( int xCnt = 0; xCnt < MapData.MapX; xCnt++ ) {
+			for ( int yCnt = 0; yCnt < MapData.MapY; yCnt++ ) {
 				if ( GetManager().IsMapInfo( xCnt, yCnt ) ) {
 					Vector3 mapPos	= MapData.GetMapPos( xCnt, yCnt );
 					float diff		= Vector3.Distance( mapPos, transform.localPosition );
@@ -1743,11 +1743,11 @@ public class RobotCharacter : VsBase {
 			int tmpx	= posx + RobotParam.DirsValue[dir,0]*(i+1);
 			int tmpy	= posy + RobotParam.DirsValue[dir,1]*(i+1);
 
-			if ( (tmpx < 0) || (tmpx >= 15 ) ) {
+			if ( (tmpx < 0) || (tmpx >= MapData.MapX ) ) {
 				break;
 			}
 
-			if ( (tmpy < 0) || (tmpy >= 27 ) ) {
+			if ( (tmpy < 0) || (tmpy >= MapData.MapY ) ) {
 				break;
 			}
 

@@ -190,8 +190,8 @@ public class ShotBase : MonoBehaviour {
 
 	// Inside the map area, with one cell of margin.
 	protected bool IsInMap() {
-		Vector3 min = MapData.GetMapPos( -1, 27 );
-		Vector3 max = MapData.GetMapPos( 15, -1 );
+		Vector3 min = MapData.GetMapPos( -1, MapData.MapY );
+		Vector3 max = MapData.GetMapPos( MapData.MapX, -1 );
 		Vector3 pos = this.transform.localPosition;
 		return ( min.x <= pos.x && pos.x <= max.x && min.y <= pos.y && pos.y <= max.y );
 	}
