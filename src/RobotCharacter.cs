@@ -592,13 +592,13 @@ public class RobotCharacter : VsBase {
 	}
 
 	/// <summary>
-	/// The hover ground effect is shown only on map types 1 and 2.
+	/// The hover ground effect is shown only on the forest and desert maps.
 	/// </summary>
 	private bool IsHoverGroundEnable() {
 		if ( robotData.legType == (int)RobotData.LEG_TYPE.Hover ) {
 			switch ( GetManager().GetMapData().GetMapType() ) {
-			case 1:
-			case 2:
+			case (int)MapData.MapType.Forest:
+			case (int)MapData.MapType.Desert:
 				return	true;
 			default:
 				break;
@@ -609,8 +609,8 @@ public class RobotCharacter : VsBase {
 
 	private bool IsDashGroundEnable() {
 		switch ( GetManager().GetMapData().GetMapType() ) {
-		case 1:
-		case 2:
+		case (int)MapData.MapType.Forest:
+		case (int)MapData.MapType.Desert:
 			return	true;
 		default:
 			break;
@@ -2500,7 +2500,7 @@ public class RobotCharacter : VsBase {
 	}
 
 	public void PlaySeMoveWalk() {
-		if ( SingletonMonoBehaviour<VsBattleManager>.Instance.GetMapData().GetMapType() == 3 ) {
+		if ( SingletonMonoBehaviour<VsBattleManager>.Instance.GetMapData().GetMapType() == (int)MapData.MapType.Cyber ) {
 			switch( robotData.legType ) {
 			case (int)RobotData.LEG_TYPE.Trin2:
 				mMoveSeIndex	= PlaySE( SoundManager.BattleIndex.Leg_Cy_2Legs, true );
@@ -2541,7 +2541,7 @@ public class RobotCharacter : VsBase {
 	/// Only Trin2 legs have a dash sound. Its loop is chained to the intro.
 	/// </summary>
 	public void PlaySeMoveDash() {
-		if ( SingletonMonoBehaviour<VsBattleManager>.Instance.GetMapData().GetMapType() == 3 ) {
+		if ( SingletonMonoBehaviour<VsBattleManager>.Instance.GetMapData().GetMapType() == (int)MapData.MapType.Cyber ) {
 			switch( robotData.legType ) {
 			case (int)RobotData.LEG_TYPE.Trin2:
 				mIntroSeIndex	= PlaySE( SoundManager.BattleIndex.Leg_Cy_Dash_Intro );
@@ -2559,7 +2559,7 @@ public class RobotCharacter : VsBase {
 	}
 
 	public void PlaySeHover() {
-		if ( SingletonMonoBehaviour<VsBattleManager>.Instance.GetMapData().GetMapType() == 3 ) {
+		if ( SingletonMonoBehaviour<VsBattleManager>.Instance.GetMapData().GetMapType() == (int)MapData.MapType.Cyber ) {
 			switch( robotData.legType ) {
 			case (int)RobotData.LEG_TYPE.Hover:
 				mMoveSeIndex			= PlaySE( SoundManager.BattleIndex.Leg_Cy_Hover, true );
