@@ -79,7 +79,7 @@ public class RobotEff : VsBase
             if (fileSearchStr != ERROR_DATA)
             {
                 //アニメーション番号を取り出す
-                var num = int.Parse(name.Substring(9, 2));
+                var frame = int.Parse(name.Substring(9, 2));
 
                 //グラフ参照データを取り出し
                 var meshStr = fileSearchStr.Substring(5, 3);
@@ -87,10 +87,10 @@ public class RobotEff : VsBase
                 //画像の読み込み情報を変更
                 if (fileSearchStr != ERROR_DATA)
                 {
-                    // Example: fileSearchStr "AL06_E12_", num 3 and mDir 2 load
+                    // Example: fileSearchStr "AL06_E12_", frame 3 and mDir 2 load
                     // "COMMON/E12/AL06_E12_03_D02_C01"; meshStr is the three characters at index 5
                     // of the prefix.
-                    var path = "COMMON/" + meshStr + "/" + fileSearchStr + num.ToString("D2") + "_D" + mDir.ToString("D2") + "_C01";
+                    var path = "COMMON/" + meshStr + "/" + fileSearchStr + frame.ToString("D2") + "_D" + mDir.ToString("D2") + "_C01";
 
                     // Resources.Load returns null when no sprite exists at the path, which leaves
                     // the renderer blank and skips the swap on later frames until the animator
