@@ -43,8 +43,8 @@ public class RobotEff : VsBase
     /// </summary>
     private void UpdateDefDell()
     {
-        // The defeat sequence ends once the animator is back in the Def state of layer 0 while
-        // mDefKill is set.
+        // The kill animation is over once the animator is back in the Def (default) state of
+        // layer 0 while mDefKill is set.
         mCurrentBaseState = mAnim.GetCurrentAnimatorStateInfo(0);
         //KillフラグがたってDefstateになったら破棄
         if ((mCurrentBaseState.nameHash == DefState) && (mDefKill) && (mDefCount != 0))
