@@ -1127,9 +1127,9 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
             }
             // Both robots are rebuilt from the prefab on every call, and any old instances are
             // destroyed first. This also runs when the result pass switches to playback.
-            RobotCharacter prefab = GameObject.Instantiate(Resources.Load<RobotCharacter>("VsBattle/VsRobot")) as RobotCharacter;
-            prefab.transform.parent = parent.transform;
-            robotCharacter[player] = prefab;
+            RobotCharacter robot = GameObject.Instantiate(Resources.Load<RobotCharacter>("VsBattle/VsRobot"));
+            robot.transform.parent = parent.transform;
+            robotCharacter[player] = robot;
         }
 
         // ロボットの方向
