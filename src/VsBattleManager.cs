@@ -1278,9 +1278,9 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
         for (int x = 0; x < MapData.MapX; x++) {
             for (int y = 0; y < MapData.MapY; y++) {
                 if (mMapData.IsObjectAttackWall(x, y)) { //壁なら
-                    Vector3 tmp = MapData.GetMapPos(x, y);
-                    Vector2 t = new Vector2(tmp.x, tmp.y);
-                    float distancePos = Vector2.Distance(v1, t);
+                    Vector3 cellPos = MapData.GetMapPos(x, y);
+                    Vector2 cellPos2 = new Vector2(cellPos.x, cellPos.y);
+                    float distancePos = Vector2.Distance(v1, cellPos2);
                     // A cheap pre-filter skips walls farther than 0.5 from the start of the move
                     // plus the move length.
                     if (distance + distancePos > 0.5f) {        // 0.5f 地形前後上下左右の座標差
@@ -1289,10 +1289,10 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
 
                     // 点ABと四角形内部が交差する場合
                     {
-                        float minposx = mrw * -0.35f + tmp.x;
-                        float maxposx = mrw * 0.35f + tmp.x;
-                        float maxposy = mrh * 1.0f + tmp.y;
-                        float minposy = mrh * -1.0f + tmp.y;
+                        float minposx = mrw * -0.35f + cellPos.x;
+                        float maxposx = mrw * 0.35f + cellPos.x;
+                        float maxposy = mrh * 1.0f + cellPos.y;
+                        float minposy = mrh * -1.0f + cellPos.y;
 
                         if (minposx < pos.x && pos.x < maxposx
                         && minposy < pos.y && pos.y < maxposy) {
@@ -1308,8 +1308,8 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
                     // ABが6角形に衝突する処理
                     for (int i = 0; i < roundPos.GetLength(0); i++) {
                         int next = (i + 1) % roundPos.GetLength(0);
-                        Vector2 posRA = new Vector2(tmp.x + mrw * roundPos[i, 0], tmp.y + mrh * roundPos[i, 1]);
-                        Vector2 posRB = new Vector2(tmp.x + mrw * roundPos[next, 0], tmp.y + mrh * roundPos[next, 1]);
+                        Vector2 posRA = new Vector2(cellPos.x + mrw * roundPos[i, 0], cellPos.y + mrh * roundPos[i, 1]);
+                        Vector2 posRB = new Vector2(cellPos.x + mrw * roundPos[next, 0], cellPos.y + mrh * roundPos[next, 1]);
                         Vector2 hitPos = new Vector2();
                         // 線分AB と地形の線分が交差しているかを調べている
                         if (CaleCollisionLineToLine(v1, v2, posRA, posRB, out hitPos)) {
@@ -1364,19 +1364,19 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
         float distance = Vector2.Distance(v1, v2);
         float mrw = MapData.GetMapPosXLen();
         float mrh = MapData.GetMapPosYLen();
-        Vector3 tmp = MapData.GetMapPos(mapx, mapy);
-        Vector2 t = new Vector2(tmp.x, tmp.y);
-        float distancePos = Vector2.Distance(v1, t);
+        Vector3 cellPos = MapData.GetMapPos(mapx, mapy);
+        Vector2 cellPos2 = new Vector2(cellPos.x, cellPos.y);
+        float distancePos = Vector2.Distance(v1, cellPos2);
         if (distance + distancePos > 0.5f) {	// 0.5f 地形前後上下左右の座標差
             return false;
         }
 
         // 点ABと四角形内部が交差する場合
         {
-            float minposx = mrw * -0.35f + tmp.x;
-            float maxposx = mrw * 0.35f + tmp.x;
-            float maxposy = mrh * 1.0f + tmp.y;
-            float minposy = mrh * -1.0f + tmp.y;
+            float minposx = mrw * -0.35f + cellPos.x;
+            float maxposx = mrw * 0.35f + cellPos.x;
+            float maxposy = mrh * 1.0f + cellPos.y;
+            float minposy = mrh * -1.0f + cellPos.y;
 
             if (minposx < pos.x && pos.x < maxposx
             && minposy < pos.y && pos.y < maxposy) {
@@ -1386,8 +1386,8 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
 
         for (int i = 0; i < roundPos.GetLength(0); i++) {
             int next = (i + 1) % roundPos.GetLength(0);
-            Vector2 posRA = new Vector2(tmp.x + (mrw * roundPos[i, 0]), tmp.y + (mrh * roundPos[i, 1]));
-            Vector2 posRB = new Vector2(tmp.x + (mrw * roundPos[next, 0]), tmp.y + (mrh * roundPos[next, 1]));
+            Vector2 posRA = new Vector2(cellPos.x + (mrw * roundPos[i, 0]), cellPos.y + (mrh * roundPos[i, 1]));
+            Vector2 posRB = new Vector2(cellPos.x + (mrw * roundPos[next, 0]), cellPos.y + (mrh * roundPos[next, 1]));
             Vector2 hitPos = new Vector2();
             // ABが6角形に衝突する処理
             if (CaleCollisionLineToLine(v1, v2, posRA, posRB, out hitPos)) {
