@@ -1231,11 +1231,11 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
     /// <param name="p1">P1.</param>
     /// <param name="p2">P2.</param>
     public float GetAim(Vector2 p1, Vector2 p2) {
-        float a = p2.x - p1.x;
-        float b = p2.y - p1.y;
+        float dx = p2.x - p1.x;
+        float dy = p2.y - p1.y;
         // The arguments are (dx, dy), so 0° points along +y and angles increase toward +x. Adding
         // 360 and taking the modulus maps the result into [0, 360).
-        float r = Mathf.Atan2(a, b);
+        float r = Mathf.Atan2(dx, dy);
         float aim = r * 180f / Mathf.PI;
         aim += 360f;
         aim %= 360f;
