@@ -305,8 +305,8 @@ public class CsvdataManager : SingletonMonoBehaviour<CsvdataManager>
 		if(isRecord == false)
 		{
 			//セーブパスの確認
-			Debug.Log ("SAVE, " + Application.persistentDataPath + "/RcrExportRecord.csv");
-			mRecordPath = Application.persistentDataPath + "/RcrExportRecord.csv";
+			Debug.Log ("SAVE, " + Application.persistentDataPath + "/" + rcrExportRecord);
+			mRecordPath = Application.persistentDataPath + "/" + rcrExportRecord;
 			mSwStream = new StreamWriter(mRecordPath,false);
 			isRecord = true;
 		}
