@@ -131,14 +131,14 @@ public class RobotCharacter : VsBase {
 		/// use it to space out dash ground effects.
 		/// </summary>
 		public bool UpdateDashEffCount() {
-			bool flag = false;
+			bool due = false;
 
 			dashEffCount++;
 			if ( dashEffCount > 10 ) {
 				dashEffCount	= 0;
-				flag			= true;
+				due				= true;
 			}
-			return flag;
+			return due;
 		}
 	}
 
