@@ -169,7 +169,7 @@ public class BallBase : MonoBehaviour {
 		Vector2 olPos = new Vector2(0,0);
 		Vector2 pos = new Vector2(this.transform.localPosition.x,this.transform.localPosition.y);
 		//壁と当たり判定
-		if(mVsBattleManager.sendAttackWall ((Vector3)pos, mBackupPos, ref olPos, attackRadius))
+		if(mVsBattleManager.sendAttackWall (pos, mBackupPos, ref olPos, attackRadius))
 		{//壁にダメージ
 			// Moves the ball to the impact point from the wall test, so the effect shows there.
 			this.transform.localPosition = new Vector3(olPos.x, olPos.y, this.transform.localPosition.z);
@@ -186,7 +186,7 @@ public class BallBase : MonoBehaviour {
 		
 		Vector2 olPos = new Vector2(0,0);
 		Vector2 pos = new Vector2(this.transform.localPosition.x,this.transform.localPosition.y);
-		return mVsBattleManager.sendAttackWallMappos (mapx,mapy,(Vector3)pos, mBackupPos, ref olPos, attackRadius);
+		return mVsBattleManager.sendAttackWallMappos (mapx,mapy,pos, mBackupPos, ref olPos, attackRadius);
 	}
 
 	//弾丸のインデックスを取得する：複数撃つ弾丸用
