@@ -1746,10 +1746,10 @@ public class VsBattleManager : SingletonMonoBehaviour<VsBattleManager> {
     private void DestroyBallAll() {
         GameObject[] ball = GameObject.FindGameObjectsWithTag("BallTag");
         foreach (GameObject g in ball) {
-            ShotBase b = g.GetComponent<ShotBase>();
+            ShotBase shot = g.GetComponent<ShotBase>();
             // Every object tagged BallTag is assumed to carry ShotBase. One without it would throw
             // an exception here.
-            b.Kill();
+            shot.Kill();
         }
     }
 
