@@ -104,11 +104,11 @@ public class TutorialBase : MonoBehaviour
 		private Vector2 movePos;
 		private Vector2 startPos;
 		private Vector2 targetPos;
-		private Vector2 sa;
+		private Vector2 diff;
 		private float xdir;
 		private float ydir;
-		private bool  xflag;
-		private bool  yflag;
+		private bool  xEnd;
+		private bool  yEnd;
 		private float moveSpeed;
 
 		public void Init(Vector2 sPos , Vector2 tPos , float speed)
@@ -117,14 +117,14 @@ public class TutorialBase : MonoBehaviour
 			startPos = sPos;
 			targetPos = tPos;
 
-			sa = targetPos - startPos;
+			diff = targetPos - startPos;
 			// Direction is just the sign of each axis, so the step size is moveSpeed regardless of
 			// distance.
-			xdir = sa.x == 0 ? 0 : (sa.x > 0 ? 1 : -1);
-			ydir = sa.y == 0 ? 0 : (sa.y > 0 ? 1 : -1);
+			xdir = diff.x == 0 ? 0 : (diff.x > 0 ? 1 : -1);
+			ydir = diff.y == 0 ? 0 : (diff.y > 0 ? 1 : -1);
 
-			xflag=false;
-			yflag=false;
+			xEnd=false;
+			yEnd=false;
 
 			moveSpeed = speed;
 		}
@@ -134,19 +134,19 @@ public class TutorialBase : MonoBehaviour
 				return ;
 
 			// An axis stops once it has passed its target.
-			if(!xflag) movePos.x += xdir * moveSpeed;
-			if(!yflag) movePos.y += ydir * moveSpeed;
+			if(!xEnd) movePos.x += xdir * moveSpeed;
+			if(!yEnd) movePos.y += ydir * moveSpeed;
 
 			if(xdir == 0)
 			{
-				xflag = true;
+				xEnd = true;
 			}
 			else
 			if(xdir < 0)
 			{
 				if(targetPos.x > movePos.x)
 				{
-					xflag = true;
+					xEnd = true;
 				}
 			}
 			else
@@ -154,20 +154,20 @@ public class TutorialBase : MonoBehaviour
 			{
 				if(targetPos.x < movePos.x)
 				{
-					xflag = true;
+					xEnd = true;
 				}
 			}
 
 			if(ydir == 0)
 			{
-				yflag = true;
+				yEnd = true;
 			}
 			else
 			if(ydir < 0)
 			{
 				if(targetPos.y > movePos.y)
 				{
-					yflag = true;
+					yEnd = true;
 				}
 			}
 			else
@@ -175,7 +175,7 @@ public class TutorialBase : MonoBehaviour
 			{
 				if(targetPos.y < movePos.y)
 				{
-					yflag = true;
+					yEnd = true;
 				}
 			}
 
@@ -188,7 +188,7 @@ public class TutorialBase : MonoBehaviour
 		}
 		public bool IsMoveEnd()
 		{
-			return (xflag && yflag) ? true : false;
+			return (xEnd && yEnd) ? true : false;
 		}
 		public Vector2 MovePos(){ return movePos;}
 	} ;
