@@ -167,8 +167,8 @@ public class HowtoText : TutorialBase {
 
 	public void SetItemText()
 	{
-		bool loop = false;
-		while(loop == false) {
+		bool pageFound = false;
+		while(pageFound == false) {
 			// If only markers remain, the index ends at mText.Length and that index is passed to
 			// GetPageText.
 			if(mTextIndex >= mText.Length){
@@ -192,7 +192,7 @@ public class HowtoText : TutorialBase {
 				mTextIndex++;
 				break;
 			default:
-				loop = true;
+				pageFound = true;
 				break;
 			}
 		}

@@ -451,8 +451,8 @@ public class TutorialVpBase : TutorialBase
 	{
 		// Runs every keyword action in order until the first non-keyword entry, which becomes the
 		// page shown. If no entry is left, the index is left at mText.Length.
-		bool loop=false;
-		while(!loop){
+		bool pageFound=false;
+		while(!pageFound){
 			if(mTextIndex>=mText.Length){
 				break;
 			}
@@ -509,7 +509,7 @@ public class TutorialVpBase : TutorialBase
 				break;
 
 			default:
-				loop = true;
+				pageFound = true;
 				break;
 			}
 			
