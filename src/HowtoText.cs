@@ -70,18 +70,18 @@ public class HowtoText : TutorialBase {
 		GameObject BackTouch = transform.FindChild("Item/Touch").gameObject;	/* TOUCHテキスト */
 		BackTouch.SetActive(false);
 
-		Transform wk = transform.FindChild("Item");
-		if(wk) {
-			mItem = wk.GetComponent<TweenScale>();
+		Transform child = transform.FindChild("Item");
+		if(child) {
+			mItem = child.GetComponent<TweenScale>();
 		}
 
-		wk = transform.FindChild("ColWait");
-		if(wk) {
-			mColWait = wk.gameObject;
+		child = transform.FindChild("ColWait");
+		if(child) {
+			mColWait = child.gameObject;
 		}
-		wk = transform.FindChild("ColExit");
-		if(wk) {
-			mColExit = wk.gameObject;
+		child = transform.FindChild("ColExit");
+		if(child) {
+			mColExit = child.gameObject;
 		}
 	}
 	
