@@ -76,12 +76,12 @@ public class TutorialVpBase : TutorialBase
 		transform.localPosition = new Vector3(tutorial.mPosx, tutorial.mPosy);
 		SetText(language);
 
-		GameObject item, touch;
-		item = transform.FindChild("Item/Window").gameObject;
+		GameObject window, touch;
+		window = transform.FindChild("Item/Window").gameObject;
 		touch = transform.FindChild("Item/Touch").gameObject;
 		// Places the Touch prompt 60 units in from the right edge of the item window and 30 units
 		// up from its bottom edge.
-		touch.transform.localPosition = new Vector3(item.GetComponent<UIWidget>().width/2-60, -item.GetComponent<UIWidget>().height/2+30);
+		touch.transform.localPosition = new Vector3(window.GetComponent<UIWidget>().width/2-60, -window.GetComponent<UIWidget>().height/2+30);
 		touch.SetActive(false);
 	}
 
@@ -195,15 +195,15 @@ public class TutorialVpBase : TutorialBase
 		Vector3 tpos = new Vector3(-322.0f, 148.0f, 0.0f);
 		// Moves the guide to the target in 10 steps and scales it to 1.1. The waits get longer as
 		// count drops, 0.01 s first and 0.1 s last.
-		Vector3 lpos = tpos-guide.transform.localPosition;
+		Vector3 step = tpos-guide.transform.localPosition;
 		int count = 10;
-		lpos/=count;
+		step/=count;
 		float scale = 1.0f;
 		float scaleTarget = 1.1f;
 		float scaleSpeed = (scaleTarget-scale)/count;
 		while(count>0)
 		{
-			guide.localPosition += lpos;
+			guide.localPosition += step;
 
 			scale+=scaleSpeed;
 			guide.localScale = new Vector3(scale,scale,scale);
