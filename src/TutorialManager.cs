@@ -735,17 +735,17 @@ public class TutorialManager : SingletonMonoBehaviour <TutorialManager>
 	{
 		// An unknown index falls back to row 0, not null. Callers therefore read that row's mSkip,
 		// mEndIndex and mFirstRobot.
-		TutorialData.Tutorial work = mTutorialData.GetTutorial(0);
+		TutorialData.Tutorial result = mTutorialData.GetTutorial(0);
 		for( int i=0; i<mTutorialData.GetTutorialNum(); ++i )
 		{
 			TutorialData.Tutorial tutorial = mTutorialData.GetTutorial(i);
 			if( tutorial.mIndex == index )
 			{
-				work = tutorial;
+				result = tutorial;
 				break;
 			}
 		}
-		return work;
+		return result;
 	}
 
 	public bool CheckManager()
