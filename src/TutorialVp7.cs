@@ -127,7 +127,7 @@ public class TutorialVp7:TutorialVpBase
 
 		LoopValue	alpha = new LoopValue(0.0f, 0.02f, 0.0f, 1.0f, 1.0f);
 
-		// This loop never ends; it stops only when stopped by name or when the object is disabled.
+		// This loop never ends; it stops only when the object is disabled or destroyed.
 		for (; ; )
 		{
 			float	alphaVal = alpha.Update();
