@@ -182,7 +182,7 @@ public class OptionManager : SingletonMonoBehaviour<OptionManager> {
             SetVpWindowOn();
         }
 
-        if( language == 0 ) {
+        if( language == (int)BaseInfoData.Language.Japanese ) {
             SetLanguageJapanese();
         }
         else {
