@@ -1351,15 +1351,14 @@ public class VisualProgramManager : SingletonMonoBehaviour<VisualProgramManager>
 		// When the saved trace is empty tCountMax is zero and the Trace button does nothing.
 		if (traceCount < tCountMax)
 		{
-			int tempPos = SaveManager.Instance.GetTracePos(robotIndex, traceCount);
-			// The trace position packs two numbers as a * 100 + b, so 1203 gives tempX 12 and
-			// tempY 3; the pair is then passed swapped, tempY as the board column and tempX as the
-			// row, because the board is indexed [column, row].
-			int tempX = tempPos / 100;
-			int tempY = tempPos - (tempX * 100);
+			int tracePos = SaveManager.Instance.GetTracePos(robotIndex, traceCount);
+			// The trace position packs the cell as y * 100 + x, so 1203 gives traceY 12 and
+			// traceX 3.
+			int traceY = tracePos / 100;
+			int traceX = tracePos - (traceY * 100);
 			// トレース表示
-			ChangeCommandColor(tempY, tempX, true);
-			MoveCommandPosition(tempY, tempX);
+			ChangeCommandColor(traceX, traceY, true);
+			MoveCommandPosition(traceX, traceY);
 			traceCount++;
 			// Clamping to the last entry means further Trace presses keep re-showing the final
 			// trace step instead of stopping; traceCount never wraps back to zero.
@@ -1386,12 +1385,12 @@ public class VisualProgramManager : SingletonMonoBehaviour<VisualProgramManager>
 			// This assumes at least one trace entry exists whenever an error code is non-zero;
 			// with zero entries tLast becomes -1 and is passed on as is.
 			int tLast = SaveManager.Instance.GetTraceCountNum(robotIndex) - 1;
-			int tempPos = SaveManager.Instance.GetTracePos(robotIndex, tLast);
-			int tempX = tempPos / 100;
-			int tempY = tempPos - (tempX * 100);
+			int tracePos = SaveManager.Instance.GetTracePos(robotIndex, tLast);
+			int traceY = tracePos / 100;
+			int traceX = tracePos - (traceY * 100);
 			// トレース表示
-			ChangeCommandColor(tempY, tempX, true);
-			MoveCommandPosition(tempY, tempX);
+			ChangeCommandColor(traceX, traceY, true);
+			MoveCommandPosition(traceX, traceY);
 			// エラーSE再生
 			SoundManager.Instance.PlaySE(SoundManager.SeIndex.Ui_Error, false);
 			// エラーは見せたのでクリアする
