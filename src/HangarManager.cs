@@ -687,8 +687,8 @@ public class HangarManager : SingletonMonoBehaviour<HangarManager> {
 			mBox.Add(boxBase);
 
 			for (int j = 0; j < HangarRobot.ROBOT_MASS_X_NUM * HangarRobot.ROBOT_MASS_Y_NUM; j++) {
-				// Robot indices run continuously across pages. With a 3 x 2 grid, box 2 slot 1 is
-				// 2 * 3 * 2 + 1 = 13.
+				// Robot indices run continuously across pages. With the 4 x 2 grid, box 2 slot 1 is
+				// 2 * 4 * 2 + 1 = 17.
 				int robotIndex = (i * HangarRobot.ROBOT_MASS_X_NUM) * HangarRobot.ROBOT_MASS_Y_NUM + j;
 				CreateRobotObj(robotIndex, mBox[i]);
 			}
