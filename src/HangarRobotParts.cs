@@ -164,12 +164,12 @@ public class HangarRobotParts : HangarBase
 		case RobotParam.PARTS_TYPE.WEAPON1:// 武器１
 			// Weapon depth comes from the mount type the body gives that slot, shifted past the
 			// leg and body entries at 0 and 1.
-			type = (int)RobotParam.BodyWeapon1[mBodyIndex] + 2;
+			type = RobotParam.BodyWeapon1[mBodyIndex] + 2;
 			posZ = offsetData.GetOffsetPassZ( type, 6 );
 			SetPosition( 0.0f, addY, posZ );
 			break;
 		case RobotParam.PARTS_TYPE.WEAPON2:// 武器２
-			type = (int)RobotParam.BodyWeapon2[mBodyIndex] + 2;
+			type = RobotParam.BodyWeapon2[mBodyIndex] + 2;
 			posZ = offsetData.GetOffsetPassZ( type, 6 );
 			SetPosition( 0.0f, addY, posZ );
 			break;
