@@ -1297,8 +1297,8 @@ public class FactoryManager : SingletonMonoBehaviour<FactoryManager> {
 			// Weapon positions come from the body's mount type: RobotParam.BodyWeapon1[bodyIndex]
 			// plus 2, because pass indices 0 and 1 are taken by the leg and the body above.
 			// Weapon1 enabled implies a body was chosen, so bodyIndex is valid here.
-			int weaponIndex = RobotParam.BodyWeapon1[bodyIndex]+2;
-			z = offsetData.GetOffsetPassZ( weaponIndex, 6 );
+			int passIndex = RobotParam.BodyWeapon1[bodyIndex]+2;
+			z = offsetData.GetOffsetPassZ( passIndex, 6 );
 			mPartsWeapon1.SetPosition( 0.0f, bodyOffset, z );
 		}
 		// 武器２
@@ -1306,8 +1306,8 @@ public class FactoryManager : SingletonMonoBehaviour<FactoryManager> {
 			// This block is guarded by the weapon 1 state, not weapon 2, so weapon 2 is placed
 			// whenever weapon 1 exists. It uses the body's second mount type with the same +2
 			// shift past the leg and body passes.
-			int weaponIndex = RobotParam.BodyWeapon2[bodyIndex]+2;
-			z = offsetData.GetOffsetPassZ( weaponIndex, 6 );
+			int passIndex = RobotParam.BodyWeapon2[bodyIndex]+2;
+			z = offsetData.GetOffsetPassZ( passIndex, 6 );
 			mPartsWeapon2.SetPosition( 0.0f, bodyOffset, z );
 		}
 	}

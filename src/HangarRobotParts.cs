@@ -151,7 +151,7 @@ public class HangarRobotParts : HangarBase
 		}
 
 		float posZ = 0.0f;
-		int type = 0;
+		int passIndex = 0;
 		switch( mTypeIndex ) {
 		case RobotParam.PARTS_TYPE.LEG:// 脚部
 			posZ = offsetData.GetOffsetPassZ( 0, 6 );
@@ -164,13 +164,13 @@ public class HangarRobotParts : HangarBase
 		case RobotParam.PARTS_TYPE.WEAPON1:// 武器１
 			// Weapon depth comes from the mount type the body gives that slot, shifted past the
 			// leg and body entries at 0 and 1.
-			type = RobotParam.BodyWeapon1[mBodyIndex] + 2;
-			posZ = offsetData.GetOffsetPassZ( type, 6 );
+			passIndex = RobotParam.BodyWeapon1[mBodyIndex] + 2;
+			posZ = offsetData.GetOffsetPassZ( passIndex, 6 );
 			SetPosition( 0.0f, addY, posZ );
 			break;
 		case RobotParam.PARTS_TYPE.WEAPON2:// 武器２
-			type = RobotParam.BodyWeapon2[mBodyIndex] + 2;
-			posZ = offsetData.GetOffsetPassZ( type, 6 );
+			passIndex = RobotParam.BodyWeapon2[mBodyIndex] + 2;
+			posZ = offsetData.GetOffsetPassZ( passIndex, 6 );
 			SetPosition( 0.0f, addY, posZ );
 			break;
 		}
