@@ -204,11 +204,11 @@ public class CommandInfo {
 	// SaveDataからの読み込みを行う
 	public void LoadSaveData(int robotIndex) {
 		Debug.Log("VP LOAD "+robotIndex);
-		for(int a = 0; a < MassNumX; a++) {
-			for(int b = 0; b < MassNumY; b++) {
+		for(int x = 0; x < MassNumX; x++) {
+			for(int y = 0; y < MassNumY; y++) {
 				// Saved ints are cast without range checks; CheckIntegrity is where invalid sub
 				// options get repaired.
-				this.SetCmdInfo( a, b, (CommandType)SingletonMonoBehaviour<SaveManager>.Instance.GetCmdType(robotIndex,a,b), (CommandSub1)SingletonMonoBehaviour<SaveManager>.Instance.GetCmdSub1(robotIndex,a,b), (CommandSub2)SingletonMonoBehaviour<SaveManager>.Instance.GetCmdSub2(robotIndex,a,b), false);
+				this.SetCmdInfo( x, y, (CommandType)SingletonMonoBehaviour<SaveManager>.Instance.GetCmdType(robotIndex,x,y), (CommandSub1)SingletonMonoBehaviour<SaveManager>.Instance.GetCmdSub1(robotIndex,x,y), (CommandSub2)SingletonMonoBehaviour<SaveManager>.Instance.GetCmdSub2(robotIndex,x,y), false);
 			}
 		}
 	}
@@ -219,9 +219,9 @@ public class CommandInfo {
 	}
 	public void WriteSaveData( int robotIndex ) {
 		Debug.Log("VP SAVE "+robotIndex);
-		for(int a = 0; a < MassNumX; a++) {
-			for(int b = 0; b < MassNumY; b++) {
-				SingletonMonoBehaviour<SaveManager>.Instance.SetCmdInfo( robotIndex, a, b, (int)this.cmdInfoTbl[a,b].cmdType, (int)this.cmdInfoTbl[a,b].cmdSub1, (int)this.cmdInfoTbl[a,b].cmdSub2);
+		for(int x = 0; x < MassNumX; x++) {
+			for(int y = 0; y < MassNumY; y++) {
+				SingletonMonoBehaviour<SaveManager>.Instance.SetCmdInfo( robotIndex, x, y, (int)this.cmdInfoTbl[x,y].cmdType, (int)this.cmdInfoTbl[x,y].cmdSub1, (int)this.cmdInfoTbl[x,y].cmdSub2);
 			}
 		}
 	}
