@@ -439,35 +439,35 @@ public class CommandInfoEdit
 		{
 			return this.commandSub1List[type, index];
 		}
-		public CommandInfo.CommandSub1 GetCommandSub1List(CommandInfo.CommandType type, int sub1)
+		public CommandInfo.CommandSub1 GetCommandSub1List(CommandInfo.CommandType type, int index)
 		{
-			return this.commandSub1List[(int)type, sub1];
+			return this.commandSub1List[(int)type, index];
 		}
 		/// <summary>
 		/// For attack, a sub1 of Wpn1 or Wpn2 reads that weapon's table. Any other sub1 falls through
 		/// to the shared row 1, which is all None.
 		/// </summary>
-		public CommandInfo.CommandSub2 GetCommandSub2List(int type, int sub1, int sub2)
+		public CommandInfo.CommandSub2 GetCommandSub2List(int type, int sub1, int index)
 		{
 			if (type == (int)CommandInfo.CommandType.CommandTypeCmdAttack)
 			{
 				if (sub1 == (int)CommandInfo.CommandSub1.CommandSub1AttackWpn1)
 				{
-					return this.commandSub2List_Weapon1[type, sub2];
+					return this.commandSub2List_Weapon1[type, index];
 				}
 				if (sub1 == (int)CommandInfo.CommandSub1.CommandSub1AttackWpn2)
 				{
-					return this.commandSub2List_Weapon2[type, sub2];
+					return this.commandSub2List_Weapon2[type, index];
 				}
 			}
-			return this.commandSub2List[type, sub2];
+			return this.commandSub2List[type, index];
 		}
 		/// <summary>
 		/// Passes the enum values through as integers to the overload above.
 		/// </summary>
-		public CommandInfo.CommandSub2 GetCommandSub2List(CommandInfo.CommandType type, CommandInfo.CommandSub1 sub1, int sub2)
+		public CommandInfo.CommandSub2 GetCommandSub2List(CommandInfo.CommandType type, CommandInfo.CommandSub1 sub1, int index)
 		{
-			return this.GetCommandSub2List((int)type, (int)sub1, sub2);
+			return this.GetCommandSub2List((int)type, (int)sub1, index);
 		}
 		/// <summary>
 		/// Scans all 10 slots. Passing None returns true whenever the row has at least one empty
