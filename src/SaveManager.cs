@@ -343,10 +343,10 @@ public class SaveManager : SingletonMonoBehaviour<SaveManager> {
 		Debug.Log( "SAVE_INDEX leg:" + legIndex + " body:" + bodyIndex + " weapon1:" + weapon1Index + " weapon2:" + weapon2Index );
 		Debug.Log( "SAVE_COLOR leg:" + legColor + " body:" + bodyColor + " weapon1:" + weapon1Color + " weapon2:" + weapon2Color );
 
-		// A slot with RobotEnable 0 is treated as new and is appended to the work list. Saving
+		// A slot with RobotEnable UnEnable is treated as new and is appended to the work list. Saving
 		// again over a slot that is already enabled only rewrites its fields, so it is never
 		// counted twice.
-		if( PlayerPrefs.GetInt( "RobotEnable" + robotIndex ) == 0 ) {
+		if( PlayerPrefs.GetInt( "RobotEnable" + robotIndex ) == (int)EnableStatus.UnEnable ) {
 
 			int robotNum = GetRobotNum();
 			PlayerPrefs.SetInt( "RobotNum", robotNum + 1 );
