@@ -92,7 +92,7 @@ public class VisualProgramInfoData : BaseInfoData {
 	}
 
 	/// <summary>
-	/// RCオフセットデータ読み込み(テキスト)
+	/// VisualProgramインフォメーション読み込み(テキスト)
 	/// </summary>
 	private void LoadRcVisualProgramInfomationFile(){
 		TextAsset textAsset = Resources.Load<TextAsset>("RcVisualProgramInfomation");
