@@ -27,10 +27,10 @@ public class FactoryInfoData
 		/// </summary>
 		public void Init()
 		{
-			this.mInfomationLeg = new string[5, 2];
-			this.mInfomationBody = new string[6, 2];
-			this.mInfomationWeapon = new string[17, 2];
-			this.mInfomationName = new string[1, 2];
+			this.mInfomationLeg = new string[5, (int)BaseInfoData.Language.Num];
+			this.mInfomationBody = new string[6, (int)BaseInfoData.Language.Num];
+			this.mInfomationWeapon = new string[17, (int)BaseInfoData.Language.Num];
+			this.mInfomationName = new string[1, (int)BaseInfoData.Language.Num];
 			this.LoadRcFactoryInfomationFile();
 		}
 
@@ -116,10 +116,10 @@ public class FactoryInfoData
 				case 6:
 				case 7:
 					index = lineIndex - 3;
-					// Column 1 is language 0 and column 2 is language 1. The two-character
+					// Column 1 is Japanese and column 2 is English. The two-character
 					// sequence \n in the file becomes a real line break.
-					this.mInfomationLeg[index, 0] = textItem[1].Replace("\\n", "\n");
-					this.mInfomationLeg[index, 1] = textItem[2].Replace("\\n", "\n");
+					this.mInfomationLeg[index, (int)BaseInfoData.Language.Japanese] = textItem[1].Replace("\\n", "\n");
+					this.mInfomationLeg[index, (int)BaseInfoData.Language.English] = textItem[2].Replace("\\n", "\n");
 					break;
 				case 10:
 				case 11:
@@ -128,8 +128,8 @@ public class FactoryInfoData
 				case 14:
 				case 15:
 					index = lineIndex - 10;
-					this.mInfomationBody[index, 0] = textItem[1].Replace("\\n", "\n");
-					this.mInfomationBody[index, 1] = textItem[2].Replace("\\n", "\n");
+					this.mInfomationBody[index, (int)BaseInfoData.Language.Japanese] = textItem[1].Replace("\\n", "\n");
+					this.mInfomationBody[index, (int)BaseInfoData.Language.English] = textItem[2].Replace("\\n", "\n");
 					break;
 				case 18:
 				case 19:
@@ -150,13 +150,13 @@ public class FactoryInfoData
 				case 34:
 					// 17 rows (18 to 34) fill indexes 0 to 16 of the weapon table.
 					index = lineIndex - 18;
-					this.mInfomationWeapon[index, 0] = textItem[1].Replace("\\n", "\n");
-					this.mInfomationWeapon[index, 1] = textItem[2].Replace("\\n", "\n");
+					this.mInfomationWeapon[index, (int)BaseInfoData.Language.Japanese] = textItem[1].Replace("\\n", "\n");
+					this.mInfomationWeapon[index, (int)BaseInfoData.Language.English] = textItem[2].Replace("\\n", "\n");
 					break;
 				case 37:
 					index = lineIndex - 37;
-					this.mInfomationName[index, 0] = textItem[1].Replace("\\n", "\n");
-					this.mInfomationName[index, 1] = textItem[2].Replace("\\n", "\n");
+					this.mInfomationName[index, (int)BaseInfoData.Language.Japanese] = textItem[1].Replace("\\n", "\n");
+					this.mInfomationName[index, (int)BaseInfoData.Language.English] = textItem[2].Replace("\\n", "\n");
 					break;
 				}
 			}

@@ -127,13 +127,13 @@ public class VisualProgramInfoData : BaseInfoData {
 			case (int)Save.Exit + 3:
 				index = i -3;
 				// Escaped "\\n" sequences in the file become real line breaks.
-				mInfomationSave [index,0] = paramParse[1].Replace("\\n","\n");	//日本語
-				mInfomationSave [index,1] = paramParse[2].Replace("\\n","\n");	//英語
+				mInfomationSave [index,(int)Language.Japanese] = paramParse[1].Replace("\\n","\n");	//日本語
+				mInfomationSave [index,(int)Language.English] = paramParse[2].Replace("\\n","\n");	//英語
 				break;
 			case ((int)Delete.Del) + 6:
 				index = i -6;
-				mInfomationDelete [index,0] = paramParse[1].Replace("\\n","\n");	//日本語
-				mInfomationDelete [index,1] = paramParse[2].Replace("\\n","\n");	//英語
+				mInfomationDelete [index,(int)Language.Japanese] = paramParse[1].Replace("\\n","\n");	//日本語
+				mInfomationDelete [index,(int)Language.English] = paramParse[2].Replace("\\n","\n");	//英語
 				break;
 			// Only NONE through ERROR7 are loaded, so ERROR8 and ERROR9 stay null.
 			case (int)Trace.NONE + 9:
@@ -145,8 +145,8 @@ public class VisualProgramInfoData : BaseInfoData {
 			case (int)Trace.ERROR6+ 9:
 			case (int)Trace.ERROR7+ 9:
 				index = i -9;
-				mInfomationTrace [index,0] = paramParse[1].Replace("\\n","\n");	//日本語
-				mInfomationTrace [index,1] = paramParse[2].Replace("\\n","\n");	//英語
+				mInfomationTrace [index,(int)Language.Japanese] = paramParse[1].Replace("\\n","\n");	//日本語
+				mInfomationTrace [index,(int)Language.English] = paramParse[2].Replace("\\n","\n");	//英語
 				break;
 			}
 
