@@ -267,56 +267,56 @@ public class FactoryButtonBase : FactoryBase
     /// </summary>
     void UpdateButtonColorYes()
     {
-        bool changeFlag = false;
+        bool isOn = false;
 
         switch (this.GetManager().GetFactorySeq())
         {
         case FactoryManager.FactorySequence.None:
-            changeFlag = true;
+            isOn = true;
             break;
         case FactoryManager.FactorySequence.SelectMenu:
             // A negative cursor index means no empty slot is chosen, so a new robot cannot be
             // started.
             if (this.GetManager().GetEmptyCursorIndex() >= 0)
             {
-                changeFlag = true;
+                isOn = true;
             }
             break;
         case FactoryManager.FactorySequence.SelectPartsBody:
             if (this.GetManager().IsBodyEnable())
             {
-                changeFlag = true;
+                isOn = true;
             }
             break;
         case FactoryManager.FactorySequence.SelectPartsWeapon1:
             if (this.GetManager().IsWeapon1Enable())
             {
-                changeFlag = true;
+                isOn = true;
             }
             break;
         case FactoryManager.FactorySequence.SelectPartsWeapon2:
             if (this.GetManager().IsWeapon2Enable())
             {
-                changeFlag = true;
+                isOn = true;
             }
             break;
         case FactoryManager.FactorySequence.SelectPartsLeg:
             if (this.GetManager().IsLegEnable())
             {
-                changeFlag = true;
+                isOn = true;
             }
             break;
         case FactoryManager.FactorySequence.SelectName:
             if (this.GetManager().IsFactoryName())
             {
-                changeFlag = true;
+                isOn = true;
             }
             break;
         case FactoryManager.FactorySequence.StatusMenu:
             // A negative edit index means no robot is chosen for editing.
             if (this.GetManager().GetEditCursorIndex() >= 0)
             {
-                changeFlag = true;
+                isOn = true;
             }
             break;
         case FactoryManager.FactorySequence.StatusParts:
@@ -326,7 +326,7 @@ public class FactoryButtonBase : FactoryBase
         case FactoryManager.FactorySequence.SelectCopy:
             if (this.GetManager().IsSelectCopyRobot())
             {
-                changeFlag = true;
+                isOn = true;
             }
             break;
         case FactoryManager.FactorySequence.ExportData:
@@ -338,7 +338,7 @@ public class FactoryButtonBase : FactoryBase
             break;
         }
 
-        if (changeFlag)
+        if (isOn)
         {
             ChangeStatus(ButtonModule.Status.On);
         }
@@ -589,7 +589,7 @@ public class FactoryButtonBase : FactoryBase
 	/// </summary>
 	void UpdateButtonColorTweenLeft()
 	{
-		bool changeFlag = false;
+		bool isOn = false;
 
 		switch (this.GetManager().GetFactorySeq())
 		{
@@ -612,7 +612,7 @@ public class FactoryButtonBase : FactoryBase
 		case FactoryManager.FactorySequence.SelectCopy:
 			if (this.GetManager().IsBoxTweenLeftEnable())
 			{
-				changeFlag = true;
+				isOn = true;
 			}
 			break;
         case FactoryManager.FactorySequence.ExportData:
@@ -624,7 +624,7 @@ public class FactoryButtonBase : FactoryBase
 			break;
 		}
 
-		if (changeFlag)
+		if (isOn)
 		{
 			ChangeStatus(ButtonModule.Status.On);
 		}
@@ -639,7 +639,7 @@ public class FactoryButtonBase : FactoryBase
 	/// </summary>
 	void UpdateButtonColorTweenRight()
 	{
-		bool changeFlag = false;
+		bool isOn = false;
 		
 		switch (this.GetManager().GetFactorySeq())
 		{
@@ -662,7 +662,7 @@ public class FactoryButtonBase : FactoryBase
 		case FactoryManager.FactorySequence.SelectCopy:
 			if (this.GetManager().IsBoxTweenRightEnable())
 			{
-				changeFlag = true;
+				isOn = true;
 			}
 			break;
         case FactoryManager.FactorySequence.ExportData:
@@ -674,7 +674,7 @@ public class FactoryButtonBase : FactoryBase
 			break;
 		}
 		
-		if (changeFlag)
+		if (isOn)
 		{
 			ChangeStatus(ButtonModule.Status.On);
 		}
