@@ -513,11 +513,11 @@ public class FactoryManager : SingletonMonoBehaviour<FactoryManager> {
 	/**
 	 * フラグの設定
 	 */
-	public void SetFlag( FlagType flagTypeIndex, Vector3 transform, bool value ) {
+	public void SetFlag( FlagType flagTypeIndex, Vector3 position, bool value ) {
 		mFlagModule.SetFlag( (int)flagTypeIndex, value );
 		
 		// 位置情報を記録
-		mButtonTransform = transform;
+		mButtonTransform = position;
 	}
 	
 	/**
