@@ -1542,18 +1542,18 @@ public class FactoryManager : SingletonMonoBehaviour<FactoryManager> {
 		if (weaponType == RobotPartsData.INDEX_ERROR) {
 			return weaponType;
 		}
-		int type = 0;
+		int index = 0;
 		// Body indices outside 0..5 fall through and give index 0. A weaponType past the table
 		// length throws. The LO table has 5 entries, while the others have 4.
 		switch (bodyIndex) {
-		case 0: type = WeaponRATypeIndex[weaponType]; break;
-		case 1: type = WeaponLATypeIndex[weaponType]; break;
-		case 2: type = WeaponROTypeIndex[weaponType]; break;
-		case 3: type = WeaponRATypeIndex[weaponType]; break;
-		case 4: type = WeaponRATypeIndex[weaponType]; break;
-		case 5: type = WeaponLATypeIndex[weaponType]; break;
+		case 0: index = WeaponRATypeIndex[weaponType]; break;
+		case 1: index = WeaponLATypeIndex[weaponType]; break;
+		case 2: index = WeaponROTypeIndex[weaponType]; break;
+		case 3: index = WeaponRATypeIndex[weaponType]; break;
+		case 4: index = WeaponRATypeIndex[weaponType]; break;
+		case 5: index = WeaponLATypeIndex[weaponType]; break;
 		}
-		return type;
+		return index;
 	}
 	
 	/**
@@ -1565,16 +1565,16 @@ public class FactoryManager : SingletonMonoBehaviour<FactoryManager> {
 		if (weaponType == RobotPartsData.INDEX_ERROR) {
 			return weaponType;
 		}
-		int type = 0;
+		int index = 0;
 		switch (bodyIndex) {
-		case 0: type = WeaponLATypeIndex[weaponType]; break;
-		case 1: type = WeaponLOTypeIndex[weaponType]; break;
-		case 2: type = WeaponLOTypeIndex[weaponType]; break;
-		case 3: type = WeaponROTypeIndex[weaponType]; break;
-		case 4: type = WeaponLOTypeIndex[weaponType]; break;
-		case 5: type = WeaponROTypeIndex[weaponType]; break;
+		case 0: index = WeaponLATypeIndex[weaponType]; break;
+		case 1: index = WeaponLOTypeIndex[weaponType]; break;
+		case 2: index = WeaponLOTypeIndex[weaponType]; break;
+		case 3: index = WeaponROTypeIndex[weaponType]; break;
+		case 4: index = WeaponLOTypeIndex[weaponType]; break;
+		case 5: index = WeaponROTypeIndex[weaponType]; break;
 		}
-		return type;
+		return index;
 	}
 	
 	/**
